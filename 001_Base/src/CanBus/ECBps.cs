@@ -1,0 +1,19 @@
+namespace CanBus
+{
+    /// <summary>
+    /// Values 0–8 run from the slowest to the fastest rate, and 9 marks an unset rate.
+    /// </summary>
+    public enum ECBps
+    {
+        Baud10kBps = 0,
+        Baud20kBps = 1,
+        Baud50kBps = 2,
+        Baud100kBps = 3,
+        Baud125kBps = 4,
+        Baud250kBps = 5,
+        Baud500kBps = 6,
+        Baud800kBps = 7,
+        Baud1MBps = 8,
+        BaudNotSetup = 9
+    }
+}

@@ -1,0 +1,12 @@
+namespace Diagnose
+{
+	/// <summary>
+	/// Values follow declaration order, with Master as 0.
+	/// </summary>
+	public enum ListType
+	{
+		Master,
+		Sub,
+		detail
+	};
+}

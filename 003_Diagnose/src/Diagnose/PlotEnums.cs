@@ -1,0 +1,34 @@
+using System;
+
+namespace Diagnose
+{
+    /// <summary>
+    /// Numbered from 1, so 0 is not a valid member.
+    /// </summary>
+    public enum PlotTypes
+    {
+        PLOT_TYPE_MANUAL = 1, 
+        PLOT_TYPE_TIME = 2,
+        PLOT_TYPE_LINEAR = 3,
+        PLOT_TYPE_LOGARITHMIC=4,
+        PLOT_TYPE_DATETIME=5
+    };
+    public enum  HorizeontalAxisTypes
+    {
+        Value=1,
+        Logaritmisch=2,
+        DateTime=3,
+        Parameter=4
+    };
+    /// <summary>
+    /// No explicit values are given, so the members are 0 to 3; DMListField stores these numbers,
+    /// so inserting or reordering members changes the meaning of saved rows.
+    /// </summary>
+    public enum PlotLineSerie
+    {
+        LinkeYAxis,
+        RechteYAxis,
+        SplineSerie,
+        ScatterSerie        
+    };
+}
