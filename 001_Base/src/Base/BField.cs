@@ -319,6 +319,18 @@ namespace Base
 		}
 
 		/// <summary>
+		/// Reads the colour stored as its #RRGGBB text; an empty or unreadable value gives Color.Empty.
+		/// </summary>
+		public System.Drawing.Color getColorValue()
+		{
+			try {
+				return System.Drawing.ColorTranslator.FromHtml(orgValue ?? "");
+			} catch (Exception) {
+				return System.Drawing.Color.Empty;
+			}
+		}
+
+		/// <summary>
 		/// OrgValue keeps the raw text. For dialects not listed, Value is left as it was.
 		/// </summary>
 		public void setMyStringValue(string value)

@@ -8,6 +8,11 @@ namespace Base
 {
     public class PDBase
     {
+        /// <summary>
+        /// Column that links a detail record to its master record.
+        /// </summary>
+        public const string CST_dbIdMaster = "IdMaster";
+
         [XmlIgnore ]
         private Boolean  changed;
         

@@ -14,6 +14,10 @@ namespace CanBus
         Baud500kBps = 6,
         Baud800kBps = 7,
         Baud1MBps = 8,
-        BaudNotSetup = 9
+        BaudNotSetup = 9,
+
+        // The adapter's own speed codes and the names the components use for them.
+        S5 = Baud250kBps, CAN_SPEED_250K = Baud250kBps,
+        S6 = Baud500kBps, CAN_SPEED_500K = Baud500kBps
     }
 }

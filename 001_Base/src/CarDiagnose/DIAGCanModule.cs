@@ -610,7 +610,7 @@ namespace CarDiagnose
                             LastError = ErrorResponse.Bad_reply;
                             BufferSize = maxBufferSize;
                         }
-                        DataBuffer = new CarDiagnose.Buffer.ReadWriteBuffer(BufferSize);
+                        DataBuffer = new global::Buffer.ReadWriteBuffer(BufferSize);
                         ReadFirstData = false;
                         HeaderLength = 3;
                     }

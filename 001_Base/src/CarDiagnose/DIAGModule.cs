@@ -49,7 +49,7 @@ namespace CarDiagnose
 
         protected int _DiagReplyAddress = 0;
 
-        public ErrorResponse LastError = null;
+        public ErrorResponse LastError = ErrorResponse.NoError;
 
         public ProtocolType CurrentProtocol;
 

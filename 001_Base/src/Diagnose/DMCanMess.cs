@@ -382,6 +382,10 @@ namespace Diagnose
             GetDisplayChar((char)GetField("Data8", Fieldtype.Text, -1).getHexByteValue());
 
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 
 

@@ -214,5 +214,9 @@ namespace Diagnose
                                                     GetField("Pcode", Fieldtype.Text, -1).getStringValue() + " " +
                                                     GetField("NL", Fieldtype.Text, -1).getStringValue();
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 }

@@ -83,5 +83,9 @@ namespace Diagnose
             (pdObject as DiagErrorGroups).info = GetField("Code", Fieldtype.Text, -1).getStringValue() + " " +
                                                      GetField("Name", Fieldtype.Text, -1).getStringValue() ; 
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 }

@@ -106,6 +106,10 @@ namespace Diagnose
             (pdObject as Manufacturers).info = GetField("idman", Fieldtype.Text, -1).getStringValue() + " " +
                                                      GetField("MANUFACTURER", Fieldtype.Text, -1).getStringValue();
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 
     public class ManufacturersLijst : PDBList

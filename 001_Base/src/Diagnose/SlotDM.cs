@@ -110,6 +110,10 @@ namespace Diagnose
                                        GetField("SLOTName", Fieldtype.Text, -1).getStringValue();
 
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 
     public class SlotsLijst : PDBList

@@ -56,6 +56,10 @@ namespace Diagnose
             Unit f = pdObject as Unit;
             f.Name = GetField("Name", Fieldtype.Text).getStringValue();
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
     class UnitLijst: PDBList
     {

@@ -47,6 +47,10 @@ namespace Diagnose
             PopulateSimpleObject(pdObject, typeof(ChannelTranslate));
             (pdObject as ChannelTranslate).info = GetField("ZifPin", Fieldtype.Text, -1).getStringValue() + " " + GetField("V5Usage", Fieldtype.Text, -1).getStringValue();
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 
     public class ChannelTranslateLijst : PDBList

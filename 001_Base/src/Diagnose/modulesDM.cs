@@ -64,6 +64,10 @@ namespace Diagnose
         {
             PopulateSimpleObject(pdObject, typeof(Module));
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 
     public class ModuleLijst : PDBList

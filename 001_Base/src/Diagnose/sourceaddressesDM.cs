@@ -114,6 +114,10 @@ namespace Diagnose
             (pdObject as SourceAddresses).info = GetField("AdresId", Fieldtype.Text, -1).getIntValue() + " " +
                                                      GetField("Name", Fieldtype.Text, -1).getStringValue();
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 
     public class SourceAddressesLijst : PDBList

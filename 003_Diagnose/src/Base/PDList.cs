@@ -200,7 +200,7 @@ namespace Base
         {
             pdb.populate();
             string Dummy = "ABCDEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZ";
-            FieldList fieldlist = pdb.DmObject.Query.fieldlist.ReportList();
+            var fieldlist = pdb.DmObject.Query.fieldlist.ReportList();
             foreach (Field field in fieldlist)
             {
                 int width = (int)g.MeasureString(Dummy.Substring(0, field.Displaylength), ReportFont).Width;
@@ -213,7 +213,7 @@ namespace Base
         /// </summary>
         protected virtual void SetTableHeader(PDBase pdb, int leftmargin)
         {
-            FieldList fieldlist = pdb.DmObject.Query.fieldlist.ReportList();
+            var fieldlist = pdb.DmObject.Query.fieldlist.ReportList();
             int x = leftmargin;
             int extrapix = 0;
             foreach (Field field in fieldlist)
@@ -226,7 +226,7 @@ namespace Base
         protected virtual void SetTableData(PDBase pdb, int leftmargin)
         {
             pdb.populate();
-            FieldList fieldlist = pdb.DmObject.Query.fieldlist.ReportList();
+            var fieldlist = pdb.DmObject.Query.fieldlist.ReportList();
             int x = leftmargin;
             int extrapix = 0;
             foreach (Field field in fieldlist)

@@ -23,5 +23,7 @@ namespace DefaultSettings
         Turbo,
         vision,
         dbacu,
+        TurboLv2,
+        ITB1000,
     }
 }

@@ -170,7 +170,7 @@ namespace Devices
             else
             {
                 // A timeout of 0 means this never blocks the UI thread when the queue is empty.
-                if (ResponseQueue.Dequeue(ref CurrentResponse, 0))
+                if (ResponseQueue.Dequeue(out CurrentResponse, 0))
                 {
                     StartMessageTimer = DateTime.Now;
                     try

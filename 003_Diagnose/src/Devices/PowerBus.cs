@@ -59,7 +59,7 @@ namespace Devices
             string res = (string)(sender as string);
 
             // A reply that arrives with no pending request is dropped.
-            if (ResponseQueue.Dequeue(ref CurrentResponse, 0))
+            if (ResponseQueue.Dequeue(out CurrentResponse, 0))
             {
 
                 CurrentResponse.TxtResponse = res;

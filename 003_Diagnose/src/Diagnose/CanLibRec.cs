@@ -1,5 +1,4 @@
 using Base;
-using Simulator;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -511,6 +510,10 @@ namespace Diagnose
                 (pdObject as CanLibRec).info = (pdObject as CanLibRec).Name+" - "+
                    (pdObject as CanLibRec).parameter.Name;
             }
+        }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
         }
     }
 

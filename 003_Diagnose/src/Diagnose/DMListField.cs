@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Base;
 using System.Drawing;
-using FENSALIA_014_02.Units;
 
 namespace Diagnose {
     /// <summary>

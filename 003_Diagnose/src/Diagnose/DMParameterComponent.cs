@@ -490,5 +490,9 @@ namespace Diagnose
             ((ParameterComponent)pdObject).ScriptFileName = GetField("ScriptFileName", Fieldtype.Char, -1).getStringValue();
             ((ParameterComponent)pdObject).EnumIndex = GetField("EnumIndex", Fieldtype.Char, -1).getIntValue();
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 }

@@ -149,6 +149,10 @@ namespace Diagnose
                 ((PowerSupply)pdObject).info = GetField("Name", Fieldtype.Char, -1).getStringValue() + " - " + ((PowerSupply)pdObject).parameter.Name;
             }
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 
 }

@@ -7,6 +7,8 @@ namespace Diagnose
 	{
 		Master,
 		Sub,
-		detail
+		detail,
+		Normal = Master,
+		mastertype = Master
 	};
 }

@@ -58,7 +58,7 @@ namespace Diagnose {
         }
 
 
-        public Base.Parameter parameter {
+        public Parameter parameter {
             get {
                 return getParameter();
             }
@@ -66,11 +66,11 @@ namespace Diagnose {
                 setParameter(value);
             }
         }
-        void setParameter(Base.Parameter value) {
+        void setParameter(Parameter value) {
             _parameter = value;
         }
 
-        public Base.Parameter getParameter() {
+        public Parameter getParameter() {
             return _parameter;
         }
 

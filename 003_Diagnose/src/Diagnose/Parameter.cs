@@ -11,7 +11,7 @@ using System.Windows.Forms;
 
 using Base;
 using Logging;
-using LuaInterface;
+using NLua;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 #endregion

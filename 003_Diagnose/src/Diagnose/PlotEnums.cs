@@ -20,15 +20,4 @@ namespace Diagnose
         DateTime=3,
         Parameter=4
     };
-    /// <summary>
-    /// No explicit values are given, so the members are 0 to 3; DMListField stores these numbers,
-    /// so inserting or reordering members changes the meaning of saved rows.
-    /// </summary>
-    public enum PlotLineSerie
-    {
-        LinkeYAxis,
-        RechteYAxis,
-        SplineSerie,
-        ScatterSerie        
-    };
 }

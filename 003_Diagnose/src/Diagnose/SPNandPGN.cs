@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
 using Base;
-using Oragon;
 using System.ComponentModel;
 using FTDIport;
 using QualaTo;
-using EBikeData;
 
 namespace Diagnose
 {

@@ -6,10 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Security.Cryptography;
 using Diagnose;
-using Database;
 using Base;
-using Event;
-using K1Params;
 using InitDatabase;
 using CanBus;
 using Logging;
@@ -642,7 +639,7 @@ namespace J1939Protocol
                 // Only DM1 messages are passed on; other PGNs ignore the double click.
                 switch (pgnr.PGN)
                 {
-                    case ((int)J1939.GlobalPgn.DM1):
+                    case ((int)PNGMessageType.diagnosticErrorCodes):
                         OnPGNHandleDiagnostic(pgnr, e);
                         break;
                     default:

@@ -6,10 +6,8 @@ using Diagnose;
 using Base;
 using System.IO;
 using System.Globalization;
-using KlineDiagnose;
 using Buffer;
 using Logging;
-using EdiabasLib;
 
 
 namespace KWPMeasuringBlocks

@@ -627,7 +627,7 @@ namespace KWPMeasuringBlocks
                 if (val > -1)
                 {
                     messageCnt = (byte)val;
-                    DataBuffer = new Buffer.ReadWriteBuffer(messageCnt);
+                    DataBuffer = new global::Buffer.ReadWriteBuffer(messageCnt);
                     recData = new byte[(int)(messageCnt - 2)];
                     // In KW1281 the receiver answers every byte except the closing 0x03 with its
                     // inverse; without this the unit aborts the block.
@@ -834,7 +834,7 @@ namespace KWPMeasuringBlocks
                         buffer = readKWP2000();
                         if (csOK)
                         {
-                            DataBuffer = new Buffer.ReadWriteBuffer(buffer.Length);
+                            DataBuffer = new global::Buffer.ReadWriteBuffer(buffer.Length);
                             DataBuffer.WriteOffset(buffer, 5);
                         }
                         break;
@@ -890,7 +890,7 @@ namespace KWPMeasuringBlocks
                             buffer = readKWP2000();
                             if (csOK)
                             {
-                                DataBuffer = new Buffer.ReadWriteBuffer(buffer.Length);
+                                DataBuffer = new global::Buffer.ReadWriteBuffer(buffer.Length);
                                 // The result of the complete step starts one byte later than a
                                 // group read, at offset 6.
                                 DataBuffer.WriteOffset(buffer, 6);
@@ -917,7 +917,7 @@ namespace KWPMeasuringBlocks
                         buffer = readKWP2000();
                         if (csOK)
                         {
-                            DataBuffer = new Buffer.ReadWriteBuffer(buffer.Length);
+                            DataBuffer = new global::Buffer.ReadWriteBuffer(buffer.Length);
                             DataBuffer.WriteOffset(buffer, 5);
                             vAGnummer = DataBuffer.GetAsciiString();
                             TelbevoInfo = vAGnummer;
@@ -942,7 +942,7 @@ namespace KWPMeasuringBlocks
                         buffer = readKWP2000();
                         if (csOK)
                         {
-                            DataBuffer = new Buffer.ReadWriteBuffer(buffer.Length);
+                            DataBuffer = new global::Buffer.ReadWriteBuffer(buffer.Length);
                             DataBuffer.WriteOffset(buffer, 5);
                             componentNummer = DataBuffer.GetAsciiString();
                             ComponentNr = componentNummer;
@@ -971,7 +971,7 @@ namespace KWPMeasuringBlocks
                         buffer = readKWP2000();
                         if (csOK)
                         {
-                            DataBuffer = new Buffer.ReadWriteBuffer(buffer.Length);
+                            DataBuffer = new global::Buffer.ReadWriteBuffer(buffer.Length);
                             DataBuffer.WriteOffset(buffer, 5);
                         }
                         break;
@@ -1006,7 +1006,7 @@ namespace KWPMeasuringBlocks
                         if (csOK)
                         {
                             LastError = ErrorResponse.NoError;
-                            DataBuffer = new Buffer.ReadWriteBuffer(buffer.Length + 1);
+                            DataBuffer = new global::Buffer.ReadWriteBuffer(buffer.Length + 1);
                             DataBuffer.Write(buffer);
                         }
                         break;
@@ -1026,7 +1026,7 @@ namespace KWPMeasuringBlocks
                         byte[] telbevoBuffer = readKWP2000();
                         if (csOK)
                         {
-                            DataBuffer = new Buffer.ReadWriteBuffer(telbevoBuffer.Length + 1);
+                            DataBuffer = new global::Buffer.ReadWriteBuffer(telbevoBuffer.Length + 1);
                             DataBuffer.Write(telbevoBuffer);
                         }
                         break;

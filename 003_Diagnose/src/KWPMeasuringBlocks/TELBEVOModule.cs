@@ -2,10 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO.Ports;
 using Logging;
-using WinFormsFastChart.KAL;
-using WinFormsFastChart.KAL.GaugeControl;
 
-using MeasuringValueDesc;
 using Buffer;
 
 namespace KWPMeasuringBlocks {

@@ -6,14 +6,10 @@ using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using parameterDevice;
-using CanBusDevice;
 using Logging;
 using Base;
 using Melding;
-using Datalib;
 using Diagnose;
-using DevLabjack;
-using ModbusDevice;
 
 namespace LuaParameter
 {
@@ -1534,7 +1530,7 @@ namespace LuaParameter
                     {
                         // Only tree lists need the full UpdateList before the detail list is
                         // refreshed.
-                        if (pm.TypeList == TreeType.TREE)
+                        if (pm.TypeList == ListType.Master)
                             pm.ParameterList.UpdateList();
 
                         pm.ParameterList.UpdateDetailList(transfer);

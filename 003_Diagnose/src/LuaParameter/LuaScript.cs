@@ -4,7 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using LuaInterface;
+using NLua;
 using Base;
 using Diagnose;
 using InitDatabase;
@@ -51,7 +51,7 @@ namespace LuaParameter
         private bool expertMode = true;
         private bool visionOk;
 
-        private LuaInterface.Lua glua = new LuaInterface.Lua();
+        private NLua.Lua glua = new NLua.Lua();
         private System.Globalization.CultureInfo culture = new CultureInfo("en-US");
         private bool aCUReady = true;
         private string lastMessage = "";
@@ -598,7 +598,7 @@ namespace LuaParameter
         {
             if (!scriptRunning)
             {
-                LuaInterface.Lua lLua = new LuaInterface.Lua();
+                NLua.Lua lLua = new NLua.Lua();
                 string afilename = Path.GetDirectoryName(
                     System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
                 afilename = afilename.Remove(0, 6);

@@ -6,8 +6,6 @@ using System.Drawing;
 using ParameterPosition;
 using Diagnose;
 using InitDatabase;
-using Init;
-using Const;
 
 namespace ParameterControls
 {

@@ -17,7 +17,7 @@ namespace ParameterControls
         /// Formats axis labels with six decimals, en-US group and decimal separators and a trailing
         /// space. For example, 1234.5 becomes "1,234.500000 ".
         /// </summary>
-        public override string FormatValue(double x)
+        protected override string FormatValueOverride(double x)
         {
             var c = new System.Globalization.CultureInfo("en-US");
             return string.Format("{0} ", x.ToString("N6", c));

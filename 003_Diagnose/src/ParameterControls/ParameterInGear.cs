@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Globalization;
 using Diagnose;
-using CommonSupport;
 using Base;
 using System.Xml.Serialization;
 

@@ -39,5 +39,7 @@ namespace ParameterControls
         Needle3D,
         Color,
         Lever,
+        Line,
+        PenShapePointed,
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using TAC;
 using Base;
 
 namespace TextFile

@@ -242,5 +242,9 @@ namespace TurboActObjects
             (pdObject as TurboData).GTdiff = GetField(TurboData.CST_dbGTdiff).getDoubleValue("en-US");
             (pdObject as TurboData).Clearance = GetField(TurboData.CST_dbClearance).getDoubleValue("en-US");
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 }

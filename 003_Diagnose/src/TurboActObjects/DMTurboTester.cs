@@ -306,5 +306,9 @@ namespace TurboActObjects
             (pdObject as TurboTester).WindowState = GetField(TurboTester.CST_dbWindowState).getIntValue();
             (pdObject as TurboTester).Language = GetField(TurboTester.CST_dbLanguage).getBoolValue();
         }
+        public override bool DeleteFromAllTables(PDBase ObjectToDelete)
+        {
+            return false;
+        }
     }
 }

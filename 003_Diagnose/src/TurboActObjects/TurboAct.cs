@@ -1,6 +1,5 @@
 using System;
 using Base;
-using Jsons;
 
 namespace TurboActObjects
 {    
