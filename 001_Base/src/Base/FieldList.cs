@@ -278,7 +278,7 @@ namespace Base
 						else
 							buffer = buffer + "[" + mf.Name + "]";
 					}
-					else if (dataBaseType == DataBaseType.MySQLClient) 
+					else if (dataBaseType == DataBaseType.MySQLClient || dataBaseType == DataBaseType.EmbeddedMySQL) 
 					{
 						if (mf.UseDisplayName)
 							buffer = buffer + "`" + mf.DisplayName + "`";
@@ -328,7 +328,7 @@ namespace Base
 						else
 						buffer = buffer + ", [" + mf.Name + "]";
 					}
-					else if (dataBaseType == DataBaseType.MySQLClient) 
+					else if (dataBaseType == DataBaseType.MySQLClient || dataBaseType == DataBaseType.EmbeddedMySQL) 
 					{
 						if (mf.UseDisplayName)
 							buffer = buffer + ",`" + mf.DisplayName + "`";

@@ -18,7 +18,7 @@ namespace FTDIport
                 HexMessageReceived(message, e);
         }
 
-        private FTDI _ftdi = new FTDI();
+        protected FTDI _ftdi = new FTDI();
         private string _ftdiSerial = "";
         public bool hex = false;
 

@@ -7,6 +7,313 @@ using System.Linq;
 namespace Diagnose
 {
     /// <summary>
+    /// One signal of a CAN library (table dbcanlibrec): where it sits in the message with CanId
+    /// (byte, bit, size, endianness), how it is scaled and shown, and the parameter it feeds.
+    /// </summary>
+    public class CanLibRec : PDBase
+    {
+        private int _canId;
+        public int CanId
+        {
+            get { return _canId; }
+            set
+            {
+                _canId = value;
+                if (_canmessage != null)
+                    _canmessage.CanId = value;
+            }
+        }
+
+        /// <summary>
+        /// Text of column CanId (hexadecimal).
+        /// </summary>
+        public string CanIdentifier
+        {
+            get { return CanId.ToString("X"); }
+            set
+            {
+                int id = 0;
+                int.TryParse((value ?? "").Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out id);
+                CanId = id;
+            }
+        }
+
+        public int Ordernummer { get; set; }
+
+        public int Messagelength { get; set; }
+
+        /// <summary>
+        /// Records marked Diagnose are the output ("Out") signals.
+        /// </summary>
+        public bool Diagnose { get; set; }
+
+        public string Name { get; set; }
+
+        public string Code { get; set; }
+
+        public string Comment { get; set; }
+
+        public string Tabel { get; set; }
+
+        public string LibraryId { get; set; }
+
+        public string IDParameter { get; set; }
+
+        /// <summary>
+        /// "I" for an input record, "O" for an output record.
+        /// </summary>
+        public string Inout { get; set; }
+
+        /// <summary>
+        /// Identifier length in bits: 11 or 29.
+        /// </summary>
+        public int IdLen { get; set; }
+
+        /// <summary>
+        /// Signal size in bits.
+        /// </summary>
+        public int Size { get; set; }
+
+        /// <summary>
+        /// Data byte (0..7) holding the signal's lowest bit (lsb) or its first byte (msb).
+        /// </summary>
+        public int Byte { get; set; }
+
+        /// <summary>
+        /// Bit (0..7) in that byte where the signal's lowest bit lies.
+        /// </summary>
+        public int Bit { get; set; }
+
+        public double Multiplier { get; set; }
+
+        public double Offset { get; set; }
+
+        /// <summary>
+        /// 1 text, 2 sdec, 3 udec, 4 hex, 5 bin, 6 bool, 7 table.
+        /// </summary>
+        public int Display { get; set; }
+
+        /// <summary>
+        /// 1 lsb (little endian), 2 msb (big endian).
+        /// </summary>
+        public int Endianness { get; set; }
+
+        /// <summary>
+        /// The signal is only in a message whose data byte ConditionalByte holds ConditionalValue;
+        /// -1 means no condition.
+        /// </summary>
+        public int ConditionalByte { get; set; }
+
+        public int ConditionalValue { get; set; }
+
+        private CultureInfo culture = new CultureInfo("en-US");
+        private Parameter _parameter;
+        private CanLibr _library;
+        private CanMess _canmessage;
+
+        public Parameter parameter
+        {
+            get { return _parameter; }
+            set { _parameter = value; }
+        }
+
+        /// <summary>
+        /// The message of this record (CanId, length, id length), holding the parameter's current
+        /// value at the signal's place in AlterData.
+        /// </summary>
+        public CanMess canmessage
+        {
+            get
+            {
+                if (_canmessage == null)
+                {
+                    _canmessage = new CanMess();
+                    _canmessage.CanId = CanId;
+                    _canmessage.ExtendedId = IdLen == 29;
+                    _canmessage.DataLength = Messagelength > 0 ? Messagelength : 8;
+                }
+                if (_parameter != null)
+                {
+                    ulong raw;
+                    if (Display == 6)
+                        raw = _parameter.blnValue ? 1UL : 0UL;
+                    else
+                    {
+                        double value = _parameter.Value - Offset;
+                        if (Multiplier != 0)
+                            value = value / Multiplier;
+                        raw = (ulong)(long)Math.Round(value);
+                    }
+                    SetRaw(_canmessage.AlterData, raw);
+                }
+                return _canmessage;
+            }
+        }
+
+        public CanLibRec()
+            : base(true)
+        {
+            ConditionalByte = -1;
+        }
+
+        /// <summary>
+        /// Loads the linked parameter once, unless New forces a reload, and marks it as fed by
+        /// this CAN record.
+        /// </summary>
+        public Parameter CreateParameter(bool New = false)
+        {
+            if (New || _parameter == null)
+            {
+                if (IDParameter != "" && IDParameter != null)
+                {
+                    DMParameter dmparameter = new DMParameter(DmObject.Dbase, false);
+                    Parameter pm = new Parameter();
+                    pm.DmObject = dmparameter;
+                    pm.parent = this;
+                    pm.Id.Id = IDParameter;
+                    pm.load();
+                    _parameter = pm;
+                    pm.ParentId = this.Id.strId;
+                    pm.IsCanLibRec = true;
+                }
+            }
+            return _parameter;
+        }
+
+        /// <summary>
+        /// Loads the library (dbcanlibrary) this record belongs to once, unless New forces a
+        /// reload.
+        /// </summary>
+        public CanLibr CreateLibrary(bool New = false)
+        {
+            if (New || _library == null)
+            {
+                if (LibraryId != "" && LibraryId != null)
+                {
+                    CanLibr library = new CanLibr();
+                    library.DmObject = new DMCanlibr(DmObject.Dbase, false);
+                    library.Id.Id = LibraryId;
+                    library.load();
+                    _library = library;
+                }
+            }
+            return _library;
+        }
+
+        /// <summary>
+        /// Decodes this record's signal from a received message into the parameter; one message
+        /// can carry several signals. A message that fails the condition is skipped. With update
+        /// the parameter's bindings are refreshed.
+        /// </summary>
+        public void Process(CanMess msg, bool update)
+        {
+            if (_parameter == null || msg == null)
+                return;
+            if (ConditionalByte >= 0 && (ConditionalByte >= msg.Data.Length || msg.Data[ConditionalByte] != ConditionalValue))
+                return;
+            ulong raw = GetRaw(msg.Data);
+            switch (Display)
+            {
+                case 1:
+                    char[] text = new char[Size / 8];
+                    for (int i = 0; i < text.Length && Byte + i < msg.Data.Length; i++)
+                        text[i] = (char)msg.Data[Byte + i];
+                    _parameter.strValue = new string(text).TrimEnd('\0');
+                    break;
+                case 2:
+                    long signed = (long)raw;
+                    if (Size > 0 && Size < 64 && (raw & (1UL << (Size - 1))) != 0)
+                        signed -= (1L << Size);
+                    _parameter.strValue = Scale(signed).ToString(culture);
+                    break;
+                case 4:
+                    _parameter.strValue = raw.ToString("X");
+                    break;
+                case 5:
+                    _parameter.strValue = Convert.ToString((long)raw, 2);
+                    break;
+                case 6:
+                    _parameter.blnValue = raw != 0;
+                    break;
+                case 7:
+                    EnumTable table = _parameter.FindTable((int)raw);
+                    if (table != null)
+                        _parameter.strValue = table.Discription;
+                    break;
+                default:
+                    _parameter.strValue = Scale(raw).ToString(culture);
+                    break;
+            }
+            if (update)
+                _parameter.TriggerThreadsaveBinding();
+        }
+
+        private double Scale(double raw)
+        {
+            if (Multiplier != 0)
+                raw = raw * Multiplier;
+            return raw + Offset;
+        }
+
+        private ulong Mask()
+        {
+            if (Size <= 0)
+                return 0;
+            if (Size >= 64)
+                return ulong.MaxValue;
+            return (1UL << Size) - 1;
+        }
+
+        /// <summary>
+        /// The 8 data bytes as one number, and the place of the signal's lowest bit in it: byte 0
+        /// lowest for lsb, byte 0 highest for msb (where the signal spans the bytes from Byte on).
+        /// </summary>
+        private ulong Frame(byte[] data, out int pos)
+        {
+            ulong frame = 0;
+            if (Endianness == 1)
+            {
+                for (int i = 7; i >= 0; i--)
+                    frame = (frame << 8) | data[i];
+                pos = Byte * 8 + Bit;
+            }
+            else
+            {
+                for (int i = 0; i < 8; i++)
+                    frame = (frame << 8) | data[i];
+                int bytes = (Bit + Size + 7) / 8;
+                pos = (8 - Byte - bytes) * 8 + Bit;
+            }
+            return frame;
+        }
+
+        private ulong GetRaw(byte[] data)
+        {
+            int pos;
+            ulong frame = Frame(data, out pos);
+            if (pos < 0 || pos > 63)
+                return 0;
+            return (frame >> pos) & Mask();
+        }
+
+        private void SetRaw(byte[] data, ulong raw)
+        {
+            int pos;
+            ulong frame = Frame(data, out pos);
+            if (pos < 0 || pos > 63)
+                return;
+            frame = (frame & ~(Mask() << pos)) | ((raw & Mask()) << pos);
+            for (int i = 0; i < 8; i++)
+            {
+                if (Endianness == 1)
+                    data[i] = (byte)(frame >> (i * 8));
+                else
+                    data[i] = (byte)(frame >> ((7 - i) * 8));
+            }
+        }
+    }
+
+    /// <summary>
     /// Data mapper between CanLibRec objects and the dbcanlibrec table; each constructor runs init
     /// first so Tablename is set before it is used in a query.
     /// </summary>

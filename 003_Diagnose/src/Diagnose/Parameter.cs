@@ -2119,27 +2119,29 @@ namespace Diagnose
         {
             // This local hides the field of the same name. The RecordsOffset calculation below
             // uses the screen font field, not the PDF height.
-            int ReportFontHeight = (int)PDFfont.GetHeight(g);
+            int ReportFontHeight = (int)PDFfont.GetHeight();
             // Draw the page header.
             if (logo != null)
             {
                 Bitmap Logoimage = new Bitmap(logo);
                 int xImage = CurrentX + ((int)(double)pdfPage.Width - Logoimage.Width) / 2;
                 ImageHeight = Logoimage.Height;
-                g.DrawImage(Logoimage, xImage, CurrentY);
+                System.IO.MemoryStream png = new System.IO.MemoryStream();
+                Logoimage.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                g.DrawImage(XImage.FromStream(png), xImage, CurrentY);
                 CurrentY += ImageHeight;
             }
             PageCount++;
             int Margin = leftMargin;
             CurrentY += ReportFontHeight;
             g.DrawString("Page: " + PageCount.ToString(), PDFfont,
-                RedBrush, Margin, CurrentY);
+                new XSolidBrush(XColor.FromArgb(RedBrush.Color.ToArgb())), Margin, CurrentY);
             CurrentY += ReportFontHeight;
             CurrentY += ReportFontHeight;
             if (ReportTittle != "")//Rechts van Page:
             {
                 int W = (int)g.MeasureString("Page: " + PageCount.ToString(), PDFfont).Width;
-                g.DrawString(ReportTittle, PDFfont, BlueBrush, Margin + W + 10, CurrentY);
+                g.DrawString(ReportTittle, PDFfont, new XSolidBrush(XColor.FromArgb(BlueBrush.Color.ToArgb())), Margin + W + 10, CurrentY);
             }
             CurrentY += ReportFontHeight;
             CurrentY += ReportFontHeight;
@@ -2149,14 +2151,16 @@ namespace Diagnose
             {
                 int xImage = CurrentX + ((int)(double)pdfPage.Width - GraphImage.Width) / 2;
                 ImageHeight = GraphImage.Height;
-                g.DrawImage(GraphImage, xImage, CurrentY);
+                System.IO.MemoryStream png = new System.IO.MemoryStream();
+                GraphImage.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                g.DrawImage(XImage.FromStream(png), xImage, CurrentY);
                 CurrentY += ImageHeight;
                 RecordsOffset = (int)Math.Round((double)ImageHeight / (double)this.ReportFontHeight) + 4;
-                g.DrawString("Fig. 1: " + ReportTittle, PDFfont, BlueBrush, Margin, CurrentY);
+                g.DrawString("Fig. 1: " + ReportTittle, PDFfont, new XSolidBrush(XColor.FromArgb(BlueBrush.Color.ToArgb())), Margin, CurrentY);
                 CurrentY += ReportFontHeight;
                 CurrentY += ReportFontHeight;
             }
-            g.DrawLine(new Pen(Brushes.Black, 2), leftMargin, CurrentY, pdfPage.Width - rightMargin, CurrentY);
+            g.DrawLine(new XPen(XColors.Black, 2), leftMargin, CurrentY, pdfPage.Width - rightMargin, CurrentY);
             CurrentY += ReportFontHeight;
         }
 
@@ -2184,12 +2188,12 @@ namespace Diagnose
 
         public void SetPDFTableHeader(XGraphics g,PdfPage pdfPage,XFont PDFfont)
         {
-            int ReportFontHeight = (int)PDFfont.GetHeight(g);
+            int ReportFontHeight = (int)PDFfont.GetHeight();
             List<PDBase> Columns = this.GetreportFields();
             MeasurePDFFields(g, Columns, PDFfont);
             int Margin = this.leftMargin;
             int Marge = 0;
-            XColor color = XColor.FromArgb(Color.Black);
+            XColor color = XColor.FromArgb(Color.Black.ToArgb());
             XPen pen = new XPen(color, 2);
             g.DrawLine(pen, leftMargin, CurrentY, pdfPage.Width - rightMargin, CurrentY);
             CurrentY += ReportFontHeight;
@@ -2197,7 +2201,7 @@ namespace Diagnose
             {
                 Margin += Marge;
                 this.BlackBrush.Color = Field.LineColor;
-                g.DrawString(Field.Discription, PDFfont, this.BlackBrush, Margin, CurrentY);
+                g.DrawString(Field.Discription, PDFfont, new XSolidBrush(XColor.FromArgb(BlackBrush.Color.ToArgb())), Margin, CurrentY);
                 Marge = Field.ReportWidth;
             }
             CurrentY += ReportFontHeight;
@@ -2266,7 +2270,7 @@ namespace Diagnose
         }
         public bool SetPDFTableData(XGraphics g, List<PDBase> Data, PdfPage pdfPage, XFont PDFfont)
         {
-            int ReportFontHeight = (int)PDFfont.GetHeight(g);
+            int ReportFontHeight = (int)PDFfont.GetHeight();
             List<PDBase> Columns = this.GetreportFields();
             MeasurePDFFields(g, Columns, PDFfont);
             int Line = 0, Margin = leftMargin;
@@ -2295,7 +2299,7 @@ namespace Diagnose
                         }
                     }
                     this.BlackBrush.Color = Field.CurrentColor(pd);
-                    g.DrawString(Field.GetFieldStringValue(pd), PDFfont, this.BlackBrush, Margin, CurrentY);
+                    g.DrawString(Field.GetFieldStringValue(pd), PDFfont, new XSolidBrush(XColor.FromArgb(BlackBrush.Color.ToArgb())), Margin, CurrentY);
                     Marge = Field.ReportWidth;
                 }
                 CurrentY += ReportFontHeight;
@@ -2304,7 +2308,7 @@ namespace Diagnose
             }
             // Draw the footing seperator.
             CurrentY += ReportFontHeight;
-            XColor color = XColor.FromArgb(Color.Black);
+            XColor color = XColor.FromArgb(Color.Black.ToArgb());
             XPen pen = new XPen(color, 2);
             g.DrawLine(pen, leftMargin, CurrentY, pdfPage.Width - rightMargin, CurrentY);
             return LijstCount < Data.Count;

@@ -3,7 +3,6 @@ using System.Linq;
 using Base;
 using System.ComponentModel;
 using FTDIport;
-using QualaTo;
 
 namespace Diagnose
 {

@@ -237,6 +237,18 @@ namespace Mysql
     }
 
     /// <summary>
+    /// The column lengths are C unsigned longs: 4 bytes on Windows, pointer-sized on Linux.
+    /// </summary>
+    private static uint[] FetchLengths(IntPtr lengths, int count)
+    {
+      uint[] result = new uint[count];
+      bool wide = Environment.OSVersion.Platform != PlatformID.Win32NT && IntPtr.Size == 8;
+      for (int i = 0; i < count; i++)
+        result[i] = wide ? (uint)Marshal.ReadInt64(lengths, i * 8) : (uint)Marshal.ReadInt32(lengths, i * 4);
+      return result;
+    }
+
+    /// <summary>
     /// Returns the value of column index in the current row, or an empty string when there is no
     /// row or reading fails.
     /// </summary>
@@ -250,7 +262,7 @@ namespace Mysql
         uint[] lenghts;
         if (lengths != IntPtr.Zero)
         {
-          lenghts = (uint[])MarshalArray(typeof(uint), lengths, (int)_FieldCount);
+          lenghts = FetchLengths(lengths, (int)_FieldCount);
           for (int i = 0; i < (int)_FieldCount; i++)
           {
             try
@@ -421,7 +433,7 @@ namespace Mysql
           uint[] lenghts;
           if (lengths != IntPtr.Zero)
           {
-            lenghts = (uint[])MarshalArray(typeof(uint), lengths, (int)_FieldCount);
+            lenghts = FetchLengths(lengths, (int)_FieldCount);
             for (int i = 0; i < (int)_FieldCount; i++)
             {
               try
@@ -471,7 +483,8 @@ namespace Mysql
         try
         {
           // The database is closed before its files are overwritten from the archive, then
-          // reopened.
+          // reopened. The server keeps its tables open until they are flushed.
+          connection.Execsql("FLUSH TABLES");
           close();
           System.IO.FileStream fs = System.IO.File.OpenRead(pad);
           databaseLocation = dataLocation + "\\" + database + "\\";

@@ -523,6 +523,13 @@ namespace ParameterControls
             get { return _parameter; }
             set
             {
+                // A control made without a parameter follows its values from here on, as the
+                // (Parameter) constructor does.
+                if (value != null)
+                {
+                    value.CurrentValueChanged += new EventHandler(_parameter_CurrentValueChanged);
+                    value.CurrentBlnValueChanged += new EventHandler(_parameter_CurrentBlnValueChanged);
+                }
                 Init(value);
             }
 

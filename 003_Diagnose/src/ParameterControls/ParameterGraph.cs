@@ -736,13 +736,12 @@ namespace ParameterControls
                                     break;
 
                                 case PlotLineSerie.Pie :
-                                    PieSlice pie = new PieSlice();
-                                    pie.Value = ValueGraph;
+                                    PieSlice pie = new PieSlice("", ValueGraph);
                                     (lineDataSets[PDField.Index] as PieSeries).Slices.Add(pie);
                                     break;
 
                                 case PlotLineSerie.Dots:
-                                    DataPoint p1 = new DataPoint(ValuePDB, ValueGraph);
+                                    ScatterPoint p1 = new ScatterPoint(ValuePDB, ValueGraph);
                                     (lineDataSets[PDField.Index] as ScatterSeries).Points.Add(p1);
                                     break;
                             }
@@ -1286,7 +1285,7 @@ namespace ParameterControls
                             plot.Model.Series.Add(b1);
                             plot.Model.Axes.Add(linearAxisx);
                             plot.Model.Series.Add(sc1);
-                            sc1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseEventArgs>(sc1_MouseDown);
+                            sc1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseDownEventArgs>(sc1_MouseDown);
                             ca = new CategoryAxis { Position = AxisPosition.Left, Title = _parameter.Name, ItemsSource = _parameter.EnumArray };
                             ca.MajorGridlineStyle = LineStyle.Solid;
                             ca.MinorGridlineStyle = LineStyle.Dot;
@@ -1298,7 +1297,7 @@ namespace ParameterControls
                     {
                         plot.Model.Axes.Add(linearAxisx);
                         plot.Model.Series.Add(sc1);
-                        sc1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseEventArgs>(sc1_MouseDown);
+                        sc1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseDownEventArgs>(sc1_MouseDown);
                         ca = new CategoryAxis { Position = AxisPosition.Left, Title = _parameter.Name, ItemsSource = _parameter.Boolean };
                         ca.MajorGridlineStyle = LineStyle.Solid;
                         ca.MinorGridlineStyle = LineStyle.Dot;
@@ -1317,7 +1316,7 @@ namespace ParameterControls
                         // Without a component the line uses red and green split at 0. A click
                         // moves that split, as s1_MouseDown shows.
                         s1.Limit = 0;
-                        s1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseEventArgs>(s1_MouseDown);
+                        s1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseDownEventArgs>(s1_MouseDown);
                         linearAxisy = new LinearAxis { Position = AxisPosition.Left, Minimum = 0, Maximum = 8000 };
                         linearAxisy.MajorGridlineStyle = LineStyle.Solid;
                         linearAxisy.MinorGridlineStyle = LineStyle.Dot;
@@ -1330,7 +1329,7 @@ namespace ParameterControls
                     {
                         plot.Model.Series.Add(sc1);
 
-                        sc1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseEventArgs>(sc1_MouseDown);
+                        sc1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseDownEventArgs>(sc1_MouseDown);
                         ca = new CategoryAxis { Position = AxisPosition.Left, Title = _parameter.Name, ItemsSource = _parameter.EnumArray };
                         ca.MajorGridlineStyle = LineStyle.Solid;
                         ca.MinorGridlineStyle = LineStyle.Dot;
@@ -1340,7 +1339,7 @@ namespace ParameterControls
                     else if (_parameter.idUnit == "boolean")
                     {
                         plot.Model.Series.Add(sc1);
-                        sc1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseEventArgs>(sc1_MouseDown);
+                        sc1.MouseDown += new System.EventHandler<OxyPlot.OxyMouseDownEventArgs>(sc1_MouseDown);
                         ca = new CategoryAxis { Position = AxisPosition.Left, Title = _parameter.Name, ItemsSource = _parameter.Boolean };
                         ca.MajorGridlineStyle = LineStyle.Solid;
                         ca.MinorGridlineStyle = LineStyle.Dot;
@@ -1366,7 +1365,7 @@ namespace ParameterControls
         /// A click selects the nearest hit point only if its screen position is within 10 px. The
         /// point's X becomes the parameter's current index.
         /// </summary>
-        void sc1_MouseDown(object sender, OxyMouseEventArgs e)
+        void sc1_MouseDown(object sender, OxyMouseDownEventArgs e)
         {
             if (e.ChangedButton == OxyMouseButton.Left)
             {
@@ -1374,7 +1373,7 @@ namespace ParameterControls
                 // The hit-test index can be fractional between points, so it is rounded to the
                 // nearest point.
                 int nFirst = (int)Math.Round(e.HitTestResult.Index);
-                if ((this.sc1.Transform(this.sc1.Points[nFirst]) - e.Position).Length < 10)
+                if ((this.sc1.Transform(this.sc1.Points[nFirst].X, this.sc1.Points[nFirst].Y) - e.Position).Length < 10)
                 {
                     nSelected = nFirst;
                     ScatterPoint dp = (ScatterPoint)(sc1.Points[nSelected]);
@@ -1393,7 +1392,7 @@ namespace ParameterControls
             }
         }
 
-        private void LineSerieMousedwn(TwoColorLineSeries lineData, Plot p, OxyMouseEventArgs e)
+        private void LineSerieMousedwn(TwoColorLineSeries lineData, Plot p, OxyMouseDownEventArgs e)
         {
             if (e.ChangedButton == OxyMouseButton.Left)
             {
@@ -1418,16 +1417,16 @@ namespace ParameterControls
             }
         }
 
-        private void ScatterSerieMousedwn(ScatterSeries lineData, Plot p, OxyMouseEventArgs e)
+        private void ScatterSerieMousedwn(ScatterSeries lineData, Plot p, OxyMouseDownEventArgs e)
         {
             if (e.ChangedButton == OxyMouseButton.Left)
             {
                 int nSelected = -1;
                 int nFirst = (int)Math.Round(e.HitTestResult.Index);
-                if ((lineData.Transform(lineData.Points[nFirst]) - e.Position).Length < 10)
+                if ((lineData.Transform(lineData.Points[nFirst].X, lineData.Points[nFirst].Y) - e.Position).Length < 10)
                 {
                     nSelected = nFirst;
-                    DataPoint dp = (DataPoint)(lineData.Points[nSelected]);
+                    ScatterPoint dp = lineData.Points[nSelected];
                     MessageIndex = (int)(dp).X;
                     this.Tot = MessageIndex;
 
@@ -1443,7 +1442,7 @@ namespace ParameterControls
             }
         }
 
-        private void BarSerieMousedwn(BarSeries lineData, Plot p, OxyMouseEventArgs e)
+        private void BarSerieMousedwn(BarSeries lineData, Plot p, OxyMouseDownEventArgs e)
         {
             if (e.ChangedButton == OxyMouseButton.Left)
             {
@@ -1454,7 +1453,7 @@ namespace ParameterControls
             }
         }
 
-        private void ColumnSerieMousedwn(ColumnSeries lineData, Plot p, OxyMouseEventArgs e)
+        private void ColumnSerieMousedwn(ColumnSeries lineData, Plot p, OxyMouseDownEventArgs e)
         {
             if (e.ChangedButton == OxyMouseButton.Left)
             {
@@ -1463,7 +1462,7 @@ namespace ParameterControls
             }
         }
 
-        private void PieSerieMousedwn(PieSeries lineData, Plot p, OxyMouseEventArgs e)
+        private void PieSerieMousedwn(PieSeries lineData, Plot p, OxyMouseDownEventArgs e)
         {
             if (e.ChangedButton == OxyMouseButton.Left)
             {
@@ -1472,7 +1471,7 @@ namespace ParameterControls
             }
         }
 
-        private void s1_MouseDown(object sender, OxyMouseEventArgs e)
+        private void s1_MouseDown(object sender, OxyMouseDownEventArgs e)
         {
             TwoColorLineSeries lineData = (TwoColorLineSeries)sender;
             if (e.ChangedButton == OxyMouseButton.Left)

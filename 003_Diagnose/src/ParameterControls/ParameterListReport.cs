@@ -329,7 +329,10 @@ namespace ParameterControls
             document.Info.Title = "PDF";
             PdfPage page = document.AddPage();
             XGraphics gfx = XGraphics.FromPdfPage(page);
-            XFont tf = new XFont("Arial", 10, XFontStyle.Regular);
+            // PDFsharp 6 finds no fonts on its own off Windows: a fallback resolver is set once.
+            if (PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver == null)
+                PdfSharp.Fonts.GlobalFontSettings.FallbackFontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+            XFont tf = new XFont("Arial", 10, XFontStyleEx.Regular);
 
             _parameter.CurrentX = 0;
             _parameter.CurrentY = 0;

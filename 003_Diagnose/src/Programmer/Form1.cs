@@ -79,11 +79,13 @@ namespace Programmer
 
             string codeBase = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
             pad = Path.GetDirectoryName(codeBase);
-            pad = pad.Remove(0, 6);
-            initLuaLocation = pad + @"\TurboActObjects\script\";
-            luaLocation = pad + @"\TurboActObjects\script\Turbo\";
-            embeddedMySqlLocation = pad + @"\mysqlembeddeddata";
-            logLocation = pad + @"\TurboActObjects\logging\";
+            // Windows gives "file:\C:\...", mono "file:/...": only the scheme and Windows' separator go.
+            pad = pad.Remove(0, pad.StartsWith("file:\\") ? 6 : 5);
+            // Lua and the MySQL server open these paths natively: they get this host's separator.
+            initLuaLocation = pad + @"\TurboActObjects\script\".Replace('\\', Path.DirectorySeparatorChar);
+            luaLocation = pad + @"\TurboActObjects\script\Turbo\".Replace('\\', Path.DirectorySeparatorChar);
+            embeddedMySqlLocation = pad + @"\mysqlembeddeddata".Replace('\\', Path.DirectorySeparatorChar);
+            logLocation = pad + @"\TurboActObjects\logging\".Replace('\\', Path.DirectorySeparatorChar);
             this.LocationChanged += new EventHandler(Form1_LocationChanged);
             this.Resize += new EventHandler(Form1_Resize);
             this.StartPosition = FormStartPosition.Manual;
@@ -123,7 +125,15 @@ namespace Programmer
                     this.Size = settings.Size;
             }
             string VersionLabel = "";
-            System.Version ClickOnceVersion = GetRunningVersion();
+            System.Version ClickOnceVersion = null;
+            try
+            {
+                ClickOnceVersion = GetRunningVersion();
+            }
+            catch (TypeLoadException)
+            {
+                // Mono's System.Deployment holds no ApplicationDeployment type.
+            }
             if (ClickOnceVersion == null)
                 VersionLabel = Application.ProductVersion;
             else

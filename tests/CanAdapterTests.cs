@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using CanBus;
+using CanUsbComponent;
+using Diagnose;
+using FTDIport;
+using Xunit;
+
+namespace Programmer.Tests
+{
+	/// <summary>
+	/// The CAN adapter classes and the FTDI byte port on the virtual devices of the FTDI stand-in
+	/// (environment variable FTD2XX_DEVICES). Tests that set that variable share this collection.
+	/// </summary>
+	[Collection("FTD2XX_DEVICES")]
+	public class CanAdapterTests : IDisposable
+	{
+		private readonly List<CanBusDongle> opened = new List<CanBusDongle>();
+
+		public CanAdapterTests()
+		{	Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,LWAC0002:CANUSB,FT000001:RS232,FT000002:RS232");
+		}
+
+		public void Dispose()
+		{	foreach (CanBusDongle dongle in opened)
+				dongle.Close();
+		}
+
+		private CanUsbOs Started(string serial)
+		{	CanUsbOs dongle = new CanUsbOs();
+			dongle.SerialNumber = serial;
+			opened.Add(dongle);
+			Assert.True(dongle.Open(ECBps.Baud500kBps, 1000000) && dongle.Start());
+			return dongle;
+		}
+
+		private static CanMess Frame(int id, bool extended, params byte[] data)
+		{	CanMess mess = new CanMess();
+			mess.CanId = id;
+			mess.Extended = extended ? "29" : "11";
+			mess.DataLength = data.Length;
+			Array.Copy(data, mess.AlterData, data.Length);
+			return mess;
+		}
+
+		[Fact]
+		public void ComponentListsOpensAndStartsTheAdapterAt500k()
+		{	CanDongleComponent component = new CanDongleComponent();
+			List<string> status = new List<string>();
+			component.StatusChange += (s, e) => status.Add((string)s);
+			component.DongleOpen += (s, e) => { };
+			component.Init("", false);
+			component.DefaultSpeed = ECBps.CAN_SPEED_500K;
+			Assert.Equal("LWAC0001", component.Setting);
+			opened.Add(component.ActiveDongle);
+
+			component.open(1000000);
+
+			Assert.True(component.ActiveDongle.active);
+			Assert.Equal("500 kBit/s", component.ActiveDongle.BaudRate());
+			Assert.Equal(new[] { "Connection Open!", "Connection Started!" }, status);
+			component.close();
+			Assert.False(component.ActiveDongle.active);
+		}
+
+		[Fact]
+		public void FrameSentOnOneAdapterArrivesOnTheOther()
+		{	CanUsbOs sender = Started("LWAC0001");
+			CanUsbOs receiver = Started("LWAC0002");
+			BlockingCollection<CanMess> received = new BlockingCollection<CanMess>();
+			receiver.MessageReceived += (s, e) => received.Add((CanMess)s);
+
+			Assert.True(sender.SendMsg(Frame(0x123, false, 1, 2, 0xAB)));
+			Assert.True(sender.SendMsg(Frame(0x18FEF100, true, 8, 7, 6, 5, 4, 3, 2, 1)));
+
+			CanMess standard, extended;
+			Assert.True(received.TryTake(out standard, 2000));
+			Assert.True(received.TryTake(out extended, 2000));
+			Assert.Equal(new object[] { 0x123, false, 3, (byte)1, (byte)2, (byte)0xAB }, new object[] { standard.CanId, standard.ExtendedId, standard.DataLength, standard.Data[0], standard.Data[1], standard.Data[2] });
+			Assert.Equal(new object[] { 0x18FEF100, true, 8 }, new object[] { extended.CanId, extended.ExtendedId, extended.DataLength });
+			Assert.Equal(new byte[] { 8, 7, 6, 5, 4, 3, 2, 1 }, extended.Data);
+		}
+
+		[Fact]
+		public void StatusReportsTheUnacknowledgedFrameOnce()
+		{	CanUsbOs alone = Started("LWAC0001");
+			Assert.Equal(0, alone.GetStatusInfo());
+
+			alone.SendMsg(Frame(0x100, false, 1));
+			CanStatusFlags flags = new CanStatusFlags(alone.GetStatusInfo());
+
+			Assert.True(flags.BusError);
+			Assert.False(flags.RxFifoFull || flags.ErrorPassive);
+			Assert.Equal(0, alone.GetStatusInfo());
+		}
+
+		[Fact]
+		public void HexPortHandsOnWhatItsNullModemPartnerWrites()
+		{	using (FTDIHexPort modbus = new FTDIHexPort())
+			using (FTDIHexPort partner = new FTDIHexPort())
+			{	BlockingCollection<byte[]> received = new BlockingCollection<byte[]>();
+				modbus.HexMessageReceived += (s, e) => received.Add((byte[])s);
+				Assert.True(((HexPort)modbus).Open("FT000001", 9600, 8, System.IO.Ports.Parity.None, System.IO.Ports.StopBits.None));
+				Assert.True(partner.Open("FT000002"));
+
+				partner.Write(new byte[] { 1, 3, 2, 0x12, 0x34 });
+
+				byte[] bytes;
+				Assert.True(received.TryTake(out bytes, 2000));
+				Assert.Equal(new byte[] { 1, 3, 2, 0x12, 0x34 }, bytes);
+				Assert.Equal("FT000001", modbus.PortName);
+			}
+		}
+
+		[Fact]
+		public void AbsentAdapterFailsOpenAndSendRaisesDeviceError()
+		{	CanUsbOs missing = new CanUsbOs();
+			missing.SerialNumber = "LWAC9999";
+			Assert.False(missing.Open(ECBps.Baud500kBps, 1000000));
+
+			Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "");
+			CanDongleComponent component = new CanDongleComponent();
+			object error = null;
+			component.DeviceError += (s, e) => error = s;
+			CanMess mess = Frame(0x100, false, 1);
+
+			Assert.False(component.SendMessage(mess));
+			Assert.Same(mess, error);
+		}
+	}
+}

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using Xunit;
+
+// Forms, the adapters' virtual bus and the one embedded server are shared by the whole run:
+// test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Programmer.Tests
+{
+	/// <summary>
+	/// One embedded MySQL server per test run (it cannot start twice in a process), on a copy of
+	/// the data folder the build put beside the program, opened as Form1 does it: MySqlDatabase
+	/// on EmbeddedMysql, database Turbo. Data is the turbo data model on it, built as the
+	/// DataBaseControl builds it (InitTurboActData, CreateListst).
+	/// </summary>
+	public class DatabaseFixture : IDisposable
+	{
+		public string DataFolder { get; private set; }
+		public Base.Connection Connection { get; private set; }
+		public Base.DataBase Database { get; private set; }
+		public InitDatabase.GeneralParameterlist Parameterlist { get; private set; }
+		public TurboActObjects.InitTurboActData Data { get; private set; }
+
+		public DatabaseFixture()
+		{
+			string built = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "mysqlembeddeddata");
+			DataFolder = Path.Combine(Path.GetTempPath(), "turbo-tests-" + Guid.NewGuid().ToString("N"));
+			CopyFolder(built, DataFolder);
+			// The server reads its option file (my.cnf, shipped in the data folder) from MYSQL_HOME.
+			Environment.SetEnvironmentVariable("MYSQL_HOME", DataFolder);
+
+			// The Mysql classes are internal to the program; they are made as Form1 makes them.
+			var program = typeof(Base.DataBase).Assembly;
+			Connection = (Base.Connection)Activator.CreateInstance(program.GetType("Mysql.EmbeddedMysql"), DataFolder);
+			Database = (Base.DataBase)Activator.CreateInstance(program.GetType("Mysql.MySqlDatabase"), Connection);
+			Database.Open("Turbo", "localhost", "dbacu", "");
+
+			Parameterlist = new InitDatabase.GeneralParameterlist();
+			Data = new TurboActObjects.InitTurboActData();
+			Data.CoupledParameterList = Parameterlist.CoupledParameterList;
+			Data.DatamanagersList = Parameterlist.Datamanagers;
+			Data.Database = Database;
+			Data.CreateListst(null, "all");
+		}
+
+		public static void CopyFolder(string from, string to)
+		{
+			Directory.CreateDirectory(to);
+			foreach (string file in Directory.GetFiles(from))
+				File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+			foreach (string dir in Directory.GetDirectories(from))
+				CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)));
+		}
+
+		public void Dispose()
+		{
+			Database.close();
+			// The code names the database folder Windows style ("<folder>\Turbo"), which makes
+			// extra folders beside the data folder here.
+			foreach (string dir in Directory.GetDirectories(Path.GetDirectoryName(DataFolder), Path.GetFileName(DataFolder) + "*"))
+				Directory.Delete(dir, true);
+		}
+	}
+
+	[CollectionDefinition("Database")]
+	public class DatabaseCollection : ICollectionFixture<DatabaseFixture>
+	{
+	}
+}

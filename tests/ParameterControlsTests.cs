@@ -1,0 +1,200 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Diagnose;
+using ParameterControls;
+using Xunit;
+
+namespace Programmer.Tests
+{
+	[Collection("Database")]
+	public class ParameterControlsTests
+	{
+		private readonly DatabaseFixture db;
+
+		public ParameterControlsTests(DatabaseFixture fixture)
+		{
+			db = fixture;
+		}
+
+		private Parameter Param(string code)
+		{
+			return db.Data.GetCoupledParameterByOpcode(code);
+		}
+
+		private Parameter Reload(Parameter pm)
+		{
+			var copy = new Parameter();
+			copy.DmObject = new DMParameter(db.Database);
+			copy.Id.Id = pm.Id.strId;
+			copy.load();
+			return copy;
+		}
+
+		[Fact]
+		public void ParameterShowsAsAParameterControlWithItsValue()
+		{
+			var display = new ParameterDisplay();
+			var panel = new Panel();
+			display.ParameterPanel = panel;
+			// The database control hands the loaded data to the display as the sender of DataControlChange.
+			typeof(ParameterDisplay).GetMethod("dataBaseControl_DataControlChange", BindingFlags.NonPublic | BindingFlags.Instance)
+				.Invoke(display, new object[] { db.Data, EventArgs.Empty });
+
+			var pm = Param("CABLEID1");
+			display.UpdateParameterList(pm);
+			var control = Assert.IsType<ParameterControl>(pm.Parametercontrol);
+			Assert.Contains(control, panel.Controls.Cast<Control>());
+
+			pm.CurrentValue = "42.5";
+			Assert.Equal("42.5", control.Controls.Find("textBox1", true).Single().Text);
+			display.UpdateParameterList(pm, true);
+			Assert.Null(pm.Parametercontrol);
+		}
+
+		[Fact]
+		public void EditDialogChangesAndSavesTheParameter()
+		{
+			var pm = Param("CABLEID2");
+			string caption = pm.Caption;
+			double max = pm.maxValue;
+			var edit = new ParameterEditControl();
+			edit.initParameter(pm);
+			try
+			{
+				using (var form = new Form())
+				{
+					form.Controls.Add(edit);
+					form.Show();
+					edit.Controls.Find("txtBxCaption", true).Single().Text = "Cable two";
+					edit.Controls.Find("txtBxMax", true).Single().Text = "250.5";
+					((Button)edit.Controls.Find("btnOK", true).Single()).PerformClick();
+				}
+
+				var copy = Reload(pm);
+				Assert.Equal("Cable two", copy.Caption);
+				Assert.Equal(250.5, copy.maxValue);
+			}
+			finally
+			{
+				pm.Caption = caption;
+				pm.maxValue = max;
+				pm.Save();
+			}
+		}
+
+		[Fact]
+		public void GraphTakesTwoSeriesOfValues()
+		{
+			// An enum parameter draws one line per enum table entry; DataSerie picks the line a value goes to.
+			var pm = db.Data.NewParameter();
+			pm.Name = "Graph test";
+			pm.OpCode = "GRAPHTEST";
+			pm.idUnit = "enum";
+			pm.Save();
+			foreach (string name in new[] { "Low", "High" })
+			{
+				var et = db.Data.NewEnumTable();
+				et.ParameterId = pm.Id.strId;
+				et.Discription = name;
+				et.Save();
+			}
+			var pc = db.Data.NewBlockTable();
+			pc.ParameterId = pm.Id.strId;
+			pc.ControlId = new ParameterGraph().Id.strId;
+			pc.idUnit = "value";
+			pc.ControlSize = 400;
+			pc.Save();
+
+			try
+			{
+				var graph = new ParameterGraph(pm);
+				pm.DataSerie = 0;
+				pm.CurrentValue = "3";
+				pm.DataSerie = 1;
+				pm.CurrentValue = "5";
+				pm.CurrentValue = "6";
+
+				var plot = graph.Controls.Find("panel1", true).Single().Controls.OfType<OxyPlot.WindowsForms.Plot>().Single();
+				var lines = plot.Model.Series.OfType<OxyPlot.Series.TwoColorLineSeries>().ToList();
+				Assert.Equal(new[] { "Low", "High" }, lines.Select(l => l.Title));
+				Assert.Equal(new[] { 3.0 }, lines[0].Points.Select(p => p.Y));
+				Assert.Equal(new[] { 5.0, 6.0 }, lines[1].Points.Select(p => p.Y));
+			}
+			finally
+			{
+				pm.GetTableList(true).ForEach(t => t.Delete());
+				pc.Delete();
+				pm.Delete();
+			}
+		}
+
+		[Fact]
+		public void PrintPdfWritesTheListWithItsFieldNamesAndValues()
+		{
+			var pm = Param("TURBOACTLST");
+			var fields = new[] { "Name", "PwmFrequency" }.Select(prop =>
+			{
+				var lf = db.Data.NewListField();
+				lf.ParameterId = pm.Id.strId;
+				lf.Discription = prop + " column";
+				lf.PropName = prop;
+				lf.Displaylength = 20;
+				lf.ShowReport = true;
+				lf.Save();
+				return lf;
+			}).ToList();
+			pm.GetFieldTableList(true);
+			string pdf = pm.Name + ".pdf";
+			try
+			{
+				var report = new ParameterListReport(pm);
+				pm.ExpertMode = true;
+				report.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Print PDF").PerformClick();
+
+				var pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
+				string text = pdftotext.StandardOutput.ReadToEnd();
+				pdftotext.WaitForExit();
+				Assert.Contains("Name column", text);
+				Assert.Contains("PwmFrequency column", text);
+				foreach (TurboActObjects.TurboAct act in pm.ParameterList.pdBaseList)
+				{
+					Assert.Contains(act.Name, text);
+					Assert.Contains(act.PwmFrequency.ToString(), text);
+				}
+			}
+			finally
+			{
+				pm.ExpertMode = false;
+				fields.ForEach(f => f.Delete());
+				pm.GetFieldTableList(true);
+				File.Delete(pdf);
+			}
+		}
+
+		private class KeyProbe : LocalComponents.NumericTextbox
+		{
+			public bool Takes(char key)
+			{
+				var e = new KeyPressEventArgs(key);
+				OnKeyPress(e);
+				return !e.Handled;
+			}
+		}
+
+		[Fact]
+		public void NumericTextboxTakesDigitsAndRefusesLettersAndMinusUnlessAllowed()
+		{
+			var box = new KeyProbe { numberNotation = "en-US", UseNegativeSign = false };
+			Assert.True(box.Takes('7'));
+			Assert.True(box.Takes('.'));
+			Assert.False(box.Takes('a'));
+			Assert.False(box.Takes('-'));
+			box.UseNegativeSign = true;
+			Assert.True(box.Takes('-'));
+		}
+	}
+}
