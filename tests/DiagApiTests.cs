@@ -18,13 +18,13 @@ namespace Programmer.Tests
 	/// <summary>
 	/// The diagnosis API (apiDiag and the static Class1) on the FTDI stand-in's virtual devices; the
 	/// test plays the vehicle module on the device paired with the tester's: KLIN0002 is the null
-	/// modem partner of KLIN0001, LWAC0002 sits on the virtual CAN bus of LWAC0001.
+	/// modem partner of KLIN0001, LWDG0002 sits on the virtual CAN bus of LWDG0001.
 	/// </summary>
 	[Collection("FTD2XX_DEVICES")]
 	public class DiagApiTests
 	{
 		public DiagApiTests()
-		{	Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,LWAC0002:CANUSB,KLIN0001:RS232,KLIN0002:RS232");
+		{	Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWDG0001:CANUSB,LWDG0002:CANUSB,KLIN0001:RS232,KLIN0002:RS232");
 		}
 
 		/// <summary>
@@ -103,15 +103,15 @@ namespace Programmer.Tests
 		[Fact]
 		public void CanSetsUpTheChannelAndReturnsTheReassembledReply()
 		{	CanUsbOs module = new CanUsbOs();
-			module.SerialNumber = "LWAC0002";
+			module.SerialNumber = "LWDG0002";
 			Assert.True(module.Open(ECBps.Baud500kBps, 9600) && module.Start());
 			BlockingCollection<CanMess> frames = new BlockingCollection<CanMess>();
 			module.MessageReceived += (s, e) => frames.Add((CanMess)s);
 			try
 			{	Class1.SetCommunication(false);
 				Class1.SetProtocol(0);
-				Assert.Equal("LWAC0001,LWAC0002", Class1.FtdiList());
-				Assert.Equal(1, Class1.OpenInterface(0x01, "LWAC0001", 241));
+				Assert.Equal("LWDG0001,LWDG0002", Class1.FtdiList());
+				Assert.Equal(1, Class1.OpenInterface(0x01, "LWDG0001", 241));
 
 				// Channel setup C0 to 0x200 asking replies on 0x300, D0 offers 0x740; A0/A1 parameters; session 0x89
 				Assert.Equal(new byte[] { 0x01, 0xC0, 0x00, 0x10, 0x00, 0x03, 0x01 }, Next(frames, 0x200));
@@ -143,7 +143,7 @@ namespace Programmer.Tests
 		{	apiDiag api = new apiDiag();
 			api.SetCommunication(false);
 			try
-			{	Assert.Equal(1, api.OpenInterface(0x01, "LWAC0001"));
+			{	Assert.Equal(1, api.OpenInterface(0x01, "LWDG0001"));
 				Assert.Equal("OK", api.Send("05", SID.ReadDataByLocalId));
 				DateTime start = DateTime.Now;
 				while (api.ReplyPending()) await Task.Delay(50);

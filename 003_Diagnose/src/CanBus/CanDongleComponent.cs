@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace CanBus
@@ -91,12 +92,12 @@ namespace CanBus
         {
             if (Box is ListBox)
             {
-                (Box as ListBox).DataSource = Enum.GetValues(typeof(ECBps));
+                (Box as ListBox).DataSource = Enum.GetValues(typeof(ECBps)).Cast<ECBps>().Distinct().ToList();
                 (Box as ListBox).SelectedItem = DefaultSpeed;
             }
             if (Box is ComboBox)
             {
-                (Box as ComboBox).DataSource = Enum.GetValues(typeof(ECBps));
+                (Box as ComboBox).DataSource = Enum.GetValues(typeof(ECBps)).Cast<ECBps>().Distinct().ToList();
                 (Box as ComboBox).SelectedItem = DefaultSpeed;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using System.Globalization;
 
@@ -29,7 +30,8 @@ namespace ParameterControls
         public ParameterFieldEdit() {
             InitializeComponent();
             Tag = Id;
-            cmbBxType.DataSource = Enum.GetNames(typeof(Base.Fieldtype));
+            // One name a value, so the index is the field type (the enum also holds other names for them).
+            cmbBxType.DataSource = Enum.GetValues(typeof(Base.Fieldtype)).Cast<Base.Fieldtype>().Distinct().Select(t => t.ToString()).ToList();
             cmbBxMarker.DataSource = Enum.GetNames(typeof(OxyPlot.MarkerType));
             cmbBxSerie.DataSource = Enum.GetNames(typeof(Diagnose.PlotLineSerie));
             // Runs after InitializeComponent so the buttons exist; it recurses into child controls
