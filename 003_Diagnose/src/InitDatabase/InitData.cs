@@ -267,9 +267,10 @@ namespace InitDatabase
                 foreach (DMBase towR in selectedDatamanagers)
                 {
                     object obj = towR;
-                    DMBase dmTo = FactoryClass.ConstructDmBase(obj.GetType(), to);
+                    // Made like dmFrom below: the managers have (DataBase, their object) constructors.
+                    PDBase newObject = FactoryClass.ConstructPdBase(towR.PDObject);
+                    DMBase dmTo = FactoryClass.ConstructFullDmBase(obj.GetType(), to, newObject);
                     dmTo.DropTable();
-                    PDBase newObject = FactoryClass.ConstructPdBase(dmTo.PDObject);
                     dmTo.CreateDataObject(newObject);
                     DMBase dmFrom = FactoryClass.ConstructFullDmBase(obj.GetType(), database, newObject);
                     TransferList transferList = new TransferList(dmTo.PDObject, dmFrom, dmTo);
@@ -1065,6 +1066,10 @@ namespace InitDatabase
             FieldToAdd.Name = "Data8";
             FieldToAdd.datalength = 3;
             newCanmessdm.Query.fieldlist.fieldList.Add(FieldToAdd);
+            // The manager's constructor read the file before these fields existed: read it again,
+            // past the header, so the first row lands in them.
+            newCanmessdm.Query.Close();
+            newCanmessdm.Query.Open();
             return newCanmessdm;
         }
 

@@ -192,6 +192,10 @@ namespace InitDatabase
 
             //Set the number of valid fields of the query of the datamanager to the valid number of fields.  
             (ldDiagErroCodes.Query as TextFile.SpaceTextQuery).NumberOfValidFields = (ldDiagErroCodes.Query as TextFile.SpaceTextQuery).fieldlist.FieldListCount;
+            // The manager's constructor read the first line before these fields existed: read
+            // the file again so it lands in them.
+            ldDiagErroCodes.Query.Close();
+            ldDiagErroCodes.Query.Open();
 
             //Fill diaglist
             DiagTxtErrorCodeLijst = new Diagnose.DiagErrorCodesLijst(typeof(Diagnose.DiagErrorCodes), ldDiagErroCodes, DiagErrorCodesld);
