@@ -231,7 +231,7 @@ namespace InitDatabase
         {
             if (LB != null)
             {
-                LB.Tag = SourceAddressesList;
+                LB.Tag = SourceAddressesList.pdBaseList;
                 FillBox(LB, true);
             }
         }
@@ -240,7 +240,7 @@ namespace InitDatabase
         {
             if (LB != null)
             {
-                LB.Tag = DestAddressesList;
+                LB.Tag = DestAddressesList.pdBaseList;
                 FillBox(LB, true);
             }
         }

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using CanBus;
+using Diagnose;
+using FTDIport;
+using InitDatabase;
+using LocalComponents;
+
+namespace ComponentsExample
+{
+    /// <summary>
+    /// PlayCandata in text mode (no database) loads the message file candata.txt beside the program
+    /// and plays it through a CanDongleComponent on the virtual adapter LWAC0001, keeping the time
+    /// between the messages. A second adapter, LWAC0002, listens on the same bus and prints what
+    /// arrives.
+    /// </summary>
+    public static class PlayDemo
+    {
+        public static void Run()
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("FTD2XX_DEVICES")))
+                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,LWAC0002:CANUSB");
+            CanDongleComponent bus = new CanDongleComponent();
+            bus.Init("LWAC0001", false);
+            bus.DefaultSpeed = ECBps.CAN_SPEED_500K;
+            bus.open(1000000);
+            CanUsbOs listener = new CanUsbOs();
+            listener.SerialNumber = "LWAC0002";
+            listener.Open(ECBps.Baud500kBps, 1000000);
+            listener.Start();
+            // The sender of MessageReceived is the received message.
+            listener.MessageReceived += (s, e) => Console.WriteLine("Received: " + Frame((CanMess)s));
+
+            Form form = new Form { Text = "Play CAN data", Width = 900, Height = 600 };
+            DataBaseControl dataBaseControl = new DataBaseControl();
+            PlayCandata play = new PlayCandata { Dock = DockStyle.Fill, TextOnly = true, UseDelay = true, CanDongle = bus, DataBaseControl = dataBaseControl };
+            play.StatusChange += (s, e) => Console.WriteLine(s);
+            bool stopped = false;
+            play.StopPlaying += (s, e) => stopped = true;
+            form.Controls.Add(play);
+            form.Show();
+            // The database control hands its data model to the player; without a database the
+            // messages stay in memory.
+            dataBaseControl.DataListBase = new InitData();
+            dataBaseControl.TriggerUpdate();
+
+            play.LoadMainFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "candata.txt"));
+            Find<CheckBox>(play, "chckBxPlayCan").Checked = true;
+            // The player's worker reports on the thread pool.
+            SynchronizationContext.SetSynchronizationContext(null);
+            Find<RadioButton>(play, "rdBtnPlay").Checked = true;
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!stopped && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Thread.Sleep(200);
+
+            form.Dispose();
+            bus.close();
+            bus.ActiveDongle.Close();
+            listener.Close();
+        }
+
+        private static string Frame(CanMess message)
+        {
+            return message.CanId.ToString("X8") + " [" + message.DataLength + "] " + BitConverter.ToString(message.Data, 0, message.DataLength).Replace('-', ' ');
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+    }
+}
