@@ -42,7 +42,8 @@ namespace Programmer.Tests
 			recorder.Init("LWAC0002", false);
 			recorder.DefaultSpeed = ECBps.CAN_SPEED_500K;
 			recorder.open(1000000);
-			recorder.Messagereceived += (s, e) => received.Add((CanMess)s);
+			// After the recorder's own handler, so a frame taken here is already recorded.
+			recorder.activeCanBusDongle.MessageReceived += (s, e) => received.Add((CanMess)s);
 
 			play.DataBaseControl = dataBaseControl;
 			play.CanDongle = dongle;

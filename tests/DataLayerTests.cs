@@ -113,6 +113,7 @@ namespace Programmer.Tests
 		public void RestoreBringsBackTheTablesOfTheBackup()
 		{
 			var act = Golden();
+			DatabaseFixture.mysql_thread_init();
 			db.Database.Backup("Turbo");
 			string backup = Path.Combine(db.DataFolder, "Turbo.zip");
 			Assert.True(File.Exists(backup));

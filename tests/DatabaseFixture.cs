@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using Xunit;
 
 // Forms, the adapters' virtual bus and the one embedded server are shared by the whole run:
@@ -44,6 +45,14 @@ namespace Programmer.Tests
 			Data.CreateListst(null, "all");
 		}
 
+		/// <summary>
+		/// The embedded library must know every thread that uses it; the program does its work on
+		/// the window's thread, but xunit runs tests and disposes fixtures on pool threads, so a
+		/// test calls this before it closes a connection.
+		/// </summary>
+		[DllImport("mysqlembeddeddata\\libmysqld.dll")]
+		public static extern bool mysql_thread_init();
+
 		public static void CopyFolder(string from, string to)
 		{
 			Directory.CreateDirectory(to);
@@ -55,6 +64,7 @@ namespace Programmer.Tests
 
 		public void Dispose()
 		{
+			mysql_thread_init();
 			Database.close();
 			// The code names the database folder Windows style ("<folder>\Turbo"), which makes
 			// extra folders beside the data folder here.

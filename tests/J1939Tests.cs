@@ -30,17 +30,22 @@ namespace Programmer.Tests
 		private readonly J1939Lists simData = new J1939Lists();
 		private readonly J1939Lists monitorData = new J1939Lists();
 		private readonly BlockingCollection<CanMess> received = new BlockingCollection<CanMess>();
-		private readonly DataBase database;
+		// One client for the whole class, never closed: the embedded library closes a connection
+		// only on the thread that made it, and xunit disposes tests on other threads.
+		private static DataBase database;
 
 		public J1939Tests(DatabaseFixture fixture)
 		{
 			Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0003:CANUSB,LWAC0004:CANUSB");
 			Open(ecuBus, "LWAC0003");
 			Open(monitorBus, "LWAC0004");
-			Assembly program = typeof(DataBase).Assembly;
-			Connection connection = (Connection)Activator.CreateInstance(program.GetType("Mysql.EmbeddedMysql"), fixture.DataFolder);
-			database = (DataBase)Activator.CreateInstance(program.GetType("Mysql.MySqlDatabase"), connection);
-			database.Open("J1939", "localhost", "", "");
+			if (database == null)
+			{
+				Assembly program = typeof(DataBase).Assembly;
+				Connection connection = (Connection)Activator.CreateInstance(program.GetType("Mysql.EmbeddedMysql"), fixture.DataFolder);
+				database = (DataBase)Activator.CreateInstance(program.GetType("Mysql.MySqlDatabase"), connection);
+				database.Open("J1939", "localhost", "", "");
+			}
 
 			sim.CanDongle = ecuBus;
 			monitor.CanDongle = monitorBus;
@@ -64,7 +69,6 @@ namespace Programmer.Tests
 			form.Dispose();
 			ecuBus.ActiveDongle.Close();
 			monitorBus.ActiveDongle.Close();
-			database.close();
 		}
 
 		private static void Open(CanDongleComponent bus, string serial)

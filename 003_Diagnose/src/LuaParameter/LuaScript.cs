@@ -601,7 +601,7 @@ namespace LuaParameter
                 NLua.Lua lLua = new NLua.Lua();
                 string afilename = Path.GetDirectoryName(
                     System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
-                afilename = afilename.Remove(0, 6);
+                afilename = afilename.Remove(0, afilename.StartsWith("file:\\") ? 6 : 5);
                 lLua["ScriptPath"] = afilename;
                 
                 lLua["arg1"] = arg1;

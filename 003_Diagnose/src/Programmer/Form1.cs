@@ -75,6 +75,9 @@ namespace Programmer
         public Form1(string inst = "")
         {
             InitializeComponent();
+            // The designer leaves the Analyse tab's message views without an adapter.
+            canDongleInfo1.DongleList = canDongleComponent1;
+            canRecord1.DongleList = canDongleComponent1;
             cmbBxCableType.DataSource = Enum.GetNames(typeof(TurboActObjects.TurboCommunicationType));
 
             string codeBase = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
@@ -374,8 +377,8 @@ namespace Programmer
                                 EmbeddedMySqlConnection = new Mysql.EmbeddedMysql(initSettings.mySqlLocation);
 
                                 // Dbase is only assigned when the share file exists. openDatabase
-                                // relies on that to skip opening.
-                                if (!File.Exists(initSettings.mySqlLocation + initSettings.Sharepath))
+                                // relies on that to skip opening. Sharepath is Windows style.
+                                if (!File.Exists((initSettings.mySqlLocation + initSettings.Sharepath).Replace('\\', Path.DirectorySeparatorChar)))
                                     MessageBox.Show("Mysql errormessages not found! place it here: " + initSettings.mySqlLocation + initSettings.Sharepath);
                                 else
                                 {
@@ -537,15 +540,24 @@ namespace Programmer
                 string initScriptFile = initLuaLocation + "InitScript.lua";
                 // A stored init script takes precedence over InitScript.lua in the default script
                 // folder. The status bar shows the default path whether or not that file exists.
-                if (File.Exists(settings.LuaInitScript))
-                    luaScript1.InitScript = settings.LuaInitScript;
-                else if (File.Exists(initScriptFile))
+                try
                 {
-                    lblStatus.Text = initScriptFile;
-                    luaScript1.InitScript = initScriptFile;
+                    if (File.Exists(settings.LuaInitScript))
+                        luaScript1.InitScript = settings.LuaInitScript;
+                    else if (File.Exists(initScriptFile))
+                    {
+                        lblStatus.Text = initScriptFile;
+                        luaScript1.InitScript = initScriptFile;
+                    }
+                    else
+                        lblStatus.Text = initScriptFile;
                 }
-                else
-                    lblStatus.Text = initScriptFile;
+                catch (NLua.Exceptions.LuaException ex)
+                {
+                    // Windows raises Shown inside the message loop, whose handler reports the
+                    // error; mono raises it before the loop, so the error is reported here.
+                    lblStatus.Text = ex.Message;
+                }
                 // Dongle status polling (every 500 ms) only runs in non-expert mode.
                 timer1.Enabled = true;
             }
