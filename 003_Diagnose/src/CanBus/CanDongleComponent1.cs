@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using Base;
 using Diagnose;
@@ -366,12 +367,12 @@ namespace CanBus
         {
             if (Box as ListBox != null)
             {
-                (Box as ListBox).DataSource = Enum.GetValues(typeof(ECBps));
+                (Box as ListBox).DataSource = Enum.GetValues(typeof(ECBps)).Cast<ECBps>().Distinct().ToList();
                 (Box as ListBox).SelectedItem = DefaultSpeed;
             }
             if (Box as ComboBox != null)
             {
-                (Box as ComboBox).DataSource = Enum.GetValues(typeof(ECBps));
+                (Box as ComboBox).DataSource = Enum.GetValues(typeof(ECBps)).Cast<ECBps>().Distinct().ToList();
                 (Box as ComboBox).SelectedItem = DefaultSpeed;
 
             }
