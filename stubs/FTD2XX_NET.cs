@@ -3,12 +3,16 @@
 // USB devices it holds virtual devices listed in the environment variable FTD2XX_DEVICES as
 // "serial:kind" items separated by commas, e.g. "LWAC0001:CANUSB,LWAC0002:CANUSB,FT000001:RS232"
 // (without ":kind" a device is a CANUSB). The kind is the device description.
-// * CANUSB: answers the adapter's ASCII commands (Sn, O, C, F, N, t/T/r/R frames; CR done, BEL
+// * CANUSB: answers the adapter's ASCII commands (Sn, O, C, F, E, N, t/T/r/R frames; CR done, BEL
 //   refused) and hands every frame sent on one device to the other devices with an open CAN
-//   channel as a received t/T line (a virtual bus). A frame that no other device takes is not
-//   acknowledged, which sets the bus error flag (0x80) that F reports and clears.
+//   channel and to the actuators as a received t/T line (a virtual bus). A frame that nothing else
+//   takes is not acknowledged, which sets the bus error flag (0x80) that F reports and clears.
+//   "Ei" (CanUsbOs's own extended status request) answers the extended status byte i (0..3) as "Exx": index 3 bit 0 (PWM fault) is set
+//   while no actuator is on the bus, every other bit is clear.
 // * RS232: the 1st and 2nd RS232 device listed form a null-modem pair (and the 3rd and 4th ...):
 //   bytes written on one go to the other while it is open.
+// * ACTUATOR: no FTDI device but a turbo actuator on the virtual CAN bus (Actuator.cs); it takes
+//   every frame, so frames are acknowledged while one is listed.
 // Nothing else: line settings, latency, bit modes and pins have no effect.
 using System;
 using System.Collections.Generic;
@@ -72,14 +76,19 @@ namespace FTD2XX_NET
         private bool channelOpen;
         private byte statusFlags;
 
-        private static List<FT_DEVICE_INFO_NODE> Devices()
+        /// <summary>
+        /// The listed FTDI devices or, with actuators set, the listed actuators (no FTDI devices).
+        /// </summary>
+        private static List<FT_DEVICE_INFO_NODE> Devices(bool actuators = false)
         {
             List<FT_DEVICE_INFO_NODE> devices = new List<FT_DEVICE_INFO_NODE>();
             string list = Environment.GetEnvironmentVariable(DevicesVariable) ?? "";
             foreach (string item in list.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] parts = item.Trim().Split(':');
-                devices.Add(new FT_DEVICE_INFO_NODE { SerialNumber = parts[0].Trim(), Description = parts.Length > 1 ? parts[1].Trim().ToUpper() : "CANUSB" });
+                FT_DEVICE_INFO_NODE device = new FT_DEVICE_INFO_NODE { SerialNumber = parts[0].Trim(), Description = parts.Length > 1 ? parts[1].Trim().ToUpper() : "CANUSB" };
+                if ((device.Description == Actuator.Kind) == actuators)
+                    devices.Add(device);
             }
             return devices;
         }
@@ -269,6 +278,10 @@ namespace FTD2XX_NET
                 reply = "F" + statusFlags.ToString("X2") + "\r";
                 statusFlags = 0;
             }
+            else if (cmd == 'E' && line.Length == 2 && line[1] >= '0' && line[1] <= '3' && channelOpen)
+            {
+                reply = "E" + (line[1] == '3' && Devices(true).Count == 0 ? "01" : "00") + "\r";
+            }
             else if (cmd == 'N' && line.Length == 1)
             {
                 reply = "N" + serial.Substring(Math.Max(0, serial.Length - 4)) + "\r";
@@ -284,7 +297,14 @@ namespace FTD2XX_NET
                     List<FTDI> listeners = openDevices.FindAll(d => d != this && d.kind == "CANUSB" && d.channelOpen);
                     foreach (FTDI other in listeners)
                         other.Receive(Encoding.ASCII.GetBytes(line + "\r"));
-                    if (listeners.Count == 0)
+                    List<FT_DEVICE_INFO_NODE> actuators = Devices(true);
+                    foreach (FT_DEVICE_INFO_NODE actuator in actuators)
+                    {
+                        foreach (string answer in Actuator.Get(actuator.SerialNumber).Take(line))
+                            foreach (FTDI device in openDevices.FindAll(d => d.kind == "CANUSB" && d.channelOpen))
+                                device.Receive(Encoding.ASCII.GetBytes(answer + "\r"));
+                    }
+                    if (listeners.Count == 0 && actuators.Count == 0)
                         statusFlags |= 0x80;
                     reply = (char.IsUpper(cmd) ? "Z" : "z") + "\r";
                 }

@@ -23,6 +23,13 @@ namespace FTDIport
         private const char CR = '\r';
         private const char BEL = '\a';
 
+        #region protocol
+        // The CANUSB command set has no extended status; this class's own convention asks for
+        // status byte i (0..3) with "Ei" and takes the answer "Exx" (xx hexadecimal), as "F" is
+        // answered "Fxx". Byte 3 bit 0 is the PWM fault.
+        private const char ExtStatusCommand = 'E';
+        #endregion protocol
+
         private FTDI _ftdi = new FTDI();
         private AdaptorState state = AdaptorState.Closed;
         private ECBps speed = ECBps.BaudNotSetup;
@@ -202,11 +209,15 @@ namespace FTDIport
         }
 
         /// <summary>
-        /// The CANUSB has no extended status, so every index reads 0.
+        /// Extended status byte index (0..3), 0 when the adapter does not answer.
         /// </summary>
         public override byte GetExtStatusInfo(int index)
         {
-            return 0;
+            byte status = 0;
+            string reply = Command(ExtStatusCommand.ToString() + index);
+            if (reply != null && reply.Length == 3 && reply[0] == ExtStatusCommand)
+                byte.TryParse(reply.Substring(1), NumberStyles.HexNumber, null, out status);
+            return status;
         }
 
         /// <summary>
