@@ -1,8 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Drawing;
 using System.IO;
 using System.Linq;
-using CanBus;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Base;
 using Diagnose;
 using TurboActObjects;
 using Xunit;
@@ -10,163 +15,191 @@ using Xunit;
 namespace Programmer.Tests
 {
 	/// <summary>
-	/// The control as Form1's designer sets it up, on virtual adapter A of the FTDI stand-in; the
-	/// test answers as the actuator on adapter B from a 128-byte image it made (requests on the
-	/// alternate base id 1000, replies on 1001).
+	/// The actuator jobs of the main window, started as Program.Main does, on the virtual adapter
+	/// LWAC0001 with the actuator stand-in on the bus (stubs/Actuator.cs, its EEPROM image the
+	/// golden unit of Turbo.sql). An actuator keeps its image for the process's life, so a test
+	/// that programs one uses its own.
 	/// </summary>
-	[Collection("FTD2XX_DEVICES")]
+	[Collection("Database")]
 	public class TurboActuatorDiagnoseTests : IDisposable
 	{
-		private readonly CanDongleComponent bench;
-		private readonly CanDongleComponent actuatorBus;
-		private readonly TurboActuatorDiagnose diag;
-		private readonly List<string> events = new List<string>();
-		private readonly List<string> received = new List<string>();
-		private byte[] image;
-		private bool answer = true;
-		private bool apply = true;
+		private readonly List<CanBus.CanBusDongle> adapters = new List<CanBus.CanBusDongle>();
 
 		public TurboActuatorDiagnoseTests()
 		{
-			Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,LWAC0002:CANUSB");
-			bench = new CanDongleComponent();
-			bench.Setting = "LWAC0001";
-			bench.DefaultSpeed = ECBps.CAN_SPEED_500K;
-			bench.open(1000000);   // here: a BackgroundWorker started inside a test holds up xunit's end of test
-			actuatorBus = new CanDongleComponent();
-			actuatorBus.Setting = "LWAC0002";
-			actuatorBus.DefaultSpeed = ECBps.CAN_SPEED_500K;
-			actuatorBus.open(1000000);
-			actuatorBus.Messagereceived += Actuator_Messagereceived;
-
-			diag = new TurboActuatorDiagnose();
-			diag.AlternateBaseAddress = 1000;
-			diag.CanDongle = bench;
-			diag.CheckSum = true;
-			diag.CloseAngle = 0D;
-			diag.CurrentActuator = null;
-			diag.OpenAngle = 120D;
-			diag.ProgrammBaseAddress = false;
-			diag.UseAlternateBaseAddres = true;
-			diag.WorkAngle = 120D;
-			diag.BeforeRead += (s, e) => { events.Add("BeforeRead"); bench.open(1000000); };
-			diag.ReadProgress += (s, e) => events.Add("ReadProgress " + (int)s);
-			diag.MaxAngleChange += (s, e) => events.Add("MaxAngleChange " + ((ActuatorSettings)s).MaxSensorAngle);
-			diag.SaveActuator += (s, e) => events.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "SaveActuator {0:0.00} {1:0.00}", ((ActuatorSettings)s).CloseAngle, ((ActuatorSettings)s).OpenAngle));
-			image = MakeImage(100, 900);
+			ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(Form1).Assembly.GetType("Programmer.Properties.Settings").GetProperty("Default").GetValue(null);
+			settings["ExpertMode"] = false;
+			settings["Logging"] = false;
+			settings["Size"] = Size.Empty;
+			settings["LuaInitScript"] = "";
+			settings.Save();
 		}
 
 		public void Dispose()
 		{
-			bench.ActiveDongle.Close();
-			actuatorBus.ActiveDongle.Close();
+			foreach (CanBus.CanBusDongle adapter in adapters)
+				adapter.Close();
 		}
 
-		/// <summary>
-		/// Arbitrary content with the duty cycles at 3-4 and 5-6 and valid checksums at 80-81.
-		/// </summary>
-		private static byte[] MakeImage(int minDc, int maxDc)
+		static T Get<T>(object owner, string field)
 		{
-			byte[] img = Enumerable.Range(0, 128).Select(i => (byte)(i * 37 + 11)).ToArray();
-			img[3] = (byte)(minDc >> 8); img[4] = (byte)minDc;
-			img[5] = (byte)(maxDc >> 8); img[6] = (byte)maxDc;
-			ActuatorSettings sums = Decode(img);
-			img[80] = sums.ChecksumPart1;
-			img[81] = sums.ChecksumPart2;
-			return img;
+			return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 		}
 
-		private static ActuatorSettings Decode(byte[] img)
+		static void Pump(int times = 30)
 		{
-			MemMap map = new MemMap();
-			map.EepromRange = new MemRange(0, 128, true);
-			for (int i = 0; i < 128; i++)
-				map.EepromRange.Addbyte((ushort)i, img[i]);
-			map.Range = MemoryMapRange.EEprom;
-			return new ActuatorSettings(map, true, false);
-		}
-
-		/// <summary>
-		/// The actuator: read [1, space, hi, lo, n] → [hi, lo, data]; write [2, space, hi, lo, d] → echo.
-		/// </summary>
-		private void Actuator_Messagereceived(object sender, EventArgs e)
-		{
-			CanMess m = (CanMess)sender;
-			byte[] d = (byte[])m.Data.Clone();
-			lock (received)
-				received.Add(m.CanId.ToString("X3") + ":" + BitConverter.ToString(d, 0, m.DataLength));
-			if (!answer || m.CanId != 1000)
-				return;
-			int address = d[2] << 8 | d[3];
-			byte[] reply;
-			if (d[0] == 1)
-				reply = new byte[] { d[2], d[3] }.Concat(image.Skip(address).Take(d[4])).ToArray();
-			else
+			for (int i = 0; i < times; i++)
 			{
-				if (apply)
-					image[address] = d[4];
-				reply = d.Take(5).ToArray();
+				Application.DoEvents();
+				Thread.Sleep(10);
 			}
-			CanMess r = new CanMess { CanId = 1001, DataLength = reply.Length, Extended = "11" };
-			Array.Copy(reply, r.Data, reply.Length);
-			Array.Copy(reply, r.AlterData, reply.Length);
-			actuatorBus.SendMessage(r);
+		}
+
+		Form1 Start(string devices)
+		{
+			Environment.SetEnvironmentVariable("FTD2XX_DEVICES", devices);
+			Form1 form = new Form1("");
+			form.Show();
+			Pump();
+			adapters.Add(Get<CanBus.CanDongleComponent>(form, "canDongleComponent1").ActiveDongle);
+			return form;
+		}
+
+		/// <summary>
+		/// Chooses the golden unit in the actuator list as its list control does; the first
+		/// choice after the start only sends the PWM off, so it is chosen again to read.
+		/// </summary>
+		static void SelectGoldenUnit(Form1 form, bool first = true)
+		{
+			PDList list = Get<Parameter>(form, "actuatorList").ParameterList;
+			PDBase golden = list.pdBaseList.Find(a => ((TurboAct)a).Name == "Golden unit");
+			if (first)
+				list.SelectedItem = golden;
+			list.SelectedItem = golden;
+		}
+
+		static string Analysed(Form1 form)
+		{
+			return Get<TurboActuatorDiagnose>(form, "turboActuatorDiagnose1").Controls.Find("txtBxSettings", true)[0].Text;
 		}
 
 		[Fact]
-		public void GetEEpromReadsTheImageAndHandsOnItsAngles()
+		public void SelectingTheGoldenUnitReadsItsImage()
 		{
-			diag.GetEEprom();
-			Assert.Equal("BeforeRead", events.First());
-			Assert.Equal(new[] { "ReadProgress 144", "MaxAngleChange 120", "SaveActuator 12.00 12.00" }, events.Skip(events.Count - 3));
-			Assert.All(events.Where(s => s.StartsWith("ReadProgress")), s => Assert.InRange(int.Parse(s.Substring(13)), 0, 144));
+			Form1 form = Start("LWAC0001:CANUSB,ACT00001:ACTUATOR");
+			try
+			{
+				SelectGoldenUnit(form);
+				Assert.Equal(144, Get<ProgressBar>(form, "progressBar1").Value);
+				Assert.Equal(12m, Get<NumericUpDown>(form, "nUpDwnClose").Value);
+				Assert.Equal(12m, Get<NumericUpDown>(form, "nUpDwnOpen").Value);
+				Assert.Equal("96.00", Get<LocalComponents.NumericTextbox>(form, "nTxtbxWork").Text);
+				string analysed = Analysed(form);
+				Assert.Contains("G-number: 06123x G456", analysed);
+				Assert.Contains("Duty cycle min/max: 10 / 90 %", analysed);
+				Assert.Contains("Base / request / data id: 000(11) / 300(11) / 301(11)", analysed);
+				Assert.Contains("Checksum: 06 00 OK", analysed);
+			}
+			finally
+			{
+				form.Close();
+			}
 		}
 
 		[Fact]
-		public void ProgrammedAnglesVerifyOnlyWhenTheActuatorAppliesThem()
+		public void ProgramNewAnglesWritesTheActuatorAndANewReadShowsThem()
 		{
-			diag.CloseAngle = 15.0;   // 125 steps of 0.12
-			diag.OpenAngle = 9.96;    // 83 steps
-			diag.SetOpenCloseAgles();
-			ActuatorSettings written = Decode(image);
-			Assert.Equal(125, written.MinimumDutyCycle);
-			Assert.Equal(917, written.MaximumDutyCycle);
-			Assert.True(written.ChecksumOK);
-			diag.GetEEprom();
-			Assert.True(diag.VerifyOpenCLoseAngles());
-			Assert.Equal("SaveActuator 15.00 9.96", events.Last());
+			Form1 form = Start("LWAC0001:CANUSB,ACT00002:ACTUATOR");
+			try
+			{
+				SelectGoldenUnit(form);
+				NumericUpDown close = Get<NumericUpDown>(form, "nUpDwnClose");
+				NumericUpDown open = Get<NumericUpDown>(form, "nUpDwnOpen");
+				ToolStripStatusLabel status = Get<ToolStripStatusLabel>(form, "lblStatus");
+				foreach (decimal[] angles in new[] { new[] { 15m, 9.96m }, new[] { 19.92m, 30m } })
+				{
+					close.Value = angles[0];
+					open.Value = angles[1];
+					Get<Button>(form, "btnWriteAct").PerformClick();
+					Assert.Equal("Programming complete.", status.Text);
+				}
 
-			apply = false;
-			diag.CloseAngle = 20.04;
-			diag.SetOpenCloseAgles();
-			diag.GetEEprom();
-			Assert.False(diag.VerifyOpenCLoseAngles());
+				close.Value = 0;
+				open.Value = 0;
+				SelectGoldenUnit(form, false);
+				Assert.Equal(19.92m, close.Value);
+				Assert.Equal(30m, open.Value);
+				Assert.Contains("Checksum: B1 00 OK", Analysed(form));
+			}
+			finally
+			{
+				form.Close();
+			}
 		}
 
 		[Fact]
-		public void NoAnswerFailsWithoutException()
+		public void PwmOnOffAndTheTrackbarDriveTheActuator()
 		{
-			diag.GetEEprom();
-			answer = false;
-			events.Clear();
-			diag.GetEEprom();
-			Assert.DoesNotContain(events, s => s.StartsWith("SaveActuator"));
-			Assert.False(diag.VerifyOpenCLoseAngles());
+			Form1 form = Start("LWAC0001:CANUSB,ACT00001:ACTUATOR");
+			try
+			{
+				SelectGoldenUnit(form);
+				CanBus.CanDongleInfo analyse = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
+				Func<string, string[]> shown = list => Get<List<CanMess>>(analyse, list).ToArray().Select(m => m.info.Substring(13)).ToArray();
+
+				Get<Button>(form, "btnOff").PerformClick();
+				Pump();
+				Assert.Contains("060 5 D0 00 8C 5F 00", shown("messageOutList"));
+				Assert.DoesNotContain(shown("messageInList"), m => m.StartsWith("301"));
+
+				// Duty cycle 50 % (trackbar 50): half way between the limits 10 and 90 %, 60 degrees.
+				Get<TrackBar>(form, "trackBar1").Value = 50;
+				Pump();
+				Assert.Contains("060 5 D0 00 8C 32 01", shown("messageOutList"));
+				Assert.Contains("300 8 32 00 00 00 00 00 00 00", shown("messageOutList"));
+				Assert.Contains("301 8 58 02 41 F4 01 00 00 00", shown("messageInList"));
+
+				// Duty cycle 95 % (trackbar 5): held at the upper limit, 108 degrees.
+				Get<TrackBar>(form, "trackBar1").Value = 5;
+				Get<Button>(form, "button2").PerformClick();
+				Pump();
+				Assert.Contains("060 5 D0 00 8C 5F 01", shown("messageOutList"));
+				Assert.Contains("301 8 38 04 41 B6 03 00 00 00", shown("messageInList"));
+			}
+			finally
+			{
+				form.Close();
+			}
 		}
 
 		[Fact]
-		public void Mess60CarriesFrequencyDutyCycleAndOnOff()
+		public void WithoutTheActuatorTheReadFailsAndThePwmSignalIsAFault()
 		{
-			diag.SendMess60FrequencyDutyCycle(288, 95, 208, true);
-			diag.SendMess60FrequencyDutyCycle(140, 3, 208, false);
-			new Logging.Delay(200);
-			lock (received)
-				Assert.Equal(new[] { "060:D0-01-20-5F-01", "060:D0-00-8C-03-00" }, received);
+			Form1 form = Start("LWAC0001:CANUSB");
+			try
+			{
+				SelectGoldenUnit(form);
+				Assert.Equal("No answer from the actuator.", Get<TurboActuatorDiagnose>(form, "turboActuatorDiagnose1").Controls.Find("lblStatus", true)[0].Text);
+				Assert.Equal(0m, Get<NumericUpDown>(form, "nUpDwnClose").Value);
+				Pump(60);
+				Assert.Equal("Pwm signal fault!", Get<ToolStripStatusLabel>(form, "lblInfo").Text);
+				Assert.Equal(Color.Red, Get<Panel>(form, "panel2").BackColor);
+
+				Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,ACT00001:ACTUATOR");
+				Pump(60);
+				Assert.Equal("Pwm signal OK!", Get<ToolStripStatusLabel>(form, "lblInfo").Text);
+				Assert.Equal(Color.Lime, Get<Panel>(form, "panel2").BackColor);
+			}
+			finally
+			{
+				form.Close();
+			}
 		}
 
 		[Fact]
 		public void WaveFileBecomesIntelHexAtTheStartAddress()
 		{
+			TurboActuatorDiagnose diag = new TurboActuatorDiagnose();
 			string dir = Path.Combine(Path.GetTempPath(), "wave-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			string file = Path.Combine(dir, "sine.dtlg");

@@ -1022,8 +1022,12 @@ namespace Programmer
             turboActuatorDiagnose1.SendMess60FrequencyDutyCycle(actFreq, 100 - (sender as TrackBar).Value, 208, true); // send pwm regeltransit
             // The CAN send parameter only gets the raw trackbar value for CAN actuators, not the
             // inverted duty.
+            // blnSwitch has the CAN task send it, as a parameter control does.
             if (comCan)
+            {
                 CanSnd.Value = (sender as TrackBar).Value;
+                CanSnd.blnSwitch = true;
+            }
 
         }
 
