@@ -111,7 +111,7 @@ namespace Programmer.Tests
 		{
 			repFilterParameters.CurrentIndex = (int)Device.Lua;
 			ListView lv = List(dbRepListParameters);
-			Assert.Equal(new[] { "CABLEID1", "CABLEID2" }, lv.Items.Cast<ListViewItem>().Select(i => (i.Tag as Parameter).OpCode).ToArray());
+			Assert.Equal(new[] { "CABLEID1", "CABLEID2", "ALREVEXOK", "PASSED", "FAILED", "LOGINFO", "DIAGINFO" }, lv.Items.Cast<ListViewItem>().Select(i => (i.Tag as Parameter).OpCode).ToArray());
 
 			dbRepListParameters.OpenItem += OpenParameter;
 			lv.Items[1].Selected = true;
@@ -122,9 +122,9 @@ namespace Programmer.Tests
 			editRepListParameters.AddItem += OpenParameter;
 			WhenDialogShows(f => Find<Button>(f, "btnOK").PerformClick());
 			Find<Button>(editRepListParameters, "btnAdd").PerformClick();
-			Assert.Equal(3, lv.Items.Count);
-			Assert.True((lv.Items[2].Tag as Parameter).Saved);
-			(lv.Items[2].Tag as Parameter).Delete();
+			Assert.Equal(8, lv.Items.Count);
+			Assert.True((lv.Items[7].Tag as Parameter).Saved);
+			(lv.Items[7].Tag as Parameter).Delete();
 		}
 
 		[Fact]
@@ -249,7 +249,7 @@ namespace Programmer.Tests
 			Raise(lv, "OnDoubleClick", EventArgs.Empty);
 			Find<Button>(editRepListParameters, "btnCopy").PerformClick();
 			Assert.Equal(0, opened);
-			Assert.Equal(2, lv.Items.Count);
+			Assert.Equal(7, lv.Items.Count);
 		}
 	}
 }

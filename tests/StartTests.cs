@@ -96,6 +96,86 @@ namespace Programmer.Tests
         }
 
         [Fact]
+        public void StartScriptShowsTheActuatorTreeTheAngleAndThePassedResultBesideTheCalibrationBoxes()
+        {
+            Form1 form = Start();
+            try
+            {
+                TabPage calibration = Get<TabPage>(form, "tabPage6");
+                int boxes = Get<GroupBox>(form, "groupBox5").Right;
+                ParameterControls.ParameterTree tree = calibration.Controls.OfType<ParameterControls.ParameterTree>().Single();
+                TreeView nodes = Get<TreeView>(tree, "treeView1");
+                Assert.Equal("Golden unit - Can", nodes.Nodes[0].Text);
+                Assert.Equal("Actuator 1", nodes.Nodes[0].Nodes[0].Text);
+                Assert.True(tree.Left > boxes);
+                Assert.True(calibration.Controls.OfType<ParameterControls.ParameterAngle>().Single().Left > boxes);
+                // The script replied "pass": its result shows green.
+                Assert.Equal(Color.Green, calibration.Controls.OfType<ParameterControls.ParameterRoundControl>().Single().RoundColor);
+
+                // A double click in the list selects the golden unit for the actuator panel.
+                nodes.SelectedNode = nodes.Nodes[0];
+                tree.GetType().GetMethod("treeView1_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { nodes, EventArgs.Empty });
+                Assert.Equal("Golden unit", Get<TurboActObjects.TurboActuatorDiagnose>(form, "turboActuatorDiagnose1").CurrentActuator.Name);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void StartScriptThatFailsShowsTheFailedResultAndLogsNoMissingParameter()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string log = Path.Combine(folder, "test.log");
+            File.WriteAllText(Path.Combine(folder, "init.lua"), "arg2 = \"true\"\nSetStartScript([[" + Path.Combine(folder, "start.lua") + "]])\n");
+            File.WriteAllText(Path.Combine(folder, "start.lua"), "OpenLog([[" + log + "]])\nInitParam(\"LUA\", \"ALREVEXOK\", \"false\")\nreplyMessage = \"fail\"\n");
+            Settings["LuaInitScript"] = Path.Combine(folder, "init.lua");
+            Settings.Save();
+            Form1 form = Start();
+            try
+            {
+                Assert.Equal(Color.Red, Get<TabPage>(form, "tabPage6").Controls.OfType<ParameterControls.ParameterRoundControl>().Single().RoundColor);
+                Assert.Contains("FAILED := true", File.ReadAllText(log));
+                Assert.DoesNotContain("bestaat niet", File.ReadAllText(log));
+            }
+            finally
+            {
+                form.Close();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ScriptSettingALuaParameterShowsEachValueInItsControl()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            Settings["ExpertMode"] = true;
+            Settings.Save();
+            Form1 form = Start();
+            try
+            {
+                LuaParameter.LuaScript lua = Get<LuaParameter.LuaScript>(form, "luaScript1");
+                foreach (string value in new[] { "12", "34" })
+                {
+                    string script = Path.Combine(folder, value + ".lua");
+                    File.WriteAllText(script, "InitParam(\"LUA\", \"CABLEID1\", \"0\")\nSetParam(\"CABLEID1\", \"" + value + "\")\nreplyMessage = \"true\"\n");
+                    lua.ScriptFile = script;
+                    ParameterControls.ParameterControl control = Get<TabPage>(form, "tabPage3").Controls.OfType<ParameterControls.ParameterControl>()
+                        .Single(c => c.parameter.OpCode == "CABLEID1");
+                    Assert.Equal(value, Get<TextBox>(control, "textBox1").Text);
+                }
+            }
+            finally
+            {
+                form.Close();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void InitScriptWithASyntaxErrorIsReportedNotFatal()
         {
             string bad = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N") + ".lua");

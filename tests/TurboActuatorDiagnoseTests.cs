@@ -67,15 +67,13 @@ namespace Programmer.Tests
 
 		/// <summary>
 		/// Chooses the golden unit in the actuator list as its list control does; the first
-		/// choice after the start only sends the PWM off, so it is chosen again to read.
+		/// choice after the start, which only sends the PWM off, was made by the list control
+		/// that the start script shows, so this choice reads.
 		/// </summary>
-		static void SelectGoldenUnit(Form1 form, bool first = true)
+		static void SelectGoldenUnit(Form1 form)
 		{
 			PDList list = Get<Parameter>(form, "actuatorList").ParameterList;
-			PDBase golden = list.pdBaseList.Find(a => ((TurboAct)a).Name == "Golden unit");
-			if (first)
-				list.SelectedItem = golden;
-			list.SelectedItem = golden;
+			list.SelectedItem = list.pdBaseList.Find(a => ((TurboAct)a).Name == "Golden unit");
 		}
 
 		static string Analysed(Form1 form)
@@ -126,7 +124,7 @@ namespace Programmer.Tests
 
 				close.Value = 0;
 				open.Value = 0;
-				SelectGoldenUnit(form, false);
+				SelectGoldenUnit(form);
 				Assert.Equal(19.92m, close.Value);
 				Assert.Equal(30m, open.Value);
 				Assert.Contains("Checksum: B1 00 OK", Analysed(form));
@@ -146,6 +144,8 @@ namespace Programmer.Tests
 				SelectGoldenUnit(form);
 				CanBus.CanDongleInfo analyse = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
 				Func<string, string[]> shown = list => Get<List<CanMess>>(analyse, list).ToArray().Select(m => m.info.Substring(13)).ToArray();
+				// The read switched the PWM on; the lists start empty, as after "Clear".
+				analyse.GetType().GetMethod("ClearLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(analyse, null);
 
 				Get<Button>(form, "btnOff").PerformClick();
 				Pump();
@@ -154,7 +154,9 @@ namespace Programmer.Tests
 
 				// Duty cycle 50 % (trackbar 50): half way between the limits 10 and 90 %, 60 degrees.
 				Get<TrackBar>(form, "trackBar1").Value = 50;
-				Pump();
+				// The CAN task sends the duty cycle record on its next pass.
+				for (int i = 0; i < 100 && !shown("messageOutList").Contains("300 8 32 00 00 00 00 00 00 00"); i++)
+					Pump(1);
 				Assert.Contains("060 5 D0 00 8C 32 01", shown("messageOutList"));
 				Assert.Contains("300 8 32 00 00 00 00 00 00 00", shown("messageOutList"));
 				Assert.Contains("301 8 58 02 41 F4 01 00 00 00", shown("messageInList"));

@@ -2487,7 +2487,10 @@ namespace LuaParameter
             }
             else
                 if(pm.luaControl == true)
+            {
+                pm.TriggerThreadsaveBinding();
                 return "true";
+            }
             else
                 return "false";
         }
@@ -2649,9 +2652,12 @@ namespace LuaParameter
                         pm.blnChange = true;
 
                         // During creation the value is stored without executing. The same applies
-                        // to the enum branches below.
+                        // to the enum branches below. Its controls show the stored value.
                         if (Init)
+                        {
+                            pm.TriggerThreadsaveBinding();
                             return "true";
+                        }
 
                         return ExecuteParameter(pm);
 

@@ -215,7 +215,9 @@ namespace ParameterControls
     {
       if (SelectedParameter != null)
       {
-        string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Remove(0, 6) + "\\Resources\\";
+        string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+        // Windows gives "file:\C:\...", mono "file:/...": only the scheme and Windows' separator go.
+        path = path.Remove(0, path.StartsWith("file:\\") ? 6 : 5) + "\\Resources\\".Replace('\\', Path.DirectorySeparatorChar);
 
         ImageList1 = new ImageList();
         ImageList1.Images.Add(Image.FromFile(path + "action.bmp"));

@@ -5,3 +5,6 @@ arg2 = "true"
 arg3 = "false"
 arg4 = "false"
 LogEntry("Init script: Settings and Calibration pages")
+-- The start script runs after this one: it puts the actuator list, the angle and the result on the
+-- Calibration page.
+SetStartScript(ScriptPath .. "/TurboActObjects/script/Turbo/StartScript.lua")
