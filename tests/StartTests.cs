@@ -225,5 +225,46 @@ namespace Programmer.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void RecordWritesTheSentFramesAndTheMonitorShowsTheirCount()
+        {
+            Form1 form = Start();
+            CanBus.CanRecord record = Get<CanBus.CanRecord>(form, "canRecord1");
+            // The build makes the logging folder beside the exe; here it is beside the tests.
+            string folder = Get<string>(form, "logLocation");
+            Directory.CreateDirectory(folder);
+            string logIn = null;
+            try
+            {
+                Get<CheckBox>(Get<CanBus.CanDongleInfo>(form, "canDongleInfo1"), "chckBxCount").Checked = true;
+                Get<RadioButton>(record, "RBRec2").Checked = true;
+                logIn = Get<TextBox>(record, "txtBxLastname").Text;
+                // The PWM buttons of the Calibration page send message 60.
+                for (int i = 0; i < 3; i++)
+                    Get<Button>(form, "button2").PerformClick();
+                Get<Button>(form, "btnOff").PerformClick();
+                Get<RadioButton>(record, "rbStop2").Checked = true;
+
+                Assert.Equal(Path.Combine(folder, Path.GetFileName(logIn)), logIn);
+                Assert.True(File.Exists(logIn.Replace("LOGIn_", "LOG_")));
+                Assert.Equal("", File.ReadAllText(logIn));
+                // Only changed frames are written: on once, then off.
+                string[] sent = File.ReadAllLines(logIn.Replace("LOGIn_", "LOGOut_"));
+                Assert.Equal(2, sent.Length);
+                Assert.EndsWith(" 060 5 D0 00 8C 5F 01", sent[0]);
+                Assert.EndsWith(" 060 5 D0 00 8C 5F 00", sent[1]);
+                // The monitor keeps one row for message 60, with the newest frame and its count.
+                ListBox rows = Get<ListBox>(Get<CanBus.CanDongleInfo>(form, "canDongleInfo1"), "lstBxSend");
+                Assert.EndsWith(" 060 5 D0 00 8C 5F 00 (4)", rows.GetItemText(rows.Items.Cast<object>().Single()));
+            }
+            finally
+            {
+                form.Close();
+                if (!string.IsNullOrEmpty(logIn))
+                    foreach (string name in new[] { "LOG_", "LOGIn_", "LOGOut_" })
+                        File.Delete(logIn.Replace("LOGIn_", name));
+            }
+        }
     }
 }

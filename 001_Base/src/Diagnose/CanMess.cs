@@ -63,7 +63,32 @@ namespace Diagnose
 
         public string DiagnoseRunId { get; set; }
 
-        public int Count { get; set; }
+        private int count = 1;
+
+        /// <summary>
+        /// How often the frame was seen: 1 for a new frame. A monitor row takes over the info text
+        /// of each newer frame of its kind and then counts it, so info ends in the count from 2 on,
+        /// e.g. "12:00:00.000 3C0 2 01 02 (3)".
+        /// </summary>
+        public int Count
+        {
+            get { return count; }
+            set
+            {
+                if (count > 1 && info.EndsWith(CountText()))
+                    info = info.Remove(info.Length - CountText().Length);
+                count = value;
+                info += CountText();
+            }
+        }
+
+        /// <summary>
+        /// The end of the info text that shows the count: " (n)" from 2 on, else empty.
+        /// </summary>
+        private string CountText()
+        {
+            return count > 1 ? " (" + count.ToString() + ")" : "";
+        }
 
         public bool MessSend { get; set; }
 
@@ -136,7 +161,7 @@ namespace Diagnose
         }
 
         /// <summary>
-        /// Builds the info text: time, identifier, length and data bytes.
+        /// Builds the info text: time, identifier, length, data bytes and the count (see Count).
         /// </summary>
         public void makeInfo()
         {
@@ -148,7 +173,7 @@ namespace Diagnose
             sb.Append(DataLength.ToString());
             for (int i = 0; i < DataLength && i < Data.Length; i++)
                 sb.Append(" " + Data[i].ToString("X2"));
-            info = sb.ToString();
+            info = sb.ToString() + CountText();
         }
 
         /// <summary>

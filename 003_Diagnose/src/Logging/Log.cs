@@ -19,7 +19,8 @@ namespace Logging
 
     /// <summary>
     /// With timeStamp the date and time are added to the name, so every recording in location
-    /// gets its own file: "LOGIn" gives LOGIn_20240131_142500.txt.
+    /// gets its own file: "LOGIn" gives LOGIn_20240131_142500.txt, made at once and empty until
+    /// its first entry.
     /// </summary>
     public Log(string name = "", bool logOn = false, string location = null, bool timeStamp = false)
     {
@@ -30,6 +31,8 @@ namespace Logging
       if (timeStamp)
         name += DateTime.Now.ToString("_yyyyMMdd_HHmmss") + ".txt";
       fileName = Path.Combine(string.IsNullOrEmpty(location) ? AppDomain.CurrentDomain.BaseDirectory : location, name);
+      if (timeStamp)
+        Append("");
     }
 
     public string FileName
@@ -61,18 +64,24 @@ namespace Logging
       closed = true;
     }
 
-    /// <summary>
-    /// A file that cannot be written loses the entry; logging never stops the caller.
-    /// </summary>
     private void Write(string text)
     {
-      if (!loggingOn || closed)
+      if (!closed)
+        Append(text + Environment.NewLine);
+    }
+
+    /// <summary>
+    /// A file that cannot be written loses the text; logging never stops the caller.
+    /// </summary>
+    private void Append(string text)
+    {
+      if (!loggingOn)
         return;
       lock (fileLock)
       {
         try
         {
-          File.AppendAllText(fileName, text + Environment.NewLine);
+          File.AppendAllText(fileName, text);
         }
         catch (IOException)
         {

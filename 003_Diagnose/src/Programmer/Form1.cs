@@ -175,6 +175,7 @@ namespace Programmer
             // is initialised here.
             chckBxActivateCan.Checked = settings.DonglesActive;
             canDongleComponent1.LogLocation = logLocation;
+            canRecord1.LogLocation = logLocation;
 
             #endregion
 
