@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -107,24 +106,6 @@ namespace Programmer.Tests
 			Assert.Equal("", imported.Id.strId);
 			Assert.Equal(act.Name, imported.Name);
 			Assert.Equal(act.PwmFrequency, imported.PwmFrequency);
-		}
-
-		[Fact]
-		public void RestoreBringsBackTheTablesOfTheBackup()
-		{
-			var act = Golden();
-			DatabaseFixture.mysql_thread_init();
-			db.Database.Backup("Turbo");
-			string backup = Path.Combine(db.DataFolder, "Turbo.zip");
-			Assert.True(File.Exists(backup));
-			int before = act.PwmFrequency;
-
-			act.PwmFrequency = before + 1;
-			act.Save();
-			Assert.Equal(before + 1, Reload(act).PwmFrequency);
-
-			db.Database.Restore("Turbo", "", "", "", backup);
-			Assert.Equal(before, Reload(act).PwmFrequency);
 		}
 
 		[Fact]

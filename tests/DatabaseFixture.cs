@@ -66,10 +66,7 @@ namespace Programmer.Tests
 		{
 			mysql_thread_init();
 			Database.close();
-			// The code names the database folder Windows style ("<folder>\Turbo"), which makes
-			// extra folders beside the data folder here.
-			foreach (string dir in Directory.GetDirectories(Path.GetDirectoryName(DataFolder), Path.GetFileName(DataFolder) + "*"))
-				Directory.Delete(dir, true);
+			Directory.Delete(DataFolder, true);
 		}
 	}
 

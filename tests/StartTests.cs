@@ -266,5 +266,62 @@ namespace Programmer.Tests
                         File.Delete(logIn.Replace("LOGIn_", name));
             }
         }
+
+        [Fact]
+        public void BackupThenRestoreBringsBackTheDataTheServerKeeps()
+        {
+            Settings["ExpertMode"] = true;
+            Settings.Save();
+            Form1 form = Start();
+            InitDatabase.DataBaseControl database = Get<InitDatabase.DataBaseControl>(form, "MaindataBase");
+            // The one server of a test run keeps its data in the database fixture's copy of the
+            // data folder (MYSQL_HOME): Form1 is pointed at that copy and opens Turbo again.
+            string folder = Environment.GetEnvironmentVariable("MYSQL_HOME");
+            string backup = Path.Combine(folder, "Turbo.zip");
+            DatabaseFixture.mysql_thread_init();
+            Get<CheckBox>(database, "chckBxOpen").Checked = false;
+            typeof(Form1).GetField("embeddedMySqlLocation", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, folder);
+            Get<CheckBox>(database, "chckBxOpen").Checked = true;
+            System.Windows.Forms.Timer choose = new System.Windows.Forms.Timer() { Interval = 100 };
+            choose.Tick += (s, e) =>
+            {
+                choose.Stop();
+                // The file name box has the focus: the backup's path goes in, then Open.
+                Form dialog = Application.OpenForms.Cast<Form>().Last();
+                dialog.ActiveControl.Text = backup;
+                dialog.AcceptButton.PerformClick();
+            };
+            try
+            {
+                Base.DataBase turbo = database.InitialSettings.Dbase;
+                TurboActObjects.TurboAct act = ((TurboActObjects.InitTurboActData)database.DataListBase).GetCoupledParameterByOpcode("TURBOACTLST").ParameterList.pdBaseList.Cast<TurboActObjects.TurboAct>().First();
+                Func<int> stored = () =>
+                {
+                    TurboActObjects.TurboAct copy = new TurboActObjects.TurboAct();
+                    copy.DmObject = new TurboActObjects.DMTurboAct(turbo);
+                    copy.Id.Id = act.Id.strId;
+                    copy.load();
+                    return copy.PwmFrequency;
+                };
+                int before = stored();
+
+                Get<Button>(database, "btnBackup").PerformClick();
+                // One folder for Turbo: the one the server uses (lower_case_table_names).
+                Assert.Equal(new[] { Path.Combine(folder, "turbo") }, Directory.GetDirectories(Path.GetDirectoryName(folder), Path.GetFileName(folder) + "*")
+                    .Concat(Directory.GetDirectories(folder)).Where(dir => dir.ToLower().EndsWith("turbo")));
+                act.PwmFrequency = before + 1;
+                act.Save();
+                Assert.Equal(before + 1, stored());
+
+                choose.Start();
+                Get<Button>(database, "btnRestore").PerformClick();
+                Assert.True(turbo.Opened);
+                Assert.Equal(before, stored());
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
     }
 }

@@ -5,23 +5,17 @@ using System.IO.Compression;
 namespace ZipEmbed
 {
     /// <summary>
-    /// Backup and restore of an embedded database folder as a zip archive. The callers name folders
-    /// Windows style; they are found on this file system (see LocalPath).
+    /// Backup and restore of an embedded database folder as a zip archive. The callers may end a
+    /// folder with Windows' separator (see LocalPath).
     /// </summary>
     public class Zip
     {
         /// <summary>
-        /// The folder named Windows style ('\' separators, any case) as it is on this file system.
+        /// The folder with '\' taken as this file system's separator and no separator at its end.
         /// </summary>
         private static string LocalPath(string dir)
         {
-            string path = dir.Replace('\\', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
-            if (Directory.Exists(path) || !Directory.Exists(Path.GetDirectoryName(path)))
-                return path;
-            foreach (string sibling in Directory.GetDirectories(Path.GetDirectoryName(path)))
-                if (string.Equals(Path.GetFileName(sibling), Path.GetFileName(path), StringComparison.OrdinalIgnoreCase))
-                    return sibling;
-            return path;
+            return dir.Replace('\\', Path.DirectorySeparatorChar).TrimEnd(Path.DirectorySeparatorChar);
         }
 
         /// <summary>

@@ -487,7 +487,7 @@ namespace Mysql
           connection.Execsql("FLUSH TABLES");
           close();
           System.IO.FileStream fs = System.IO.File.OpenRead(pad);
-          databaseLocation = dataLocation + "\\" + database + "\\";
+          databaseLocation = System.IO.Path.Combine(dataLocation, database.ToLower());
           ZipEmbed.Zip.ExtractZipStream(fs, databaseLocation);
           if (connection != null)
             localOpen();
@@ -530,7 +530,8 @@ namespace Mysql
     {
       Active = connection.Open();
       // Each database lives in its own folder under the connection location, created if missing.
-      databaseLocation = connection.Location + "\\" + database;
+      // The server (my.cnf: lower_case_table_names) names that folder in lower case.
+      databaseLocation = System.IO.Path.Combine(connection.Location, database.ToLower());
       if ((connection != null) && (System.IO.Directory.Exists(databaseLocation) == false))
           System.IO.Directory.CreateDirectory(databaseLocation);
       databaseName = database;
