@@ -305,5 +305,106 @@ namespace Programmer.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void RecordWritesTheSentFramesAndTheMonitorShowsTheirCount()
+        {
+            Form1 form = Start();
+            CanBus.CanRecord record = Get<CanBus.CanRecord>(form, "canRecord1");
+            // The build makes the logging folder beside the exe; here it is beside the tests.
+            string folder = Get<string>(form, "logLocation");
+            Directory.CreateDirectory(folder);
+            string logIn = null;
+            try
+            {
+                CanBus.CanDongleInfo monitor = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
+                Get<CheckBox>(monitor, "chckBxCount").Checked = true;
+                // The start sent the PWM off; the monitor starts empty, as after "Clear".
+                monitor.GetType().GetMethod("ClearLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(monitor, null);
+                Get<RadioButton>(record, "RBRec2").Checked = true;
+                logIn = Get<TextBox>(record, "txtBxLastname").Text;
+                // The PWM buttons of the Calibration page send message 60.
+                for (int i = 0; i < 3; i++)
+                    Get<Button>(form, "button2").PerformClick();
+                Get<Button>(form, "btnOff").PerformClick();
+                Get<RadioButton>(record, "rbStop2").Checked = true;
+
+                Assert.Equal(Path.Combine(folder, Path.GetFileName(logIn)), logIn);
+                Assert.True(File.Exists(logIn.Replace("LOGIn_", "LOG_")));
+                Assert.Equal("", File.ReadAllText(logIn));
+                // Only changed frames are written: on once, then off.
+                string[] sent = File.ReadAllLines(logIn.Replace("LOGIn_", "LOGOut_"));
+                Assert.Equal(2, sent.Length);
+                Assert.EndsWith(" 060 5 D0 00 8C 5F 01", sent[0]);
+                Assert.EndsWith(" 060 5 D0 00 8C 5F 00", sent[1]);
+                // The monitor keeps one row for message 60, with the newest frame and its count.
+                ListBox rows = Get<ListBox>(monitor, "lstBxSend");
+                Assert.EndsWith(" 060 5 D0 00 8C 5F 00 (4)", rows.GetItemText(rows.Items.Cast<object>().Single()));
+            }
+            finally
+            {
+                form.Close();
+                if (!string.IsNullOrEmpty(logIn))
+                    foreach (string name in new[] { "LOG_", "LOGIn_", "LOGOut_" })
+                        File.Delete(logIn.Replace("LOGIn_", name));
+            }
+        }
+
+        [Fact]
+        public void BackupThenRestoreBringsBackTheDataTheServerKeeps()
+        {
+            Settings["ExpertMode"] = true;
+            Settings.Save();
+            Form1 form = Start();
+            InitDatabase.DataBaseControl database = Get<InitDatabase.DataBaseControl>(form, "MaindataBase");
+            // The one server of a test run keeps its data in the database fixture's copy of the
+            // data folder (MYSQL_HOME): Form1 is pointed at that copy and opens Turbo again.
+            string folder = Environment.GetEnvironmentVariable("MYSQL_HOME");
+            string backup = Path.Combine(folder, "Turbo.zip");
+            DatabaseFixture.mysql_thread_init();
+            Get<CheckBox>(database, "chckBxOpen").Checked = false;
+            typeof(Form1).GetField("embeddedMySqlLocation", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, folder);
+            Get<CheckBox>(database, "chckBxOpen").Checked = true;
+            System.Windows.Forms.Timer choose = new System.Windows.Forms.Timer() { Interval = 100 };
+            choose.Tick += (s, e) =>
+            {
+                choose.Stop();
+                // The file name box has the focus: the backup's path goes in, then Open.
+                Form dialog = Application.OpenForms.Cast<Form>().Last();
+                dialog.ActiveControl.Text = backup;
+                dialog.AcceptButton.PerformClick();
+            };
+            try
+            {
+                Base.DataBase turbo = database.InitialSettings.Dbase;
+                TurboActObjects.TurboAct act = ((TurboActObjects.InitTurboActData)database.DataListBase).GetCoupledParameterByOpcode("TURBOACTLST").ParameterList.pdBaseList.Cast<TurboActObjects.TurboAct>().First();
+                Func<int> stored = () =>
+                {
+                    TurboActObjects.TurboAct copy = new TurboActObjects.TurboAct();
+                    copy.DmObject = new TurboActObjects.DMTurboAct(turbo);
+                    copy.Id.Id = act.Id.strId;
+                    copy.load();
+                    return copy.PwmFrequency;
+                };
+                int before = stored();
+
+                Get<Button>(database, "btnBackup").PerformClick();
+                // One folder for Turbo: the one the server uses (lower_case_table_names).
+                Assert.Equal(new[] { Path.Combine(folder, "turbo") }, Directory.GetDirectories(Path.GetDirectoryName(folder), Path.GetFileName(folder) + "*")
+                    .Concat(Directory.GetDirectories(folder)).Where(dir => dir.ToLower().EndsWith("turbo")));
+                act.PwmFrequency = before + 1;
+                act.Save();
+                Assert.Equal(before + 1, stored());
+
+                choose.Start();
+                Get<Button>(database, "btnRestore").PerformClick();
+                Assert.True(turbo.Opened);
+                Assert.Equal(before, stored());
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
     }
 }
