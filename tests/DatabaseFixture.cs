@@ -1,11 +1,14 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Xunit;
+using Xunit.Sdk;
 
 // Forms, the adapters' virtual bus and the one embedded server are shared by the whole run:
 // test classes run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Programmer.Tests.KnownToTheServer]
 
 namespace Programmer.Tests
 {
@@ -22,6 +25,11 @@ namespace Programmer.Tests
 		public Base.DataBase Database { get; private set; }
 		public InitDatabase.GeneralParameterlist Parameterlist { get; private set; }
 		public TurboActObjects.InitTurboActData Data { get; private set; }
+
+		/// <summary>
+		/// Set once the server runs, for the life of the test run.
+		/// </summary>
+		public static bool Started { get; private set; }
 
 		public DatabaseFixture()
 		{
@@ -43,6 +51,7 @@ namespace Programmer.Tests
 			Data.DatamanagersList = Parameterlist.Datamanagers;
 			Data.Database = Database;
 			Data.CreateListst(null, "all");
+			Started = true;
 		}
 
 		/// <summary>
@@ -67,6 +76,21 @@ namespace Programmer.Tests
 			mysql_thread_init();
 			Database.close();
 			Directory.Delete(DataFolder, true);
+		}
+	}
+
+	/// <summary>
+	/// xunit runs each test on a pool thread, and a query on the fixture's connection from a
+	/// thread the library does not know ends the run (SIGSEGV): every test after the server's start
+	/// first makes its thread known.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Assembly)]
+	public class KnownToTheServerAttribute : BeforeAfterTestAttribute
+	{
+		public override void Before(MethodInfo methodUnderTest)
+		{
+			if (DatabaseFixture.Started)
+				DatabaseFixture.mysql_thread_init();
 		}
 	}
 

@@ -141,6 +141,10 @@ namespace Programmer.Tests
 			Form1 form = Start("LWAC0001:CANUSB,ACT00001:ACTUATOR");
 			try
 			{
+				// The read opens the adapter, which starts the CAN task. Its worker reports on the
+				// thread pool here: mono's WinForms context posts to the first thread that made a
+				// control, which the test's thread need not be.
+				SynchronizationContext.SetSynchronizationContext(null);
 				SelectGoldenUnit(form);
 				CanBus.CanDongleInfo analyse = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
 				Func<string, string[]> shown = list => Get<List<CanMess>>(analyse, list).ToArray().Select(m => m.info.Substring(13)).ToArray();
