@@ -136,7 +136,8 @@ public abstract class DMBase
 		if (query != null){
 			BField fld = query.fieldlist.getFieldByName(name);
 			if (fld == null){
-				fld = new BField();
+				// The lists read their fields as Field, as the database's results make them.
+				fld = new Field();
 				fld.dataBaseType = query.fieldlist.dataBaseType;
 				fld.Name = name;
 				fld.PropertyName = name;
