@@ -72,21 +72,10 @@ namespace ParameterControls
         {
             InitializeComponent();
             // InitControl runs before _parameter is assigned; it does not read the parameter, so
-            // the order is harmless, but Init(pm) must stay last because it relies on the
-            // subscriptions above.
+            // the order is harmless. The parameter property subscribes, adds the popup menu and
+            // then calls Init(pm), which relies on those subscriptions.
             InitControl(true);
-            _parameter = pm;
-            _parameter.DoubleClickChange += new EventHandler(_parameter_DoubleClickChange);
-            _parameter.ModeChange += new EventHandler(_parameter_ModeChange);
-
-            _parameter.toolTip1.SetToolTip(this, _parameter.Location);
-            
-            ParameterPopupMenu PPM = new ParameterPopupMenu(_parameter, this.Id.strId);
-            this.ContextMenu = PPM.PmMenu;
-            _parameter.ParameterComponentChange += new EventHandler(_parameter_ParameterComponentChange);
-            _parameter.CurrentValueChanged += new EventHandler(_parameter_CurrentValueChanged);
-            _parameter.CurrentBlnValueChanged += new EventHandler(_parameter_CurrentBlnValueChanged);
-            Init(pm);
+            parameter = pm;
         }
 
         /// <summary>
@@ -523,12 +512,21 @@ namespace ParameterControls
             get { return _parameter; }
             set
             {
-                // A control made without a parameter follows its values from here on, as the
-                // (Parameter) constructor does.
+                // A control made without a parameter gets its events, tooltip and popup menu here,
+                // as one made with it does.
                 if (value != null)
                 {
-                    value.CurrentValueChanged += new EventHandler(_parameter_CurrentValueChanged);
-                    value.CurrentBlnValueChanged += new EventHandler(_parameter_CurrentBlnValueChanged);
+                    _parameter = value;
+                    _parameter.DoubleClickChange += new EventHandler(_parameter_DoubleClickChange);
+                    _parameter.ModeChange += new EventHandler(_parameter_ModeChange);
+
+                    _parameter.toolTip1.SetToolTip(this, _parameter.Location);
+
+                    ParameterPopupMenu PPM = new ParameterPopupMenu(_parameter, this.Id.strId);
+                    this.ContextMenu = PPM.PmMenu;
+                    _parameter.ParameterComponentChange += new EventHandler(_parameter_ParameterComponentChange);
+                    _parameter.CurrentValueChanged += new EventHandler(_parameter_CurrentValueChanged);
+                    _parameter.CurrentBlnValueChanged += new EventHandler(_parameter_CurrentBlnValueChanged);
                 }
                 Init(value);
             }
