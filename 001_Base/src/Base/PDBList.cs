@@ -189,7 +189,7 @@ namespace Base
             _pdBaseList.Add(pdb);
         }
 
-        public PDBase NewItem()
+        public virtual PDBase NewItem()
         {
             if (PdBaseType != null && PdBaseload != null)
             {

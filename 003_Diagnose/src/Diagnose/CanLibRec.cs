@@ -351,10 +351,16 @@ namespace Diagnose
             }
         }
        
+        /// <summary>
+        /// The library whose records the query loads; null when it loads one record or all.
+        /// </summary>
+        public CanLibr Library { get; private set; }
+
         public DMCanLibRec(DataBase dbQuery, CanLibr Canlib)
             : base(dbQuery, false, null, null)
         {
             init();
+            Library = Canlib;
 
             // With a null library no query is run, so the result set stays empty.
             if (Canlib != null)
@@ -369,6 +375,7 @@ namespace Diagnose
             : base(dbQuery, false, null, null)
         {
             init();
+            Library = Canlib;
 
             if (Canlib != null)
             {
@@ -528,11 +535,14 @@ namespace Diagnose
             {
                 field.DisplayName="IDParameter";
                 field.FieldType = Fieldtype.Long;
-                // Without a linked parameter the IDParameter field keeps its previous value.
+                // The records of a list share this mapper, so a record without a linked
+                // parameter stores an empty link, not the one written last.
                 if ((pdObject as CanLibRec).parameter != null)
                 {
                     field.setQuotedStringValue((pdObject as CanLibRec).parameter.Id.strId);
                 }
+                else
+                    field.setQuotedStringValue("");
             }
 
             field = GetField("messageLength", Fieldtype.None);
@@ -827,9 +837,24 @@ namespace Diagnose
 
     public class CanLibRecLijst : PDList
     {
+        private CanLibr library;
+
         public CanLibRecLijst(Type t, DMBase dmObject, DMBase dbload)
             : base(t, dmObject, dbload)
         {
+            if (dmObject is DMCanLibRec)
+                library = (dmObject as DMCanLibRec).Library;
+        }
+
+        /// <summary>
+        /// A record added to the list belongs to the library the list was loaded from.
+        /// </summary>
+        public override PDBase NewItem()
+        {
+            PDBase item = base.NewItem();
+            if (item != null && library != null)
+                (item as CanLibRec).LibraryId = library.Id.strId;
+            return item;
         }
 
         /// <summary>
@@ -837,7 +862,7 @@ namespace Diagnose
         /// stored Inout value.
         /// </summary>
         public CanLibRecLijst(Type t, DMBase dmObject, DMBase dbload, bool In)
-            : base(t, dmObject, dbload)
+            : this(t, dmObject, dbload)
         {
             foreach (CanLibRec ci in pdBaseList)
             {

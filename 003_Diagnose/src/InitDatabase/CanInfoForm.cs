@@ -151,7 +151,7 @@ namespace InitDatabase
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
-            this.txtBxCode.MaxLength = 6;
+            this.txtBxCode.MaxLength = 20;
             this.cmbBxDisplay.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cmbBxDisplay.Items.AddRange(new object[] { "text", "sdec", "udec", "hex", "bin", "bool", "table" });
             this.cmbBxEndianness.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
