@@ -572,6 +572,10 @@ namespace Programmer
             // dongles are stopped, or it cannot be sent.
             turboActuatorDiagnose1.SendMess60FrequencyDutyCycle(actFreq, 100 - trackBar1.Value, 208, false);
             closeCanDongles();
+            // The embedded server keeps the tables written in this run open; they are closed
+            // before the program ends, or the next start finds them marked as crashed.
+            if (selectedDatabase != null && selectedDatabase.Opened)
+                EmbeddedMySqlConnection.Execsql("FLUSH TABLES");
 
         }
 
