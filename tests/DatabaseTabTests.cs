@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Diagnose;
 using InitDatabase;
@@ -10,60 +13,89 @@ using Xunit;
 namespace Programmer.Tests
 {
 	/// <summary>
-	/// The Database tab (jobs 19-21) built as Form1.Designer builds it, with handlers that do what
-	/// Form1's do, on the embedded Turbo database. The list is filled as the database's
-	/// DataControlChange fills it: EditReportList.DataControl set, DbReportList.init(true, "", true).
+	/// The Database tab of the main window, started as Program.Main starts it, in expert mode, on
+	/// the built Turbo database: the Parameters list with its filter and edit strip, the Can list
+	/// and the couple control, each driven through the window's own handlers.
 	/// </summary>
 	[Collection("Database")]
 	public class DatabaseTabTests : IDisposable
 	{
 		private readonly DatabaseFixture db;
-		private readonly Form form = new Form();
-		private readonly EditReportList editRepListParameters = new EditReportList();
-		private readonly DbReportList dbRepListParameters = new DbReportList();
-		private readonly ReportFilter repFilterParameters = new ReportFilter();
-		private readonly EditReportList editRepListCandat = new EditReportList();
-		private readonly DbReportList dbRepListCandat = new DbReportList();
-		private readonly CoupleDecouple coupleDecoupleCandat = new CoupleDecouple();
+		private readonly List<Form1> started = new List<Form1>();
+		private EventHandler idle;
 
 		public DatabaseTabTests(DatabaseFixture fixture)
 		{
 			db = fixture;
-			editRepListParameters.ReportListControl = dbRepListParameters;
-			dbRepListParameters.ExportVisible = true;
-			dbRepListParameters.Tittle = "Parameters";
-			repFilterParameters.CurrentIndex = -1;
-			repFilterParameters.ReportListControl = dbRepListParameters;
-			repFilterParameters.IndexChange += (s, e) =>
-				db.Data.FillParameters(s as ListView, (Device)(e as FilterEventArgs).index, 0);
-			editRepListCandat.ReportListControl = dbRepListCandat;
-			dbRepListCandat.Tittle = "Can list";
-			dbRepListCandat.InitList += (s, e) => db.Data.FillCanlibitems(false, s as ListView, "Info");
-			coupleDecoupleCandat.SourceReportListControl = dbRepListParameters;
-			coupleDecoupleCandat.TargetReportListControl = dbRepListCandat;
-			form.Controls.AddRange(new Control[] { editRepListParameters, dbRepListParameters, repFilterParameters,
-				editRepListCandat, dbRepListCandat, coupleDecoupleCandat });
-			form.Show();
-			editRepListParameters.DataControl = db.Data;
-			editRepListCandat.DataControl = db.Data;
-			dbRepListParameters.init(true, "", true);
-			dbRepListCandat.init(true, "", true);
-			repFilterParameters.DataSource = Device.None;
+			Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB");
+			StartTests.Settings["ExpertMode"] = true;
+			StartTests.Settings["Logging"] = false;
+			StartTests.Settings["Size"] = Size.Empty;
+			StartTests.Settings["LuaInitScript"] = "";
+			StartTests.Settings.Save();
 		}
 
+		/// <summary>
+		/// Closing the window only stops the adapter; the device itself is closed here.
+		/// </summary>
 		public void Dispose()
 		{
-			form.Dispose();
+			Application.Idle -= idle;
+			foreach (Form1 form in started)
+			{
+				if (!form.IsDisposed)
+					form.Close();
+				StartTests.Get<CanBus.CanDongleComponent>(form, "canDongleComponent1").ActiveDongle.Close();
+			}
 		}
 
-		private static ListView List(DbReportList report)
+		private Form1 Start()
 		{
-			return report.Controls[0].Controls.OfType<ListView>().Single();
+			Form1 form = new Form1("");
+			form.Show();
+			for (int i = 0; i < 30; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			started.Add(form);
+			return form;
+		}
+
+		/// <summary>
+		/// The list of the Database tab's page, shown so that its selection counts.
+		/// </summary>
+		private static ListView List(Form1 form, string report, string page)
+		{
+			StartTests.Get<TabControl>(form, "CentralTab").SelectedTab = StartTests.Get<TabPage>(form, "tabPage5");
+			StartTests.Get<TabControl>(form, "brimeRen1").SelectedTab = StartTests.Get<TabPage>(form, page);
+			Application.DoEvents();
+			return StartTests.Get<DbReportList>(form, report).Controls[0].Controls.OfType<ListView>().Single();
+		}
+
+		private static ListView Parameters(Form1 form)
+		{
+			return List(form, "dbRepListParameters", "tabPage8");
+		}
+
+		private static ListView CanList(Form1 form)
+		{
+			return List(form, "dbRepListCandat", "tabPage9");
 		}
 
 		private static T Find<T>(Control parent, string name) where T : Control
 		{
 			return (T)parent.Controls.Find(name, true).Single();
+		}
+
+		private static IEnumerable<Control> Controls(Control parent)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				yield return child;
+				foreach (Control grandChild in Controls(child))
+					yield return grandChild;
+			}
 		}
 
 		private static void Raise(Control control, string onEvent, EventArgs e)
@@ -75,70 +107,96 @@ namespace Programmer.Tests
 		/// <summary>
 		/// The next modal dialog is handed to act once it shows (act closes it).
 		/// </summary>
-		private static Form[] WhenDialogShows(Action<Form> act)
+		private Form[] WhenDialogShows(Action<Form> act)
 		{
 			Form[] shown = new Form[1];
-			EventHandler idle = null;
-			idle = (s, e) =>
+			EventHandler handler = null;
+			handler = (s, e) =>
 			{
 				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
 				if (dialog != null)
 				{
-					Application.Idle -= idle;
+					Application.Idle -= handler;
 					shown[0] = dialog;
 					try { act(dialog); }
 					catch (Exception) { dialog.Close(); }
 				}
 			};
-			Application.Idle += idle;
+			// A handler no dialog took is removed when the test ends.
+			idle = handler;
+			Application.Idle += handler;
 			return shown;
 		}
 
-		/// <summary>
-		/// Form1.OpenParameter: the parameter edit dialog.
-		/// </summary>
-		private static void OpenParameter(object sender, EventArgs e)
+		private ListView ParametersOf(Form1 form, Device device)
 		{
-			Parameter parameter = sender is ListViewItem ? (sender as ListViewItem).Tag as Parameter : sender as Parameter;
-			ParameterControls.ParameterEditControl pec = new ParameterControls.ParameterEditControl();
-			pec.initParameter(parameter);
-			Form frm = new Form() { Width = pec.Width + 20, Height = pec.Height + 20, Controls = { pec } };
-			frm.ShowDialog();
+			ListView lv = Parameters(form);
+			StartTests.Get<ReportFilter>(form, "repFilterParameters").CurrentIndex = (int)device;
+			return lv;
+		}
+
+		private CanLibRec Stored(CanLibRec rec)
+		{
+			CanLibRec stored = new CanLibRec();
+			DMCanLibRec dm = new DMCanLibRec(db.Database, rec);
+			stored.DmObject = dm;
+			dm.nextObject(stored);
+			return stored;
 		}
 
 		[Fact]
 		public void ParameterFilterListsTheDevicesParameters_OpenEditsOne_AddCreatesOne()
 		{
-			repFilterParameters.CurrentIndex = (int)Device.Lua;
-			ListView lv = List(dbRepListParameters);
+			Form1 form = Start();
+			ListView lv = ParametersOf(form, Device.Lua);
 			Assert.Equal(new[] { "CABLEID1", "CABLEID2" }, lv.Items.Cast<ListViewItem>().Select(i => (i.Tag as Parameter).OpCode).ToArray());
 
-			dbRepListParameters.OpenItem += OpenParameter;
 			lv.Items[1].Selected = true;
 			Form[] dialog = WhenDialogShows(f => f.Close());
 			Raise(lv, "OnDoubleClick", EventArgs.Empty);
 			Assert.Equal("CABLEID2", Find<TextBox>(dialog[0], "txtBxCode").Text);
 
-			editRepListParameters.AddItem += OpenParameter;
 			WhenDialogShows(f => Find<Button>(f, "btnOK").PerformClick());
-			Find<Button>(editRepListParameters, "btnAdd").PerformClick();
+			Find<Button>(StartTests.Get<EditReportList>(form, "editRepListParameters"), "btnAdd").PerformClick();
 			Assert.Equal(3, lv.Items.Count);
 			Assert.True((lv.Items[2].Tag as Parameter).Saved);
 			(lv.Items[2].Tag as Parameter).Delete();
 		}
 
 		[Fact]
+		public void SaveWritesTheListedParametersToATextFileAndTheProgramGoesOn()
+		{
+			Form1 form = Start();
+			ParametersOf(form, Device.Lua);
+			string file = Path.Combine(Path.GetTempPath(), "parameters" + Guid.NewGuid().ToString("N") + ".txt");
+			WhenDialogShows(f =>
+			{
+				// The file dialog: the name box is the combo box that takes typed text.
+				ComboBox name = Controls(f).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+				name.Text = file;
+				Controls(f).OfType<Button>().Single(b => b.Text.Replace("&", "") == "Save").PerformClick();
+			});
+			Find<Button>(StartTests.Get<EditReportList>(form, "editRepListParameters"), "btnSave").PerformClick();
+			try
+			{
+				string[] lines = File.ReadAllLines(file);
+				Assert.Equal(3, lines.Length);
+				Assert.StartsWith("Code;", lines[0]);
+				Assert.StartsWith("\"CABLEID1\" \"Cable id 1\"", lines[1]);
+				Assert.StartsWith("\"CABLEID2\" \"Cable id 2\"", lines[2]);
+				Assert.False(form.IsDisposed);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
+		[Fact]
 		public void CanListShowsTelbevoRecords_OpenShowsCanInfoForm_OkSaves()
 		{
-			dbRepListCandat.OpenItem += (s, e) =>
-			{
-				CanLibRec rec = (s as ListViewItem).Tag as CanLibRec;
-				CanInfoForm ce = new CanInfoForm(rec);
-				ce.ShowDialog();
-				if (ce.DialogResult == DialogResult.OK)
-					rec.Save();
-			};
-			ListView lv = List(dbRepListCandat);
+			Form1 form = Start();
+			ListView lv = CanList(form);
 			Assert.Equal(new[] { "TURBOANGLE", "DUTYCYCLE", "TEMP", "EXTRADC" }, lv.Items.Cast<ListViewItem>().Select(i => (i.Tag as CanLibRec).Code).ToArray());
 
 			ListViewItem temp = lv.Items[2];
@@ -146,63 +204,69 @@ namespace Programmer.Tests
 			Form[] dialog = WhenDialogShows(f => { Find<TextBox>(f, "txtBxComment").Text = "sensor"; Find<Button>(f, "btnOK").PerformClick(); });
 			Raise(lv, "OnKeyDown", new KeyEventArgs(Keys.Enter));
 			Assert.IsType<CanInfoForm>(dialog[0]);
-			CanLibRec stored = new CanLibRec();
-			Diagnose.DMCanLibRec dm = new Diagnose.DMCanLibRec(db.Database, temp.Tag as CanLibRec);
-			stored.DmObject = dm;
-			Assert.True(dm.nextObject(stored));
-			Assert.Equal("sensor", stored.Comment);
+			Assert.Equal("sensor", Stored(temp.Tag as CanLibRec).Comment);
 			(temp.Tag as CanLibRec).Comment = "";
 			(temp.Tag as CanLibRec).Save();
 		}
 
 		[Fact]
+		public void AddedCanRecordIsInTheCanListAfterARestartWithoutALink()
+		{
+			Form1 form = Start();
+			CanList(form);
+			WhenDialogShows(f =>
+			{
+				Find<TextBox>(f, "txtBxName").Text = "Boost pressure";
+				Find<TextBox>(f, "txtBxCode").Text = "H5BOOSTPRS";
+				Find<TextBox>(f, "txtBxCanId").Text = "302";
+				Find<Button>(f, "btnOK").PerformClick();
+			});
+			Find<Button>(StartTests.Get<EditReportList>(form, "editRepListCandat"), "btnAdd").PerformClick();
+			form.Close();
+
+			ListView lv = CanList(Start());
+			CanLibRec added = lv.Items.Cast<ListViewItem>().Select(i => i.Tag as CanLibRec).Single(r => r.Code == "H5BOOSTPRS");
+			try
+			{
+				Assert.Equal(5, lv.Items.Count);
+				Assert.Equal(new object[] { "Boost pressure", 0x302, null }, new object[] { added.Name, added.CanId, added.parameter });
+			}
+			finally
+			{
+				added.Delete();
+			}
+		}
+
+		[Fact]
 		public void CoupleSetsIdParameter_DecoupleClearsIt()
 		{
-			coupleDecoupleCandat.Couple += (s, e) =>
-			{
-				(s as CanLibRec).parameter = (e as CoupleEventArgs).Source as Parameter;
-				(s as CanLibRec).Save();
-			};
-			coupleDecoupleCandat.DeCouple += (s, e) =>
-			{
-				CanLibRec canrec = s as CanLibRec;
-				canrec.parameter.Id.strId = "";
-				canrec.Save();
-				canrec.parameter = null;
-			};
-			repFilterParameters.CurrentIndex = (int)Device.Lua;
-			List(dbRepListParameters).Items[0].Selected = true;
-			ListViewItem temp = List(dbRepListCandat).Items[2];
+			Form1 form = Start();
+			ParametersOf(form, Device.Lua).Items[0].Selected = true;
+			ListViewItem temp = CanList(form).Items[2];
 			temp.Selected = true;
-			Func<string> storedLink = () =>
-			{
-				CanLibRec stored = new CanLibRec();
-				Diagnose.DMCanLibRec dm = new Diagnose.DMCanLibRec(db.Database, temp.Tag as CanLibRec);
-				stored.DmObject = dm;
-				dm.nextObject(stored);
-				return stored.IDParameter;
-			};
+			CoupleDecouple couple = StartTests.Get<CoupleDecouple>(form, "coupleDecoupleCandat");
 
-			Find<Button>(coupleDecoupleCandat, "btnCouple").PerformClick();
-			Assert.Equal("2a000000000000000000000000000003", storedLink());
-			Find<Button>(coupleDecoupleCandat, "btnDecouple").PerformClick();
-			Assert.Equal("", storedLink().Trim());
+			Find<Button>(couple, "btnCouple").PerformClick();
+			Assert.Equal("2a000000000000000000000000000003", Stored(temp.Tag as CanLibRec).IDParameter);
+			Find<Button>(couple, "btnDecouple").PerformClick();
+			Assert.Equal("", Stored(temp.Tag as CanLibRec).IDParameter.Trim());
 			Assert.Null((temp.Tag as CanLibRec).parameter);
 		}
 
 		[Fact]
 		public void ExportWritesTheListAsCsv()
 		{
+			Form1 form = Start();
 			string dir = Directory.GetCurrentDirectory();
 			string tmp = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(tmp);
 			Directory.SetCurrentDirectory(tmp);
 			try
 			{
-				dbRepListCandat.Export(true);
+				StartTests.Get<DbReportList>(form, "dbRepListCandat").Export(true);
 				string[] lines = File.ReadAllLines(Path.Combine(tmp, "Can list.csv"));
 				Assert.Equal(5, lines.Length);
-				Assert.Equal(List(dbRepListCandat).Columns.Count, lines[0].Split(';').Length);
+				Assert.Equal(CanList(form).Columns.Count, lines[0].Split(';').Length);
 				Assert.StartsWith("Temperature", lines[3]);
 			}
 			finally
@@ -214,7 +278,9 @@ namespace Programmer.Tests
 		[Fact]
 		public void ColumnSortOrdersTextNumbersAndDatesAsSuch()
 		{
-			ListView lv = List(dbRepListParameters);
+			Form1 form = Start();
+			DbReportList report = StartTests.Get<DbReportList>(form, "dbRepListParameters");
+			ListView lv = Parameters(form);
 			lv.Items.Clear();
 			lv.Columns.Clear();
 			lv.Columns.Add("text");
@@ -223,8 +289,8 @@ namespace Programmer.Tests
 			lv.Items.Add(new ListViewItem(new[] { "b", "10.5 ", "02-03-2026 00.00.00.000" }));
 			lv.Items.Add(new ListViewItem(new[] { "A", "9 ", "15-01-2025 00.00.00.000" }));
 			lv.Items.Add(new ListViewItem(new[] { "c", "1,000.00 ", "01-06-2026 00.00.00.000" }));
-			dbRepListParameters.UseSingleColumnSorter = true;
-			dbRepListParameters.SetSortManager(new[] { typeof(ParameterControls.ListViewTextSort), typeof(ParameterControls.ListViewDoubleSort), typeof(ParameterControls.ListViewDateSort) });
+			report.UseSingleColumnSorter = true;
+			report.SetSortManager(new[] { typeof(ParameterControls.ListViewTextSort), typeof(ParameterControls.ListViewDoubleSort), typeof(ParameterControls.ListViewDateSort) });
 			Func<string> order = () => string.Join(",", lv.Items.Cast<ListViewItem>().Select(i => i.Text));
 
 			Raise(lv, "OnColumnClick", new ColumnClickEventArgs(0));
@@ -239,16 +305,15 @@ namespace Programmer.Tests
 		}
 
 		[Fact]
-		public void OpenOrCopyWithNothingSelectedDoesNothing()
+		public void OpenOrCopyWithNothingSelectedOpensNothing()
 		{
-			int opened = 0;
-			dbRepListParameters.OpenItem += (s, e) => opened++;
-			editRepListParameters.AddItem += (s, e) => opened++;
-			repFilterParameters.CurrentIndex = (int)Device.Lua;
-			ListView lv = List(dbRepListParameters);
+			Form1 form = Start();
+			ListView lv = ParametersOf(form, Device.Lua);
+			Form[] dialog = WhenDialogShows(f => f.Close());
 			Raise(lv, "OnDoubleClick", EventArgs.Empty);
-			Find<Button>(editRepListParameters, "btnCopy").PerformClick();
-			Assert.Equal(0, opened);
+			Find<Button>(StartTests.Get<EditReportList>(form, "editRepListParameters"), "btnCopy").PerformClick();
+			Application.DoEvents();
+			Assert.Null(dialog[0]);
 			Assert.Equal(2, lv.Items.Count);
 		}
 	}

@@ -48,6 +48,7 @@ namespace Programmer.Tests
 			display.UpdateParameterList(pm);
 			var control = Assert.IsType<ParameterControl>(pm.Parametercontrol);
 			Assert.Contains(control, panel.Controls.Cast<Control>());
+			Assert.Equal("Edit Parameter", control.ContextMenu.MenuItems[0].Text);
 
 			pm.CurrentValue = "42.5";
 			Assert.Equal("42.5", control.Controls.Find("textBox1", true).Single().Text);

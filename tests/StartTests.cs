@@ -21,7 +21,7 @@ namespace Programmer.Tests
     {
         private readonly List<CanBus.CanBusDongle> adapters = new List<CanBus.CanBusDongle>();
 
-        static ApplicationSettingsBase Settings
+        internal static ApplicationSettingsBase Settings
         {
             get { return (ApplicationSettingsBase)typeof(Form1).Assembly.GetType("Programmer.Properties.Settings").GetProperty("Default").GetValue(null); }
         }
@@ -50,7 +50,7 @@ namespace Programmer.Tests
                     adapter.Close();
         }
 
-        static T Get<T>(object form, string field)
+        internal static T Get<T>(object form, string field)
         {
             return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
