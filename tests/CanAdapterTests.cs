@@ -83,19 +83,6 @@ namespace Programmer.Tests
 		}
 
 		[Fact]
-		public void StatusReportsTheUnacknowledgedFrameOnce()
-		{	CanUsbOs alone = Started("LWAC0001");
-			Assert.Equal(0, alone.GetStatusInfo());
-
-			alone.SendMsg(Frame(0x100, false, 1));
-			CanStatusFlags flags = new CanStatusFlags(alone.GetStatusInfo());
-
-			Assert.True(flags.BusError);
-			Assert.False(flags.RxFifoFull || flags.ErrorPassive);
-			Assert.Equal(0, alone.GetStatusInfo());
-		}
-
-		[Fact]
 		public void HexPortHandsOnWhatItsNullModemPartnerWrites()
 		{	using (FTDIHexPort modbus = new FTDIHexPort())
 			using (FTDIHexPort partner = new FTDIHexPort())

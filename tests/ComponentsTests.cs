@@ -15,7 +15,7 @@ using Xunit;
 namespace Programmer.Tests
 {
 	/// <summary>
-	/// The library components of issue 11 (CAN record and replay, data transfer, measuring blocks)
+	/// The library components for CAN record and replay, data transfer and measuring blocks
 	/// on the embedded Turbo database and the virtual CAN adapters of the FTDI stand-in.
 	/// PlayCandata plays through a CanDongleComponent on LWAC0001; CanDongleComponent1 records on LWAC0002.
 	/// </summary>
