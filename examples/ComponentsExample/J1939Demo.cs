@@ -50,14 +50,16 @@ namespace ComponentsExample
             Open(monitor.DataBaseControl, database, monitorData);
             monitor.ShowMessages = true;
 
-            // Check all groups (their default values), set two values and play for 1.5 s. The
-            // simulator's worker reports on the thread pool.
+            // Check all groups (their default values), set two values and play until the monitor
+            // has decoded both. The simulator's worker reports on the thread pool; the monitor
+            // decodes and fills its list on the adapter's receive thread, so the window is not
+            // pumped (nor painted) while the frames come in.
             Find<Button>(sim, "btnCheckall").PerformClick();
             Spn(simData, 190).Value = 1500;
             Spn(simData, 110).Value = 85;
             SynchronizationContext.SetSynchronizationContext(null);
             sim.rBStartSim.Checked = true;
-            Wait(1500);
+            WaitFor(() => Spn(monitorData, 190).strValue == "1500" && Spn(monitorData, 110).strValue == "85");
             sim.rBStopSim.Checked = true;
 
             // Request PGN 0xF004 (EEC1, least significant byte first) from the engine.
@@ -65,12 +67,14 @@ namespace ComponentsExample
             Select(Find<ComboBox>(sim, "cmbBxDestAddress"), 0);
             Find<TextBox>(sim, "hxTxtbxMsb").Text = "04";
             Find<TextBox>(sim, "hxTxtbxLsb").Text = "F0";
+            ListBox received = Find<ListBox>(monitor, "lstBxPNGlist");
             Find<Button>(sim, "btnRequest").PerformClick();
-            Wait(300);
+            WaitFor(() => received.Items.Count == 3);
+            // The monitor takes no more frames while its list is read.
+            monitor.ShowMessages = false;
 
             foreach (Parameter spn in monitorData.GetSPNParameterlijst())
                 Console.WriteLine("SPN " + spn.spnnr + " " + spn.Name + ": " + spn.strValue + " " + spn.Eenheid);
-            ListBox received = Find<ListBox>(monitor, "lstBxPNGlist");
             foreach (object pgn in received.Items)
                 Console.WriteLine(received.GetItemText(pgn));
 
@@ -114,14 +118,14 @@ namespace ComponentsExample
             box.SelectedItem = box.Items.Cast<SourceAddresses>().Single(a => a.AdresId == address);
         }
 
-        private static void Wait(int milliseconds)
+        /// <summary>
+        /// Waits until done holds, at most 5 s.
+        /// </summary>
+        private static void WaitFor(Func<bool> done)
         {
-            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-            while (DateTime.Now < end)
-            {
-                Application.DoEvents();
+            DateTime end = DateTime.Now.AddSeconds(5);
+            while (!done() && DateTime.Now < end)
                 Thread.Sleep(20);
-            }
         }
     }
 }

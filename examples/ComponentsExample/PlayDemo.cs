@@ -32,7 +32,12 @@ namespace ComponentsExample
             listener.Open(ECBps.Baud500kBps, 1000000);
             listener.Start();
             // The sender of MessageReceived is the received message.
-            listener.MessageReceived += (s, e) => Console.WriteLine("Received: " + Frame((CanMess)s));
+            int received = 0;
+            listener.MessageReceived += (s, e) =>
+            {
+                Console.WriteLine("Received: " + Frame((CanMess)s));
+                Interlocked.Increment(ref received);
+            };
 
             Form form = new Form { Text = "Play CAN data", Width = 900, Height = 600 };
             DataBaseControl dataBaseControl = new DataBaseControl();
@@ -49,16 +54,13 @@ namespace ComponentsExample
 
             play.LoadMainFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "candata.txt"));
             Find<CheckBox>(play, "chckBxPlayCan").Checked = true;
-            // The player's worker reports on the thread pool.
+            // The player's worker reports on the thread pool, so the window is not pumped (nor
+            // painted) while it plays. Waits for the end of the file and its four frames.
             SynchronizationContext.SetSynchronizationContext(null);
             Find<RadioButton>(play, "rdBtnPlay").Checked = true;
             DateTime end = DateTime.Now.AddSeconds(5);
-            while (!stopped && DateTime.Now < end)
-            {
-                Application.DoEvents();
+            while (!(stopped && received == 4) && DateTime.Now < end)
                 Thread.Sleep(20);
-            }
-            Thread.Sleep(200);
 
             form.Dispose();
             bus.close();
