@@ -38,6 +38,9 @@ namespace Programmer.Tests
 			CopyFolder(built, DataFolder);
 			// The server reads its option file (my.cnf, shipped in the data folder) from MYSQL_HOME.
 			Environment.SetEnvironmentVariable("MYSQL_HOME", DataFolder);
+			// Mono's file dialogs open on the desktop folder when the folder they last showed is
+			// gone, and without one they wait on an error box: the tests' desktop is the data folder.
+			Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", DataFolder);
 
 			// The Mysql classes are internal to the program; they are made as Form1 makes them.
 			var program = typeof(Base.DataBase).Assembly;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -11,6 +10,7 @@ using Base;
 using Diagnose;
 using TurboActObjects;
 using Xunit;
+using static Programmer.Tests.StartTests;
 
 namespace Programmer.Tests
 {
@@ -27,23 +27,17 @@ namespace Programmer.Tests
 
 		public TurboActuatorDiagnoseTests()
 		{
-			ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(Form1).Assembly.GetType("Programmer.Properties.Settings").GetProperty("Default").GetValue(null);
-			settings["ExpertMode"] = false;
-			settings["Logging"] = false;
-			settings["Size"] = Size.Empty;
-			settings["LuaInitScript"] = "";
-			settings.Save();
+			StartTests.Settings["ExpertMode"] = false;
+			StartTests.Settings["Logging"] = false;
+			StartTests.Settings["Size"] = Size.Empty;
+			StartTests.Settings["LuaInitScript"] = "";
+			StartTests.Settings.Save();
 		}
 
 		public void Dispose()
 		{
 			foreach (CanBus.CanBusDongle adapter in adapters)
 				adapter.Close();
-		}
-
-		static T Get<T>(object owner, string field)
-		{
-			return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 		}
 
 		static void Pump(int times = 30)
