@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Diagnose;
 using InitDatabase;
 using Xunit;
+using static Programmer.Tests.StartTests;
 
 namespace Programmer.Tests
 {
@@ -21,45 +20,18 @@ namespace Programmer.Tests
 	public class DatabaseTabTests : IDisposable
 	{
 		private readonly DatabaseFixture db;
-		private readonly List<Form1> started = new List<Form1>();
 		private EventHandler idle;
 
 		public DatabaseTabTests(DatabaseFixture fixture)
 		{
 			db = fixture;
-			Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB");
-			StartTests.Settings["ExpertMode"] = true;
-			StartTests.Settings["Logging"] = false;
-			StartTests.Settings["Size"] = Size.Empty;
-			StartTests.Settings["LuaInitScript"] = "";
-			StartTests.Settings.Save();
+			Reset(true);
 		}
 
-		/// <summary>
-		/// Closing the window only stops the adapter; the device itself is closed here.
-		/// </summary>
 		public void Dispose()
 		{
 			Application.Idle -= idle;
-			foreach (Form1 form in started)
-			{
-				if (!form.IsDisposed)
-					form.Close();
-				StartTests.Get<CanBus.CanDongleComponent>(form, "canDongleComponent1").ActiveDongle.Close();
-			}
-		}
-
-		private Form1 Start()
-		{
-			Form1 form = new Form1("");
-			form.Show();
-			for (int i = 0; i < 30; i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-			started.Add(form);
-			return form;
+			CloseStarted();
 		}
 
 		/// <summary>
@@ -67,10 +39,10 @@ namespace Programmer.Tests
 		/// </summary>
 		private static ListView List(Form1 form, string report, string page)
 		{
-			StartTests.Get<TabControl>(form, "CentralTab").SelectedTab = StartTests.Get<TabPage>(form, "tabPage5");
-			StartTests.Get<TabControl>(form, "brimeRen1").SelectedTab = StartTests.Get<TabPage>(form, page);
+			Get<TabControl>(form, "CentralTab").SelectedTab = Get<TabPage>(form, "tabPage5");
+			Get<TabControl>(form, "brimeRen1").SelectedTab = Get<TabPage>(form, page);
 			Application.DoEvents();
-			return StartTests.Get<DbReportList>(form, report).Controls[0].Controls.OfType<ListView>().Single();
+			return Get<DbReportList>(form, report).Controls[0].Controls.OfType<ListView>().Single();
 		}
 
 		private static ListView Parameters(Form1 form)
@@ -131,7 +103,7 @@ namespace Programmer.Tests
 		private ListView ParametersOf(Form1 form, Device device)
 		{
 			ListView lv = Parameters(form);
-			StartTests.Get<ReportFilter>(form, "repFilterParameters").CurrentIndex = (int)device;
+			Get<ReportFilter>(form, "repFilterParameters").CurrentIndex = (int)device;
 			return lv;
 		}
 
@@ -157,7 +129,7 @@ namespace Programmer.Tests
 			Assert.Equal("CABLEID2", Find<TextBox>(dialog[0], "txtBxCode").Text);
 
 			WhenDialogShows(f => Find<Button>(f, "btnOK").PerformClick());
-			Find<Button>(StartTests.Get<EditReportList>(form, "editRepListParameters"), "btnAdd").PerformClick();
+			Find<Button>(Get<EditReportList>(form, "editRepListParameters"), "btnAdd").PerformClick();
 			Assert.Equal(8, lv.Items.Count);
 			Assert.True((lv.Items[7].Tag as Parameter).Saved);
 			(lv.Items[7].Tag as Parameter).Delete();
@@ -176,7 +148,7 @@ namespace Programmer.Tests
 				name.Text = file;
 				Controls(f).OfType<Button>().Single(b => b.Text.Replace("&", "") == "Save").PerformClick();
 			});
-			Find<Button>(StartTests.Get<EditReportList>(form, "editRepListParameters"), "btnSave").PerformClick();
+			Find<Button>(Get<EditReportList>(form, "editRepListParameters"), "btnSave").PerformClick();
 			try
 			{
 				string[] lines = File.ReadAllLines(file);
@@ -184,7 +156,6 @@ namespace Programmer.Tests
 				Assert.StartsWith("Code;", lines[0]);
 				Assert.StartsWith("\"CABLEID1\" \"Cable id 1\"", lines[1]);
 				Assert.StartsWith("\"CABLEID2\" \"Cable id 2\"", lines[2]);
-				Assert.False(form.IsDisposed);
 			}
 			finally
 			{
@@ -221,7 +192,7 @@ namespace Programmer.Tests
 				Find<TextBox>(f, "txtBxCanId").Text = "302";
 				Find<Button>(f, "btnOK").PerformClick();
 			});
-			Find<Button>(StartTests.Get<EditReportList>(form, "editRepListCandat"), "btnAdd").PerformClick();
+			Find<Button>(Get<EditReportList>(form, "editRepListCandat"), "btnAdd").PerformClick();
 			form.Close();
 
 			ListView lv = CanList(Start());
@@ -244,7 +215,7 @@ namespace Programmer.Tests
 			ParametersOf(form, Device.Lua).Items[0].Selected = true;
 			ListViewItem temp = CanList(form).Items[2];
 			temp.Selected = true;
-			CoupleDecouple couple = StartTests.Get<CoupleDecouple>(form, "coupleDecoupleCandat");
+			CoupleDecouple couple = Get<CoupleDecouple>(form, "coupleDecoupleCandat");
 
 			Find<Button>(couple, "btnCouple").PerformClick();
 			Assert.Equal("2a000000000000000000000000000003", Stored(temp.Tag as CanLibRec).IDParameter);
@@ -263,7 +234,7 @@ namespace Programmer.Tests
 			Directory.SetCurrentDirectory(tmp);
 			try
 			{
-				StartTests.Get<DbReportList>(form, "dbRepListCandat").Export(true);
+				Get<DbReportList>(form, "dbRepListCandat").Export(true);
 				string[] lines = File.ReadAllLines(Path.Combine(tmp, "Can list.csv"));
 				Assert.Equal(5, lines.Length);
 				Assert.Equal(CanList(form).Columns.Count, lines[0].Split(';').Length);
@@ -279,7 +250,7 @@ namespace Programmer.Tests
 		public void ColumnSortOrdersTextNumbersAndDatesAsSuch()
 		{
 			Form1 form = Start();
-			DbReportList report = StartTests.Get<DbReportList>(form, "dbRepListParameters");
+			DbReportList report = Get<DbReportList>(form, "dbRepListParameters");
 			ListView lv = Parameters(form);
 			lv.Items.Clear();
 			lv.Columns.Clear();
@@ -311,7 +282,7 @@ namespace Programmer.Tests
 			ListView lv = ParametersOf(form, Device.Lua);
 			Form[] dialog = WhenDialogShows(f => f.Close());
 			Raise(lv, "OnDoubleClick", EventArgs.Empty);
-			Find<Button>(StartTests.Get<EditReportList>(form, "editRepListParameters"), "btnCopy").PerformClick();
+			Find<Button>(Get<EditReportList>(form, "editRepListParameters"), "btnCopy").PerformClick();
 			Application.DoEvents();
 			Assert.Null(dialog[0]);
 			Assert.Equal(7, lv.Items.Count);

@@ -19,7 +19,7 @@ namespace Programmer.Tests
     [Collection("Database")]
     public class StartTests : IDisposable
     {
-        private readonly List<CanBus.CanBusDongle> adapters = new List<CanBus.CanBusDongle>();
+        private static readonly List<Form1> started = new List<Form1>();
 
         internal static ApplicationSettingsBase Settings
         {
@@ -31,8 +31,16 @@ namespace Programmer.Tests
         /// </summary>
         public StartTests()
         {
-            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB");
-            Settings["ExpertMode"] = false;
+            Reset(false);
+        }
+
+        /// <summary>
+        /// The settings a window of these tests starts from: never saved, without logging and
+        /// without an init script of its own, in expert mode or not.
+        /// </summary>
+        internal static void Reset(bool expertMode)
+        {
+            Settings["ExpertMode"] = expertMode;
             Settings["Logging"] = false;
             Settings["Size"] = Size.Empty;
             Settings["LuaInitScript"] = "";
@@ -40,14 +48,25 @@ namespace Programmer.Tests
         }
 
         /// <summary>
-        /// Closing the window only stops the adapter; the device itself is closed here, as the
-        /// end of the process would.
+        /// Closes the windows a test left open. Closing the window only stops the adapter; the
+        /// device itself is closed here, as the end of the process would.
         /// </summary>
         public void Dispose()
         {
-            foreach (CanBus.CanBusDongle adapter in adapters)
+            CloseStarted();
+        }
+
+        internal static void CloseStarted()
+        {
+            foreach (Form1 form in started)
+            {
+                if (!form.IsDisposed)
+                    form.Close();
+                CanBus.CanBusDongle adapter = Get<CanBus.CanDongleComponent>(form, "canDongleComponent1").ActiveDongle;
                 if (adapter != null)
                     adapter.Close();
+            }
+            started.Clear();
         }
 
         internal static T Get<T>(object form, string field)
@@ -55,21 +74,26 @@ namespace Programmer.Tests
             return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        static void Pump()
+        internal static void Pump(int times = 30)
         {
-            for (int i = 0; i < 30; i++)
+            for (int i = 0; i < times; i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
         }
 
-        Form1 Start()
+        /// <summary>
+        /// Starts the main window as Program.Main does, on the devices of FTD2XX_DEVICES: the
+        /// adapter LWAC0001 unless others are named.
+        /// </summary>
+        internal static Form1 Start(string devices = "LWAC0001:CANUSB")
         {
+            Environment.SetEnvironmentVariable("FTD2XX_DEVICES", devices);
             Form1 form = new Form1("");
             form.Show();
             Pump();
-            adapters.Add(Get<CanBus.CanDongleComponent>(form, "canDongleComponent1").ActiveDongle);
+            started.Add(form);
             return form;
         }
 
@@ -108,7 +132,7 @@ namespace Programmer.Tests
                 Assert.Equal("Golden unit - Can", nodes.Nodes[0].Text);
                 Assert.Equal("Actuator 1", nodes.Nodes[0].Nodes[0].Text);
                 Assert.True(tree.Left > boxes);
-                Assert.True(calibration.Controls.OfType<ParameterControls.ParameterAngle>().Single().Left > boxes);
+                Assert.True(calibration.Controls.OfType<ParameterControls.ParameterGauge>().Single().Left > boxes);
                 // The script replied "pass": its result shows green.
                 Assert.Equal(Color.Green, calibration.Controls.OfType<ParameterControls.ParameterRoundControl>().Single().RoundColor);
 
@@ -307,9 +331,9 @@ namespace Programmer.Tests
         }
 
         [Fact]
-        public void RecordWritesTheSentFramesAndTheMonitorShowsTheirCount()
+        public void RecordWritesTheChangedFramesAndTheMonitorShowsTheirCount()
         {
-            Form1 form = Start();
+            Form1 form = Start("LWAC0001:CANUSB,ACT00001:ACTUATOR");
             CanBus.CanRecord record = Get<CanBus.CanRecord>(form, "canRecord1");
             // The build makes the logging folder beside the exe; here it is beside the tests.
             string folder = Get<string>(form, "logLocation");
@@ -317,29 +341,40 @@ namespace Programmer.Tests
             string logIn = null;
             try
             {
+                // The read opens the adapter, which starts the CAN task; its worker reports on the
+                // thread pool, as in the trackbar test.
+                SynchronizationContext.SetSynchronizationContext(null);
+                TurboActuatorDiagnoseTests.SelectGoldenUnit(form);
                 CanBus.CanDongleInfo monitor = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
                 Get<CheckBox>(monitor, "chckBxCount").Checked = true;
-                // The start sent the PWM off; the monitor starts empty, as after "Clear".
+                // The monitor starts empty, as after "Clear".
                 monitor.GetType().GetMethod("ClearLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(monitor, null);
                 Get<RadioButton>(record, "RBRec2").Checked = true;
                 logIn = Get<TextBox>(record, "txtBxLastname").Text;
-                // The PWM buttons of the Calibration page send message 60.
-                for (int i = 0; i < 3; i++)
-                    Get<Button>(form, "button2").PerformClick();
+                // Each move of the trackbar sends message 60 at once and the duty cycle record
+                // (300) on the CAN task's next pass.
+                ListBox rows = Get<ListBox>(monitor, "lstBxSend");
+                foreach (int value in new[] { 50, 40, 50 })
+                {
+                    Get<TrackBar>(form, "trackBar1").Value = value;
+                    string duty = " 300 8 " + value.ToString("X2") + " ";
+                    for (int i = 0; i < 100 && !rows.Items.Cast<object>().Any(r => rows.GetItemText(r).Contains(duty)); i++)
+                        Pump(1);
+                }
                 Get<Button>(form, "btnOff").PerformClick();
                 Get<RadioButton>(record, "rbStop2").Checked = true;
 
                 Assert.Equal(Path.Combine(folder, Path.GetFileName(logIn)), logIn);
                 Assert.True(File.Exists(logIn.Replace("LOGIn_", "LOG_")));
-                Assert.Equal("", File.ReadAllText(logIn));
-                // Only changed frames are written: on once, then off.
+                // Every changed frame is written, each with its own time.
                 string[] sent = File.ReadAllLines(logIn.Replace("LOGIn_", "LOGOut_"));
-                Assert.Equal(2, sent.Length);
-                Assert.EndsWith(" 060 5 D0 00 8C 5F 01", sent[0]);
-                Assert.EndsWith(" 060 5 D0 00 8C 5F 00", sent[1]);
-                // The monitor keeps one row for message 60, with the newest frame and its count.
-                ListBox rows = Get<ListBox>(monitor, "lstBxSend");
-                Assert.EndsWith(" 060 5 D0 00 8C 5F 00 (4)", rows.GetItemText(rows.Items.Cast<object>().Single()));
+                Assert.Equal(new[] { "060 5 D0 00 8C 32 01", "300 8 32 00 00 00 00 00 00 00", "060 5 D0 00 8C 3C 01", "300 8 28 00 00 00 00 00 00 00",
+                    "060 5 D0 00 8C 32 01", "300 8 32 00 00 00 00 00 00 00", "060 5 D0 00 8C 32 00" }, sent.Select(line => line.Substring(13)));
+                // The monitor keeps one row a message, with the newest frame, its time and its count
+                // (the CAN task may send the record more than once a move).
+                Assert.Equal(" 060 5 D0 00 8C 32 00 (4)", rows.GetItemText(rows.Items[0]).Substring(12));
+                Assert.StartsWith(" 300 8 32 00 00 00 00 00 00 00 (", rows.GetItemText(rows.Items[1]).Substring(12));
+                Assert.True(string.CompareOrdinal(rows.GetItemText(rows.Items[1]), sent[3]) > 0);
             }
             finally
             {

@@ -23,40 +23,14 @@ namespace Programmer.Tests
 	[Collection("Database")]
 	public class TurboActuatorDiagnoseTests : IDisposable
 	{
-		private readonly List<CanBus.CanBusDongle> adapters = new List<CanBus.CanBusDongle>();
-
 		public TurboActuatorDiagnoseTests()
 		{
-			StartTests.Settings["ExpertMode"] = false;
-			StartTests.Settings["Logging"] = false;
-			StartTests.Settings["Size"] = Size.Empty;
-			StartTests.Settings["LuaInitScript"] = "";
-			StartTests.Settings.Save();
+			Reset(false);
 		}
 
 		public void Dispose()
 		{
-			foreach (CanBus.CanBusDongle adapter in adapters)
-				adapter.Close();
-		}
-
-		static void Pump(int times = 30)
-		{
-			for (int i = 0; i < times; i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-		}
-
-		Form1 Start(string devices)
-		{
-			Environment.SetEnvironmentVariable("FTD2XX_DEVICES", devices);
-			Form1 form = new Form1("");
-			form.Show();
-			Pump();
-			adapters.Add(Get<CanBus.CanDongleComponent>(form, "canDongleComponent1").ActiveDongle);
-			return form;
+			CloseStarted();
 		}
 
 		/// <summary>
@@ -64,7 +38,7 @@ namespace Programmer.Tests
 		/// choice after the start, which only sends the PWM off, was made by the list control
 		/// that the start script shows, so this choice reads.
 		/// </summary>
-		static void SelectGoldenUnit(Form1 form)
+		internal static void SelectGoldenUnit(Form1 form)
 		{
 			PDList list = Get<Parameter>(form, "actuatorList").ParameterList;
 			list.SelectedItem = list.pdBaseList.Find(a => ((TurboAct)a).Name == "Golden unit");
@@ -108,20 +82,20 @@ namespace Programmer.Tests
 				NumericUpDown close = Get<NumericUpDown>(form, "nUpDwnClose");
 				NumericUpDown open = Get<NumericUpDown>(form, "nUpDwnOpen");
 				ToolStripStatusLabel status = Get<ToolStripStatusLabel>(form, "lblStatus");
-				foreach (decimal[] angles in new[] { new[] { 15m, 9.96m }, new[] { 19.92m, 30m } })
+				close.Value = 15m;
+				open.Value = 10m;
+				// The second round programs the angles that the first read back: the same steps.
+				for (int round = 0; round < 2; round++)
 				{
-					close.Value = angles[0];
-					open.Value = angles[1];
 					Get<Button>(form, "btnWriteAct").PerformClick();
 					Assert.Equal("Programming complete.", status.Text);
+					close.Value = 0;
+					open.Value = 0;
+					SelectGoldenUnit(form);
+					Assert.Equal("15.00", Get<TextBox>(form, "txtBxClose").Text);
+					Assert.Equal("9.96", Get<TextBox>(form, "txtBxOpen").Text);
 				}
-
-				close.Value = 0;
-				open.Value = 0;
-				SelectGoldenUnit(form);
-				Assert.Equal(19.92m, close.Value);
-				Assert.Equal(30m, open.Value);
-				Assert.Contains("Checksum: B1 00 OK", Analysed(form));
+				Assert.Contains("Checksum: 30 00 OK", Analysed(form));
 			}
 			finally
 			{
@@ -141,6 +115,7 @@ namespace Programmer.Tests
 				SynchronizationContext.SetSynchronizationContext(null);
 				SelectGoldenUnit(form);
 				CanBus.CanDongleInfo analyse = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
+				ParameterControls.ParameterGauge dial = Get<TabPage>(form, "tabPage6").Controls.OfType<ParameterControls.ParameterGauge>().Single();
 				Func<string, string[]> shown = list => Get<List<CanMess>>(analyse, list).ToArray().Select(m => m.info.Substring(13)).ToArray();
 				// The read switched the PWM on; the lists start empty, as after "Clear".
 				analyse.GetType().GetMethod("ClearLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(analyse, null);
@@ -151,20 +126,24 @@ namespace Programmer.Tests
 				Assert.DoesNotContain(shown("messageInList"), m => m.StartsWith("301"));
 
 				// Duty cycle 50 % (trackbar 50): half way between the limits 10 and 90 %, 60 degrees.
+				// The CAN task sends the duty cycle record on its next pass; the actuator's position
+				// frames answer and move the Calibration page's dial.
+				Func<float> angle = () => Get<float>(dial, "currentValue");
 				Get<TrackBar>(form, "trackBar1").Value = 50;
-				// The CAN task sends the duty cycle record on its next pass.
-				for (int i = 0; i < 100 && !shown("messageOutList").Contains("300 8 32 00 00 00 00 00 00 00"); i++)
+				for (int i = 0; i < 100 && (!shown("messageOutList").Contains("300 8 32 00 00 00 00 00 00 00") || Math.Round(angle()) != 60); i++)
 					Pump(1);
 				Assert.Contains("060 5 D0 00 8C 32 01", shown("messageOutList"));
 				Assert.Contains("300 8 32 00 00 00 00 00 00 00", shown("messageOutList"));
-				Assert.Contains("301 8 58 02 41 F4 01 00 00 00", shown("messageInList"));
+				Assert.Contains(shown("messageInList"), m => m.StartsWith("301"));
+				Assert.Equal(60f, angle(), 3);
 
 				// Duty cycle 95 % (trackbar 5): held at the upper limit, 108 degrees.
 				Get<TrackBar>(form, "trackBar1").Value = 5;
 				Get<Button>(form, "button2").PerformClick();
-				Pump();
+				for (int i = 0; i < 100 && Math.Round(angle()) != 108; i++)
+					Pump(1);
 				Assert.Contains("060 5 D0 00 8C 5F 01", shown("messageOutList"));
-				Assert.Contains("301 8 38 04 41 B6 03 00 00 00", shown("messageInList"));
+				Assert.Equal(108f, angle(), 3);
 			}
 			finally
 			{

@@ -119,19 +119,19 @@ namespace Diagnose
 
         /// <summary>
         /// The message of this record (CanId, length, id length), holding the parameter's current
-        /// value at the signal's place in AlterData.
+        /// value at the signal's place in AlterData. Each call hands out a new message, as the
+        /// recorder and the monitor keep the ones they are sent; a CanId set on the last one
+        /// carries over.
         /// </summary>
         public CanMess canmessage
         {
             get
             {
-                if (_canmessage == null)
-                {
-                    _canmessage = new CanMess();
-                    _canmessage.CanId = CanId;
-                    _canmessage.ExtendedId = IdLen == 29;
-                    _canmessage.DataLength = Messagelength > 0 ? Messagelength : 8;
-                }
+                CanMess last = _canmessage;
+                _canmessage = new CanMess();
+                _canmessage.CanId = last != null ? last.CanId : CanId;
+                _canmessage.ExtendedId = IdLen == 29;
+                _canmessage.DataLength = Messagelength > 0 ? Messagelength : 8;
                 if (_parameter != null)
                 {
                     ulong raw;

@@ -685,12 +685,13 @@ namespace Programmer
         /// <summary>
         /// Quantises an angle to the actuator's step of maxAngle / 1000 and truncates toward zero.
         /// With maxAngle 120 the step is 0.12, so 10.1 gives 84 steps, which is 10.08. The ushort
-        /// bytes are reassembled little-endian.
+        /// bytes are reassembled little-endian. A count within a millionth of a step stays on that
+        /// step, so an angle read back as 9.9599999999999937 keeps its 83 steps.
         /// </summary>
         private decimal correctAngleValue(decimal val)
         {
             double angleStep = (double)maxAngle / 1000.0;
-            byte[] open = BitConverter.GetBytes((ushort)((double)val / angleStep)); ;
+            byte[] open = BitConverter.GetBytes((ushort)Math.Round((double)val / angleStep, 6)); ;
             return (decimal)(open[0] + open[1] * 256) * (decimal)angleStep;
         }
 
