@@ -7,8 +7,9 @@
 //   refused) and hands every frame sent on one device to the other devices with an open CAN
 //   channel and to the actuators as a received t/T line (a virtual bus). A frame that nothing else
 //   takes is not acknowledged, which sets the bus error flag (0x80) that F reports and clears.
-//   "Ei" (CanUsbOs's own extended status request) answers the extended status byte i (0..3) as "Exx": index 3 bit 0 (PWM fault) is set
-//   while no actuator is on the bus, every other bit is clear.
+//   "Ei" (CanUsbOs's own extended status request) answers the extended status byte i (0..3) as
+//   "Exx": index 3 bit 0 (PWM fault) is set while no actuator is on the bus, every other bit is
+//   clear.
 // * RS232: the 1st and 2nd RS232 device listed form a null-modem pair (and the 3rd and 4th ...):
 //   bytes written on one go to the other while it is open.
 // * ACTUATOR: no FTDI device but a turbo actuator on the virtual CAN bus (Actuator.cs); it takes

@@ -26,17 +26,14 @@ namespace Programmer.Tests
             get { return (ApplicationSettingsBase)typeof(Form1).Assembly.GetType("Programmer.Properties.Settings").GetProperty("Default").GetValue(null); }
         }
 
-        /// <summary>
-        /// Every test starts from a never-saved window in non-expert mode without logging.
-        /// </summary>
         public StartTests()
         {
             Reset(false);
         }
 
         /// <summary>
-        /// The settings a window of these tests starts from: never saved, without logging and
-        /// without an init script of its own, in expert mode or not.
+        /// Every test starts from a never-saved window without logging and without an init script
+        /// of its own, in non-expert mode unless it says otherwise.
         /// </summary>
         internal static void Reset(bool expertMode)
         {

@@ -542,7 +542,9 @@ namespace Diagnose
                     field.setQuotedStringValue((pdObject as CanLibRec).parameter.Id.strId);
                 }
                 else
+                {
                     field.setQuotedStringValue("");
+                }
             }
 
             field = GetField("messageLength", Fieldtype.None);

@@ -1027,8 +1027,7 @@ namespace Programmer
             textBox3.Text = (sender as TrackBar).Value.ToString() + "%";
             turboActuatorDiagnose1.SendMess60FrequencyDutyCycle(actFreq, 100 - (sender as TrackBar).Value, 208, true); // send pwm regeltransit
             // The CAN send parameter only gets the raw trackbar value for CAN actuators, not the
-            // inverted duty.
-            // blnSwitch has the CAN task send it, as a parameter control does.
+            // inverted duty; blnSwitch has the CAN task send it, as a parameter control does.
             if (comCan)
             {
                 CanSnd.Value = (sender as TrackBar).Value;
