@@ -11,9 +11,8 @@ namespace Programmer.Tests
 {
 	/// <summary>
 	/// The CAN adapter classes and the FTDI byte port on the virtual devices of the FTDI stand-in
-	/// (environment variable FTD2XX_DEVICES). Tests that set that variable share this collection.
+	/// (environment variable FTD2XX_DEVICES).
 	/// </summary>
-	[Collection("FTD2XX_DEVICES")]
 	public class CanAdapterTests : IDisposable
 	{
 		private readonly List<CanBusDongle> opened = new List<CanBusDongle>();
@@ -35,7 +34,7 @@ namespace Programmer.Tests
 			return dongle;
 		}
 
-		private static CanMess Frame(int id, bool extended, params byte[] data)
+		internal static CanMess Frame(int id, bool extended, params byte[] data)
 		{	CanMess mess = new CanMess();
 			mess.CanId = id;
 			mess.Extended = extended ? "29" : "11";

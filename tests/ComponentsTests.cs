@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Base;
 using CanBus;
@@ -11,6 +10,7 @@ using Diagnose;
 using InitDatabase;
 using LocalComponents;
 using Xunit;
+using static Programmer.Tests.StartTests;
 
 namespace Programmer.Tests
 {
@@ -71,32 +71,7 @@ namespace Programmer.Tests
 		/// </summary>
 		private static void DataControlChange(DataBaseControl control, InitData sender)
 		{
-			typeof(DataBaseControl).GetMethod("OnDataControlChange", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(control, new object[] { sender, EventArgs.Empty });
-		}
-
-		private static T Find<T>(Control parent, string name) where T : Control
-		{
-			return (T)parent.Controls.Find(name, true).Single();
-		}
-
-		/// <summary>
-		/// The next modal dialog is handed to act once it shows (act closes it).
-		/// </summary>
-		private static void WhenDialogShows(Action<Form> act)
-		{
-			EventHandler idle = null;
-			idle = (s, e) =>
-			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-				if (dialog != null)
-				{
-					Application.Idle -= idle;
-					try { act(dialog); }
-					catch (Exception) { dialog.Close(); }
-				}
-			};
-			Application.Idle += idle;
+			Call(control, "OnDataControlChange", sender, EventArgs.Empty);
 		}
 
 		private static string[] Frames(IEnumerable<PDBase> list)
@@ -180,9 +155,7 @@ namespace Programmer.Tests
 			run.Save();
 			// A second database on the same embedded server, through a connection of its own.
 			db.Connection.Execsql("CREATE DATABASE IF NOT EXISTS turbocopy");
-			var program = typeof(DataBase).Assembly;
-			Connection connection = (Connection)Activator.CreateInstance(program.GetType("Mysql.EmbeddedMysql"), db.DataFolder);
-			DataBase copy = (DataBase)Activator.CreateInstance(program.GetType("Mysql.MySqlDatabase"), connection);
+			DataBase copy = DatabaseFixture.Client(db.DataFolder);
 			Assert.True(copy.Open("turbocopy", "localhost", "dbacu", ""));
 			DataBaseControl toControl = new DataBaseControl();
 			Datatransfer transfer = new Datatransfer { FromDataBaseControl = dataBaseControl, ToDataBaseControl = toControl };

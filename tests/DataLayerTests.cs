@@ -18,10 +18,13 @@ namespace Programmer.Tests
 			return db.Data.GetCoupledParameterByOpcode("TURBOACTLST").ParameterList.pdBaseList.Cast<TurboActObjects.TurboAct>().Single(a => a.GoldenUnit);
 		}
 
-		private TurboActObjects.TurboAct Reload(TurboActObjects.TurboAct act)
+		/// <summary>
+		/// The actuator as the database keeps it, read anew.
+		/// </summary>
+		internal static TurboActObjects.TurboAct Reload(Base.DataBase database, TurboActObjects.TurboAct act)
 		{
 			var copy = new TurboActObjects.TurboAct();
-			copy.DmObject = new TurboActObjects.DMTurboAct(db.Database);
+			copy.DmObject = new TurboActObjects.DMTurboAct(database);
 			copy.Id.Id = act.Id.strId;
 			copy.load();
 			return copy;
@@ -48,7 +51,7 @@ namespace Programmer.Tests
 			act.CloseAngle = 13.5;
 			act.Save();
 
-			var copy = Reload(act);
+			var copy = Reload(db.Database, act);
 			Assert.Equal(155, copy.PwmFrequency);
 			Assert.Equal(13.5, copy.CloseAngle);
 			Assert.True(copy.GoldenUnit);

@@ -42,10 +42,8 @@ namespace Programmer.Tests
 			// gone, and without one they wait on an error box: the tests' desktop is the data folder.
 			Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", DataFolder);
 
-			// The Mysql classes are internal to the program; they are made as Form1 makes them.
-			var program = typeof(Base.DataBase).Assembly;
-			Connection = (Base.Connection)Activator.CreateInstance(program.GetType("Mysql.EmbeddedMysql"), DataFolder);
-			Database = (Base.DataBase)Activator.CreateInstance(program.GetType("Mysql.MySqlDatabase"), Connection);
+			Database = Client(DataFolder);
+			Connection = Database.connection;
 			Database.Open("Turbo", "localhost", "dbacu", "");
 
 			Parameterlist = new InitDatabase.GeneralParameterlist();
@@ -58,9 +56,20 @@ namespace Programmer.Tests
 		}
 
 		/// <summary>
+		/// A new client of the embedded server on the data folder, not yet open. The Mysql classes
+		/// are internal to the program; they are made as Form1 makes them.
+		/// </summary>
+		internal static Base.DataBase Client(string dataFolder)
+		{
+			var program = typeof(Base.DataBase).Assembly;
+			Base.Connection connection = (Base.Connection)Activator.CreateInstance(program.GetType("Mysql.EmbeddedMysql"), dataFolder);
+			return (Base.DataBase)Activator.CreateInstance(program.GetType("Mysql.MySqlDatabase"), connection);
+		}
+
+		/// <summary>
 		/// The embedded library must know every thread that uses it; the program does its work on
-		/// the window's thread, but xunit runs tests and disposes fixtures on pool threads, so a
-		/// test calls this before it closes a connection.
+		/// the window's thread, but xunit runs tests and disposes fixtures on pool threads, so
+		/// KnownToTheServer calls this before each test, and Dispose before it closes the connection.
 		/// </summary>
 		[DllImport("mysqlembeddeddata\\libmysqld.dll")]
 		public static extern bool mysql_thread_init();

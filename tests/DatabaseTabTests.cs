@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Diagnose;
 using InitDatabase;
@@ -20,7 +19,6 @@ namespace Programmer.Tests
 	public class DatabaseTabTests : IDisposable
 	{
 		private readonly DatabaseFixture db;
-		private EventHandler idle;
 
 		public DatabaseTabTests(DatabaseFixture fixture)
 		{
@@ -30,7 +28,6 @@ namespace Programmer.Tests
 
 		public void Dispose()
 		{
-			Application.Idle -= idle;
 			CloseStarted();
 		}
 
@@ -55,11 +52,6 @@ namespace Programmer.Tests
 			return List(form, "dbRepListCandat", "tabPage9");
 		}
 
-		private static T Find<T>(Control parent, string name) where T : Control
-		{
-			return (T)parent.Controls.Find(name, true).Single();
-		}
-
 		private static IEnumerable<Control> Controls(Control parent)
 		{
 			foreach (Control child in parent.Controls)
@@ -68,36 +60,6 @@ namespace Programmer.Tests
 				foreach (Control grandChild in Controls(child))
 					yield return grandChild;
 			}
-		}
-
-		private static void Raise(Control control, string onEvent, EventArgs e)
-		{
-			control.GetType().GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null)
-				.Invoke(control, new object[] { e });
-		}
-
-		/// <summary>
-		/// The next modal dialog is handed to act once it shows (act closes it).
-		/// </summary>
-		private Form[] WhenDialogShows(Action<Form> act)
-		{
-			Form[] shown = new Form[1];
-			EventHandler handler = null;
-			handler = (s, e) =>
-			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-				if (dialog != null)
-				{
-					Application.Idle -= handler;
-					shown[0] = dialog;
-					try { act(dialog); }
-					catch (Exception) { dialog.Close(); }
-				}
-			};
-			// A handler no dialog took is removed when the test ends.
-			idle = handler;
-			Application.Idle += handler;
-			return shown;
 		}
 
 		private ListView ParametersOf(Form1 form, Device device)
@@ -125,7 +87,7 @@ namespace Programmer.Tests
 
 			lv.Items[1].Selected = true;
 			Form[] dialog = WhenDialogShows(f => f.Close());
-			Raise(lv, "OnDoubleClick", EventArgs.Empty);
+			Call(lv, "OnDoubleClick", EventArgs.Empty);
 			Assert.Equal("CABLEID2", Find<TextBox>(dialog[0], "txtBxCode").Text);
 
 			WhenDialogShows(f => Find<Button>(f, "btnOK").PerformClick());
@@ -173,7 +135,7 @@ namespace Programmer.Tests
 			ListViewItem temp = lv.Items[2];
 			temp.Selected = true;
 			Form[] dialog = WhenDialogShows(f => { Find<TextBox>(f, "txtBxComment").Text = "sensor"; Find<Button>(f, "btnOK").PerformClick(); });
-			Raise(lv, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+			Call(lv, "OnKeyDown", new KeyEventArgs(Keys.Enter));
 			Assert.IsType<CanInfoForm>(dialog[0]);
 			Assert.Equal("sensor", Stored(temp.Tag as CanLibRec).Comment);
 			(temp.Tag as CanLibRec).Comment = "";
@@ -264,14 +226,14 @@ namespace Programmer.Tests
 			report.SetSortManager(new[] { typeof(ParameterControls.ListViewTextSort), typeof(ParameterControls.ListViewDoubleSort), typeof(ParameterControls.ListViewDateSort) });
 			Func<string> order = () => string.Join(",", lv.Items.Cast<ListViewItem>().Select(i => i.Text));
 
-			Raise(lv, "OnColumnClick", new ColumnClickEventArgs(0));
+			Call(lv, "OnColumnClick", new ColumnClickEventArgs(0));
 			Assert.Equal("A,b,c", order());
-			Raise(lv, "OnColumnClick", new ColumnClickEventArgs(0));
+			Call(lv, "OnColumnClick", new ColumnClickEventArgs(0));
 			Assert.Equal("c,b,A", order());
-			Raise(lv, "OnColumnClick", new ColumnClickEventArgs(2));
+			Call(lv, "OnColumnClick", new ColumnClickEventArgs(2));
 			Assert.Equal("A,b,c", order());
-			Raise(lv, "OnColumnClick", new ColumnClickEventArgs(1));
-			Raise(lv, "OnColumnClick", new ColumnClickEventArgs(1));
+			Call(lv, "OnColumnClick", new ColumnClickEventArgs(1));
+			Call(lv, "OnColumnClick", new ColumnClickEventArgs(1));
 			Assert.Equal("c,b,A", order());
 		}
 
@@ -281,7 +243,7 @@ namespace Programmer.Tests
 			Form1 form = Start();
 			ListView lv = ParametersOf(form, Device.Lua);
 			Form[] dialog = WhenDialogShows(f => f.Close());
-			Raise(lv, "OnDoubleClick", EventArgs.Empty);
+			Call(lv, "OnDoubleClick", EventArgs.Empty);
 			Find<Button>(Get<EditReportList>(form, "editRepListParameters"), "btnCopy").PerformClick();
 			Application.DoEvents();
 			Assert.Null(dialog[0]);

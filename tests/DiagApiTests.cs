@@ -12,6 +12,7 @@ using FTD2XX_NET;
 using FTDIport;
 using QualaTo.AutoItExport;
 using Xunit;
+using static Programmer.Tests.CanAdapterTests;
 
 namespace Programmer.Tests
 {
@@ -20,7 +21,6 @@ namespace Programmer.Tests
 	/// test plays the vehicle module on the device paired with the tester's: KLIN0002 is the null
 	/// modem partner of KLIN0001, LWDG0002 sits on the virtual CAN bus of LWDG0001.
 	/// </summary>
-	[Collection("FTD2XX_DEVICES")]
 	public class DiagApiTests
 	{
 		public DiagApiTests()
@@ -51,14 +51,6 @@ namespace Programmer.Tests
 		{	byte[] bytes = frame.Concat(new[] { (byte)frame.Sum(b => b) }).ToArray();
 			uint written = 0;
 			port.Write(bytes, bytes.Length, ref written);
-		}
-
-		private static CanMess Frame(int id, params byte[] data)
-		{	CanMess mess = new CanMess();
-			mess.CanId = id;
-			mess.DataLength = data.Length;
-			Array.Copy(data, mess.AlterData, data.Length);
-			return mess;
 		}
 
 		private static byte[] Next(BlockingCollection<CanMess> frames, int id)
@@ -115,18 +107,18 @@ namespace Programmer.Tests
 
 				// Channel setup C0 to 0x200 asking replies on 0x300, D0 offers 0x740; A0/A1 parameters; session 0x89
 				Assert.Equal(new byte[] { 0x01, 0xC0, 0x00, 0x10, 0x00, 0x03, 0x01 }, Next(frames, 0x200));
-				module.SendMsg(Frame(0x201, 0x00, 0xD0, 0x00, 0x03, 0x40, 0x07, 0x01));
+				module.SendMsg(Frame(0x201, false, 0x00, 0xD0, 0x00, 0x03, 0x40, 0x07, 0x01));
 				Assert.Equal(new byte[] { 0xA0, 0x0F, 0x8A, 0xFF, 0x10, 0xFF }, Next(frames, 0x740));
-				module.SendMsg(Frame(0x300, 0xA1, 0x0F, 0x8A, 0xFF, 0x4A, 0xFF));
+				module.SendMsg(Frame(0x300, false, 0xA1, 0x0F, 0x8A, 0xFF, 0x4A, 0xFF));
 				Assert.Equal(new byte[] { 0x10, 0x00, 0x02, 0x10, 0x89 }, Next(frames, 0x740));
-				module.SendMsg(Frame(0x300, 0x10, 0x00, 0x02, 0x50, 0x89));
+				module.SendMsg(Frame(0x300, false, 0x10, 0x00, 0x02, 0x50, 0x89));
 				Assert.Equal(new byte[] { 0xB0 }, Next(frames, 0x740));
 
 				Assert.Equal("OK", Class1.Send("05", 0x21));
 				Assert.Equal(new byte[] { 0x11, 0x00, 0x02, 0x21, 0x05 }, Next(frames, 0x740));
 				Assert.True(Class1.ReplyPending());
-				module.SendMsg(Frame(0x300, 0x20, 0x00, 0x05, 0x61, 0x05, 0xAA, 0xBB, 0xCC));
-				module.SendMsg(Frame(0x300, 0x11, 0xDD));
+				module.SendMsg(Frame(0x300, false, 0x20, 0x00, 0x05, 0x61, 0x05, 0xAA, 0xBB, 0xCC));
+				module.SendMsg(Frame(0x300, false, 0x11, 0xDD));
 				Assert.Equal(new byte[] { 0xB2 }, Next(frames, 0x740));
 
 				Assert.False(Class1.ReplyPending());

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Base;
@@ -10,6 +9,8 @@ using Diagnose;
 using InitDatabase;
 using J1939Protocol;
 using Xunit;
+using static Programmer.Tests.CanAdapterTests;
+using static Programmer.Tests.StartTests;
 
 namespace Programmer.Tests
 {
@@ -41,9 +42,7 @@ namespace Programmer.Tests
 			Open(monitorBus, "LWAC0004");
 			if (database == null)
 			{
-				Assembly program = typeof(DataBase).Assembly;
-				Connection connection = (Connection)Activator.CreateInstance(program.GetType("Mysql.EmbeddedMysql"), fixture.DataFolder);
-				database = (DataBase)Activator.CreateInstance(program.GetType("Mysql.MySqlDatabase"), connection);
+				database = DatabaseFixture.Client(fixture.DataFolder);
 				database.Open("J1939", "localhost", "", "");
 			}
 
@@ -84,11 +83,6 @@ namespace Programmer.Tests
 			control.J1939ListBase = data;
 		}
 
-		private static T Find<T>(Control parent, string name) where T : Control
-		{
-			return (T)parent.Controls.Find(name, true).Single();
-		}
-
 		private static Parameter Spn(J1939Lists data, int spn)
 		{
 			return data.GetSPNParameterlijst().Cast<Parameter>().Single(p => p.spnnr == spn);
@@ -97,13 +91,6 @@ namespace Programmer.Tests
 		private static void Select(ComboBox addresses, int address)
 		{
 			addresses.SelectedItem = addresses.Items.Cast<SourceAddresses>().Single(a => a.AdresId == address);
-		}
-
-		private static CanMess Frame(int id, params byte[] data)
-		{
-			CanMess mess = new CanMess { CanId = id, Extended = "29", DataLength = data.Length };
-			Array.Copy(data, mess.AlterData, data.Length);
-			return mess;
 		}
 
 		[Fact]
@@ -147,9 +134,9 @@ namespace Programmer.Tests
 		{
 			monitor.ShowMessages = true;
 			// BAM of 10 bytes of DM1 (65226) in two packets: lamps, then SPN 110 FMI 3 and SPN 190 FMI 0.
-			ecuBus.SendMessage(Frame(0x1CECFF00, 0x20, 10, 0, 2, 0xFF, 0xCA, 0xFE, 0x00));
-			ecuBus.SendMessage(Frame(0x1CEBFF00, 1, 0x04, 0xFF, 0x6E, 0x00, 0x03, 0x01, 0xBE));
-			ecuBus.SendMessage(Frame(0x1CEBFF00, 2, 0x00, 0x00, 0x02, 0xFF, 0xFF, 0xFF, 0xFF));
+			ecuBus.SendMessage(Frame(0x1CECFF00, true, 0x20, 10, 0, 2, 0xFF, 0xCA, 0xFE, 0x00));
+			ecuBus.SendMessage(Frame(0x1CEBFF00, true, 1, 0x04, 0xFF, 0x6E, 0x00, 0x03, 0x01, 0xBE));
+			ecuBus.SendMessage(Frame(0x1CEBFF00, true, 2, 0x00, 0x00, 0x02, 0xFF, 0xFF, 0xFF, 0xFF));
 			CanMess mess;
 			for (int frames = 0; frames < 3; frames++)
 				Assert.True(received.TryTake(out mess, 3000));
@@ -157,7 +144,7 @@ namespace Programmer.Tests
 			monitor.ShowMessages = false;
 			ListBox transports = Find<ListBox>(monitor, "lstBxDTC");
 			transports.SelectedIndex = 0;
-			typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(transports, new object[] { EventArgs.Empty });
+			Call(transports, "OnDoubleClick", EventArgs.Empty);
 
 			ListBox codes = Find<ListBox>(dtc, "listBox1");
 			Assert.Equal(new[] { " 6E  00  03  01  110 3", " BE  00  00  02  190 0" }, codes.Items.Cast<object>().Select(codes.GetItemText));

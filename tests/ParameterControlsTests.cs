@@ -2,11 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Diagnose;
 using ParameterControls;
 using Xunit;
+using static Programmer.Tests.StartTests;
 
 namespace Programmer.Tests
 {
@@ -41,8 +41,7 @@ namespace Programmer.Tests
 			var panel = new Panel();
 			display.ParameterPanel = panel;
 			// The database control hands the loaded data to the display as the sender of DataControlChange.
-			typeof(ParameterDisplay).GetMethod("dataBaseControl_DataControlChange", BindingFlags.NonPublic | BindingFlags.Instance)
-				.Invoke(display, new object[] { db.Data, EventArgs.Empty });
+			Call(display, "dataBaseControl_DataControlChange", db.Data, EventArgs.Empty);
 
 			var pm = Param("CABLEID1");
 			display.UpdateParameterList(pm);
@@ -51,7 +50,7 @@ namespace Programmer.Tests
 			Assert.Equal("Edit Parameter", control.ContextMenu.MenuItems[0].Text);
 
 			pm.CurrentValue = "42.5";
-			Assert.Equal("42.5", control.Controls.Find("textBox1", true).Single().Text);
+			Assert.Equal("42.5", Find<TextBox>(control, "textBox1").Text);
 			display.UpdateParameterList(pm, true);
 			Assert.Null(pm.Parametercontrol);
 		}
@@ -70,9 +69,9 @@ namespace Programmer.Tests
 				{
 					form.Controls.Add(edit);
 					form.Show();
-					edit.Controls.Find("txtBxCaption", true).Single().Text = "Cable two";
-					edit.Controls.Find("txtBxMax", true).Single().Text = "250.5";
-					((Button)edit.Controls.Find("btnOK", true).Single()).PerformClick();
+					Find<TextBox>(edit, "txtBxCaption").Text = "Cable two";
+					Find<TextBox>(edit, "txtBxMax").Text = "250.5";
+					Find<Button>(edit, "btnOK").PerformClick();
 				}
 
 				var copy = Reload(pm);
@@ -119,7 +118,7 @@ namespace Programmer.Tests
 				pm.CurrentValue = "5";
 				pm.CurrentValue = "6";
 
-				var plot = graph.Controls.Find("panel1", true).Single().Controls.OfType<OxyPlot.WindowsForms.Plot>().Single();
+				var plot = Find<Panel>(graph, "panel1").Controls.OfType<OxyPlot.WindowsForms.Plot>().Single();
 				var lines = plot.Model.Series.OfType<OxyPlot.Series.TwoColorLineSeries>().ToList();
 				Assert.Equal(new[] { "Low", "High" }, lines.Select(l => l.Title));
 				Assert.Equal(new[] { 3.0 }, lines[0].Points.Select(p => p.Y));

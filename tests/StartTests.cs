@@ -20,6 +20,8 @@ namespace Programmer.Tests
     public class StartTests : IDisposable
     {
         private static readonly List<Form1> started = new List<Form1>();
+        // The handler of WhenDialogShows that no dialog took yet: CloseStarted removes it.
+        private static EventHandler dialogHandler;
 
         internal static ApplicationSettingsBase Settings
         {
@@ -55,6 +57,8 @@ namespace Programmer.Tests
 
         internal static void CloseStarted()
         {
+            Application.Idle -= dialogHandler;
+            dialogHandler = null;
             foreach (Form1 form in started)
             {
                 if (!form.IsDisposed)
@@ -71,6 +75,46 @@ namespace Programmer.Tests
             return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
+        /// <summary>
+        /// Calls a non-public method of target, as the control itself or its event would.
+        /// </summary>
+        internal static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// The control of that name among the children of parent, at any depth.
+        /// </summary>
+        internal static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// The next modal dialog is handed to act once it shows (act closes it).
+        /// </summary>
+        internal static Form[] WhenDialogShows(Action<Form> act)
+        {
+            Form[] shown = new Form[1];
+            EventHandler handler = null;
+            handler = (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog != null)
+                {
+                    Application.Idle -= handler;
+                    shown[0] = dialog;
+                    try { act(dialog); }
+                    catch (Exception) { dialog.Close(); }
+                }
+            };
+            // A handler no dialog took is removed when the test ends.
+            dialogHandler = handler;
+            Application.Idle += handler;
+            return shown;
+        }
+
         internal static void Pump(int times = 30)
         {
             for (int i = 0; i < times; i++)
@@ -78,6 +122,15 @@ namespace Programmer.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+        }
+
+        /// <summary>
+        /// Pumps until done, for 100 rounds at most.
+        /// </summary>
+        internal static void PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+                Pump(1);
         }
 
         /// <summary>
@@ -98,50 +151,36 @@ namespace Programmer.Tests
         public void StartShowsAdapterOpensDatabaseAndLeavesTheInitScriptPages()
         {
             Form1 form = Start();
-            try
-            {
-                CanBus.CanDongleComponent dongles = Get<CanBus.CanDongleComponent>(form, "canDongleComponent1");
-                Assert.Contains("LWAC", dongles.Setting);
-                Assert.EndsWith(" Device serialno: " + dongles.Setting, form.Text);
-                Assert.True(Get<InitDatabase.DataBaseControl>(form, "MaindataBase").InitialSettings.Dbase.Active);
-                // Non-expert mode: the init script shows Calibration and Settings only.
-                Assert.EndsWith("InitScript.lua", Get<ToolStripStatusLabel>(form, "lblStatus").Text);
-                TabControl tabs = Get<TabControl>(form, "CentralTab");
-                Assert.Equal(new[] { Get<TabPage>(form, "tabPage6"), Get<TabPage>(form, "tabPage1") }, tabs.TabPages.Cast<TabPage>());
-                Assert.Same(Get<TabPage>(form, "tabPage6"), tabs.SelectedTab);
-            }
-            finally
-            {
-                form.Close();
-            }
+            CanBus.CanDongleComponent dongles = Get<CanBus.CanDongleComponent>(form, "canDongleComponent1");
+            Assert.Contains("LWAC", dongles.Setting);
+            Assert.EndsWith(" Device serialno: " + dongles.Setting, form.Text);
+            Assert.True(Get<InitDatabase.DataBaseControl>(form, "MaindataBase").InitialSettings.Dbase.Active);
+            // Non-expert mode: the init script shows Calibration and Settings only.
+            Assert.EndsWith("InitScript.lua", Get<ToolStripStatusLabel>(form, "lblStatus").Text);
+            TabControl tabs = Get<TabControl>(form, "CentralTab");
+            Assert.Equal(new[] { Get<TabPage>(form, "tabPage6"), Get<TabPage>(form, "tabPage1") }, tabs.TabPages.Cast<TabPage>());
+            Assert.Same(Get<TabPage>(form, "tabPage6"), tabs.SelectedTab);
         }
 
         [Fact]
         public void StartScriptShowsTheActuatorTreeTheAngleAndThePassedResultBesideTheCalibrationBoxes()
         {
             Form1 form = Start();
-            try
-            {
-                TabPage calibration = Get<TabPage>(form, "tabPage6");
-                int boxes = Get<GroupBox>(form, "groupBox5").Right;
-                ParameterControls.ParameterTree tree = calibration.Controls.OfType<ParameterControls.ParameterTree>().Single();
-                TreeView nodes = Get<TreeView>(tree, "treeView1");
-                Assert.Equal("Golden unit - Can", nodes.Nodes[0].Text);
-                Assert.Equal("Actuator 1", nodes.Nodes[0].Nodes[0].Text);
-                Assert.True(tree.Left > boxes);
-                Assert.True(calibration.Controls.OfType<ParameterControls.ParameterGauge>().Single().Left > boxes);
-                // The script replied "pass": its result shows green.
-                Assert.Equal(Color.Green, calibration.Controls.OfType<ParameterControls.ParameterRoundControl>().Single().RoundColor);
+            TabPage calibration = Get<TabPage>(form, "tabPage6");
+            int boxes = Get<GroupBox>(form, "groupBox5").Right;
+            ParameterControls.ParameterTree tree = calibration.Controls.OfType<ParameterControls.ParameterTree>().Single();
+            TreeView nodes = Get<TreeView>(tree, "treeView1");
+            Assert.Equal("Golden unit - Can", nodes.Nodes[0].Text);
+            Assert.Equal("Actuator 1", nodes.Nodes[0].Nodes[0].Text);
+            Assert.True(tree.Left > boxes);
+            Assert.True(calibration.Controls.OfType<ParameterControls.ParameterGauge>().Single().Left > boxes);
+            // The script replied "pass": its result shows green.
+            Assert.Equal(Color.Green, calibration.Controls.OfType<ParameterControls.ParameterRoundControl>().Single().RoundColor);
 
-                // A double click in the list selects the golden unit for the actuator panel.
-                nodes.SelectedNode = nodes.Nodes[0];
-                tree.GetType().GetMethod("treeView1_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { nodes, EventArgs.Empty });
-                Assert.Equal("Golden unit", Get<TurboActObjects.TurboActuatorDiagnose>(form, "turboActuatorDiagnose1").CurrentActuator.Name);
-            }
-            finally
-            {
-                form.Close();
-            }
+            // A double click in the list selects the golden unit for the actuator panel.
+            nodes.SelectedNode = nodes.Nodes[0];
+            Call(tree, "treeView1_DoubleClick", nodes, EventArgs.Empty);
+            Assert.Equal("Golden unit", Get<TurboActObjects.TurboActuatorDiagnose>(form, "turboActuatorDiagnose1").CurrentActuator.Name);
         }
 
         [Fact]
@@ -163,7 +202,6 @@ namespace Programmer.Tests
             }
             finally
             {
-                form.Close();
                 Directory.Delete(folder, true);
             }
         }
@@ -191,7 +229,6 @@ namespace Programmer.Tests
             }
             finally
             {
-                form.Close();
                 Directory.Delete(folder, true);
             }
         }
@@ -212,7 +249,6 @@ namespace Programmer.Tests
             }
             finally
             {
-                form.Close();
                 File.Delete(bad);
             }
         }
@@ -236,19 +272,12 @@ namespace Programmer.Tests
             Assert.False(dongle.active);
 
             form = Start();
-            try
-            {
-                Assert.True(Get<CheckBox>(form, "chckBxExpertMode").Checked);
-                Assert.True(Get<CheckBox>(form, "chckBxLogging").Checked);
-                Assert.Equal(new Size(900, 720), form.Size);
-                // Expert mode keeps every page and the Lua buttons.
-                Assert.Equal(5, Get<TabControl>(form, "CentralTab").TabPages.Count);
-                Assert.True(Get<Button>(form, "btnLua").Visible);
-            }
-            finally
-            {
-                form.Close();
-            }
+            Assert.True(Get<CheckBox>(form, "chckBxExpertMode").Checked);
+            Assert.True(Get<CheckBox>(form, "chckBxLogging").Checked);
+            Assert.Equal(new Size(900, 720), form.Size);
+            // Expert mode keeps every page and the Lua buttons.
+            Assert.Equal(5, Get<TabControl>(form, "CentralTab").TabPages.Count);
+            Assert.True(Get<Button>(form, "btnLua").Visible);
         }
 
         [Fact]
@@ -279,7 +308,6 @@ namespace Programmer.Tests
             }
             finally
             {
-                form.Close();
                 Directory.Delete(folder, true);
             }
         }
@@ -322,7 +350,6 @@ namespace Programmer.Tests
             }
             finally
             {
-                form.Close();
                 Directory.Delete(folder, true);
             }
         }
@@ -345,7 +372,7 @@ namespace Programmer.Tests
                 CanBus.CanDongleInfo monitor = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
                 Get<CheckBox>(monitor, "chckBxCount").Checked = true;
                 // The monitor starts empty, as after "Clear".
-                monitor.GetType().GetMethod("ClearLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(monitor, null);
+                Call(monitor, "ClearLists");
                 Get<RadioButton>(record, "RBRec2").Checked = true;
                 logIn = Get<TextBox>(record, "txtBxLastname").Text;
                 // Each move of the trackbar sends message 60 at once and the duty cycle record
@@ -355,8 +382,7 @@ namespace Programmer.Tests
                 {
                     Get<TrackBar>(form, "trackBar1").Value = value;
                     string duty = " 300 8 " + value.ToString("X2") + " ";
-                    for (int i = 0; i < 100 && !rows.Items.Cast<object>().Any(r => rows.GetItemText(r).Contains(duty)); i++)
-                        Pump(1);
+                    PumpUntil(() => rows.Items.Cast<object>().Any(r => rows.GetItemText(r).Contains(duty)));
                 }
                 Get<Button>(form, "btnOff").PerformClick();
                 Get<RadioButton>(record, "rbStop2").Checked = true;
@@ -375,7 +401,6 @@ namespace Programmer.Tests
             }
             finally
             {
-                form.Close();
                 if (!string.IsNullOrEmpty(logIn))
                     foreach (string name in new[] { "LOG_", "LOGIn_", "LOGOut_" })
                         File.Delete(logIn.Replace("LOGIn_", name));
@@ -393,7 +418,6 @@ namespace Programmer.Tests
             // data folder (MYSQL_HOME): Form1 is pointed at that copy and opens Turbo again.
             string folder = Environment.GetEnvironmentVariable("MYSQL_HOME");
             string backup = Path.Combine(folder, "Turbo.zip");
-            DatabaseFixture.mysql_thread_init();
             Get<CheckBox>(database, "chckBxOpen").Checked = false;
             typeof(Form1).GetField("embeddedMySqlLocation", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, folder);
             Get<CheckBox>(database, "chckBxOpen").Checked = true;
@@ -406,37 +430,23 @@ namespace Programmer.Tests
                 dialog.ActiveControl.Text = backup;
                 dialog.AcceptButton.PerformClick();
             };
-            try
-            {
-                Base.DataBase turbo = database.InitialSettings.Dbase;
-                TurboActObjects.TurboAct act = ((TurboActObjects.InitTurboActData)database.DataListBase).GetCoupledParameterByOpcode("TURBOACTLST").ParameterList.pdBaseList.Cast<TurboActObjects.TurboAct>().First();
-                Func<int> stored = () =>
-                {
-                    TurboActObjects.TurboAct copy = new TurboActObjects.TurboAct();
-                    copy.DmObject = new TurboActObjects.DMTurboAct(turbo);
-                    copy.Id.Id = act.Id.strId;
-                    copy.load();
-                    return copy.PwmFrequency;
-                };
-                int before = stored();
+            Base.DataBase turbo = database.InitialSettings.Dbase;
+            TurboActObjects.TurboAct act = ((TurboActObjects.InitTurboActData)database.DataListBase).GetCoupledParameterByOpcode("TURBOACTLST").ParameterList.pdBaseList.Cast<TurboActObjects.TurboAct>().First();
+            Func<int> stored = () => DataLayerTests.Reload(turbo, act).PwmFrequency;
+            int before = stored();
 
-                Get<Button>(database, "btnBackup").PerformClick();
-                // One folder for Turbo: the one the server uses (lower_case_table_names).
-                Assert.Equal(new[] { Path.Combine(folder, "turbo") }, Directory.GetDirectories(Path.GetDirectoryName(folder), Path.GetFileName(folder) + "*")
-                    .Concat(Directory.GetDirectories(folder)).Where(dir => dir.ToLower().EndsWith("turbo")));
-                act.PwmFrequency = before + 1;
-                act.Save();
-                Assert.Equal(before + 1, stored());
+            Get<Button>(database, "btnBackup").PerformClick();
+            // One folder for Turbo: the one the server uses (lower_case_table_names).
+            Assert.Equal(new[] { Path.Combine(folder, "turbo") }, Directory.GetDirectories(Path.GetDirectoryName(folder), Path.GetFileName(folder) + "*")
+                .Concat(Directory.GetDirectories(folder)).Where(dir => dir.ToLower().EndsWith("turbo")));
+            act.PwmFrequency = before + 1;
+            act.Save();
+            Assert.Equal(before + 1, stored());
 
-                choose.Start();
-                Get<Button>(database, "btnRestore").PerformClick();
-                Assert.True(turbo.Opened);
-                Assert.Equal(before, stored());
-            }
-            finally
-            {
-                form.Close();
-            }
+            choose.Start();
+            Get<Button>(database, "btnRestore").PerformClick();
+            Assert.True(turbo.Opened);
+            Assert.Equal(before, stored());
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Base;
@@ -46,133 +45,103 @@ namespace Programmer.Tests
 
 		static string Analysed(Form1 form)
 		{
-			return Get<TurboActuatorDiagnose>(form, "turboActuatorDiagnose1").Controls.Find("txtBxSettings", true)[0].Text;
+			return Find<TextBox>(Get<TurboActuatorDiagnose>(form, "turboActuatorDiagnose1"), "txtBxSettings").Text;
 		}
 
 		[Fact]
 		public void SelectingTheGoldenUnitReadsItsImage()
 		{
 			Form1 form = Start("LWAC0001:CANUSB,ACT00001:ACTUATOR");
-			try
-			{
-				SelectGoldenUnit(form);
-				Assert.Equal(144, Get<ProgressBar>(form, "progressBar1").Value);
-				Assert.Equal(12m, Get<NumericUpDown>(form, "nUpDwnClose").Value);
-				Assert.Equal(12m, Get<NumericUpDown>(form, "nUpDwnOpen").Value);
-				Assert.Equal("96.00", Get<LocalComponents.NumericTextbox>(form, "nTxtbxWork").Text);
-				string analysed = Analysed(form);
-				Assert.Contains("G-number: 06123x G456", analysed);
-				Assert.Contains("Duty cycle min/max: 10 / 90 %", analysed);
-				Assert.Contains("Base / request / data id: 000(11) / 300(11) / 301(11)", analysed);
-				Assert.Contains("Checksum: 06 00 OK", analysed);
-			}
-			finally
-			{
-				form.Close();
-			}
+			SelectGoldenUnit(form);
+			Assert.Equal(144, Get<ProgressBar>(form, "progressBar1").Value);
+			Assert.Equal(12m, Get<NumericUpDown>(form, "nUpDwnClose").Value);
+			Assert.Equal(12m, Get<NumericUpDown>(form, "nUpDwnOpen").Value);
+			Assert.Equal("96.00", Get<LocalComponents.NumericTextbox>(form, "nTxtbxWork").Text);
+			string analysed = Analysed(form);
+			Assert.Contains("G-number: 06123x G456", analysed);
+			Assert.Contains("Duty cycle min/max: 10 / 90 %", analysed);
+			Assert.Contains("Base / request / data id: 000(11) / 300(11) / 301(11)", analysed);
+			Assert.Contains("Checksum: 06 00 OK", analysed);
 		}
 
 		[Fact]
 		public void ProgramNewAnglesWritesTheActuatorAndANewReadShowsThem()
 		{
 			Form1 form = Start("LWAC0001:CANUSB,ACT00002:ACTUATOR");
-			try
+			SelectGoldenUnit(form);
+			NumericUpDown close = Get<NumericUpDown>(form, "nUpDwnClose");
+			NumericUpDown open = Get<NumericUpDown>(form, "nUpDwnOpen");
+			ToolStripStatusLabel status = Get<ToolStripStatusLabel>(form, "lblStatus");
+			close.Value = 15m;
+			open.Value = 10m;
+			// The second round programs the angles that the first read back: the same steps.
+			for (int round = 0; round < 2; round++)
 			{
+				Get<Button>(form, "btnWriteAct").PerformClick();
+				Assert.Equal("Programming complete.", status.Text);
+				close.Value = 0;
+				open.Value = 0;
 				SelectGoldenUnit(form);
-				NumericUpDown close = Get<NumericUpDown>(form, "nUpDwnClose");
-				NumericUpDown open = Get<NumericUpDown>(form, "nUpDwnOpen");
-				ToolStripStatusLabel status = Get<ToolStripStatusLabel>(form, "lblStatus");
-				close.Value = 15m;
-				open.Value = 10m;
-				// The second round programs the angles that the first read back: the same steps.
-				for (int round = 0; round < 2; round++)
-				{
-					Get<Button>(form, "btnWriteAct").PerformClick();
-					Assert.Equal("Programming complete.", status.Text);
-					close.Value = 0;
-					open.Value = 0;
-					SelectGoldenUnit(form);
-					Assert.Equal("15.00", Get<TextBox>(form, "txtBxClose").Text);
-					Assert.Equal("9.96", Get<TextBox>(form, "txtBxOpen").Text);
-				}
-				Assert.Contains("Checksum: 30 00 OK", Analysed(form));
+				Assert.Equal("15.00", Get<TextBox>(form, "txtBxClose").Text);
+				Assert.Equal("9.96", Get<TextBox>(form, "txtBxOpen").Text);
 			}
-			finally
-			{
-				form.Close();
-			}
+			Assert.Contains("Checksum: 30 00 OK", Analysed(form));
 		}
 
 		[Fact]
 		public void PwmOnOffAndTheTrackbarDriveTheActuator()
 		{
 			Form1 form = Start("LWAC0001:CANUSB,ACT00001:ACTUATOR");
-			try
-			{
-				// The read opens the adapter, which starts the CAN task. Its worker reports on the
-				// thread pool here: mono's WinForms context posts to the first thread that made a
-				// control, which the test's thread need not be.
-				SynchronizationContext.SetSynchronizationContext(null);
-				SelectGoldenUnit(form);
-				CanBus.CanDongleInfo analyse = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
-				ParameterControls.ParameterGauge dial = Get<TabPage>(form, "tabPage6").Controls.OfType<ParameterControls.ParameterGauge>().Single();
-				Func<string, string[]> shown = list => Get<List<CanMess>>(analyse, list).ToArray().Select(m => m.info.Substring(13)).ToArray();
-				// The read switched the PWM on; the lists start empty, as after "Clear".
-				analyse.GetType().GetMethod("ClearLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(analyse, null);
+			// The read opens the adapter, which starts the CAN task. Its worker reports on the
+			// thread pool here: mono's WinForms context posts to the first thread that made a
+			// control, which the test's thread need not be.
+			SynchronizationContext.SetSynchronizationContext(null);
+			SelectGoldenUnit(form);
+			CanBus.CanDongleInfo analyse = Get<CanBus.CanDongleInfo>(form, "canDongleInfo1");
+			ParameterControls.ParameterGauge dial = Get<TabPage>(form, "tabPage6").Controls.OfType<ParameterControls.ParameterGauge>().Single();
+			Func<string, string[]> shown = list => Get<List<CanMess>>(analyse, list).ToArray().Select(m => m.info.Substring(13)).ToArray();
+			// The read switched the PWM on; the lists start empty, as after "Clear".
+			Call(analyse, "ClearLists");
 
-				Get<Button>(form, "btnOff").PerformClick();
-				Pump();
-				Assert.Contains("060 5 D0 00 8C 5F 00", shown("messageOutList"));
-				Assert.DoesNotContain(shown("messageInList"), m => m.StartsWith("301"));
+			Get<Button>(form, "btnOff").PerformClick();
+			Pump();
+			Assert.Contains("060 5 D0 00 8C 5F 00", shown("messageOutList"));
+			Assert.DoesNotContain(shown("messageInList"), m => m.StartsWith("301"));
 
-				// Duty cycle 50 % (trackbar 50): half way between the limits 10 and 90 %, 60 degrees.
-				// The CAN task sends the duty cycle record on its next pass; the actuator's position
-				// frames answer and move the Calibration page's dial.
-				Func<float> angle = () => Get<float>(dial, "currentValue");
-				Get<TrackBar>(form, "trackBar1").Value = 50;
-				for (int i = 0; i < 100 && (!shown("messageOutList").Contains("300 8 32 00 00 00 00 00 00 00") || Math.Round(angle()) != 60); i++)
-					Pump(1);
-				Assert.Contains("060 5 D0 00 8C 32 01", shown("messageOutList"));
-				Assert.Contains("300 8 32 00 00 00 00 00 00 00", shown("messageOutList"));
-				Assert.Contains(shown("messageInList"), m => m.StartsWith("301"));
-				Assert.Equal(60f, angle(), 3);
+			// Duty cycle 50 % (trackbar 50): half way between the limits 10 and 90 %, 60 degrees.
+			// The CAN task sends the duty cycle record on its next pass; the actuator's position
+			// frames answer and move the Calibration page's dial.
+			Func<float> angle = () => Get<float>(dial, "currentValue");
+			Get<TrackBar>(form, "trackBar1").Value = 50;
+			PumpUntil(() => shown("messageOutList").Contains("300 8 32 00 00 00 00 00 00 00") && Math.Round(angle()) == 60);
+			Assert.Contains("060 5 D0 00 8C 32 01", shown("messageOutList"));
+			Assert.Contains("300 8 32 00 00 00 00 00 00 00", shown("messageOutList"));
+			Assert.Contains(shown("messageInList"), m => m.StartsWith("301"));
+			Assert.Equal(60f, angle(), 3);
 
-				// Duty cycle 95 % (trackbar 5): held at the upper limit, 108 degrees.
-				Get<TrackBar>(form, "trackBar1").Value = 5;
-				Get<Button>(form, "button2").PerformClick();
-				for (int i = 0; i < 100 && Math.Round(angle()) != 108; i++)
-					Pump(1);
-				Assert.Contains("060 5 D0 00 8C 5F 01", shown("messageOutList"));
-				Assert.Equal(108f, angle(), 3);
-			}
-			finally
-			{
-				form.Close();
-			}
+			// Duty cycle 95 % (trackbar 5): held at the upper limit, 108 degrees.
+			Get<TrackBar>(form, "trackBar1").Value = 5;
+			Get<Button>(form, "button2").PerformClick();
+			PumpUntil(() => Math.Round(angle()) == 108);
+			Assert.Contains("060 5 D0 00 8C 5F 01", shown("messageOutList"));
+			Assert.Equal(108f, angle(), 3);
 		}
 
 		[Fact]
 		public void WithoutTheActuatorTheReadFailsAndThePwmSignalIsAFault()
 		{
 			Form1 form = Start("LWAC0001:CANUSB");
-			try
-			{
-				SelectGoldenUnit(form);
-				Assert.Equal("No answer from the actuator.", Get<TurboActuatorDiagnose>(form, "turboActuatorDiagnose1").Controls.Find("lblStatus", true)[0].Text);
-				Assert.Equal(0m, Get<NumericUpDown>(form, "nUpDwnClose").Value);
-				Pump(60);
-				Assert.Equal("Pwm signal fault!", Get<ToolStripStatusLabel>(form, "lblInfo").Text);
-				Assert.Equal(Color.Red, Get<Panel>(form, "panel2").BackColor);
+			SelectGoldenUnit(form);
+			Assert.Equal("No answer from the actuator.", Find<Label>(Get<TurboActuatorDiagnose>(form, "turboActuatorDiagnose1"), "lblStatus").Text);
+			Assert.Equal(0m, Get<NumericUpDown>(form, "nUpDwnClose").Value);
+			Pump(60);
+			Assert.Equal("Pwm signal fault!", Get<ToolStripStatusLabel>(form, "lblInfo").Text);
+			Assert.Equal(Color.Red, Get<Panel>(form, "panel2").BackColor);
 
-				Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,ACT00001:ACTUATOR");
-				Pump(60);
-				Assert.Equal("Pwm signal OK!", Get<ToolStripStatusLabel>(form, "lblInfo").Text);
-				Assert.Equal(Color.Lime, Get<Panel>(form, "panel2").BackColor);
-			}
-			finally
-			{
-				form.Close();
-			}
+			Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,ACT00001:ACTUATOR");
+			Pump(60);
+			Assert.Equal("Pwm signal OK!", Get<ToolStripStatusLabel>(form, "lblInfo").Text);
+			Assert.Equal(Color.Lime, Get<Panel>(form, "panel2").BackColor);
 		}
 
 		[Fact]
@@ -203,7 +172,7 @@ namespace Programmer.Tests
 
 			File.Delete(Path.ChangeExtension(file, ".hex"));
 			diag.ConvertWaveFile(Path.Combine(dir, "missing.dtlg"), 0x5000);
-			Assert.Equal("No file selected...", diag.Controls.Find("lblStatus", true)[0].Text);
+			Assert.Equal("No file selected...", Find<Label>(diag, "lblStatus").Text);
 			Assert.False(File.Exists(Path.Combine(dir, "missing.hex")));
 		}
 
