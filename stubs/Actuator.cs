@@ -69,7 +69,7 @@ namespace FTD2XX_NET
         /// </summary>
         private int Id(int offset)
         {
-            return (eeprom[offset] << 8 | eeprom[offset + 1]) >> 5;
+            return Word(offset) >> 5;
         }
 
         private int Word(int offset)

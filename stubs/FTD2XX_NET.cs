@@ -17,7 +17,6 @@
 // Nothing else: line settings, latency, bit modes and pins have no effect.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -63,7 +62,7 @@ namespace FTD2XX_NET
             public string Description;
         }
 
-        public const string DevicesVariable = "FTD2XX_DEVICES";
+        private const string DevicesVariable = "FTD2XX_DEVICES";
 
         private static readonly object bus = new object();
         private static readonly List<FTDI> openDevices = new List<FTDI>();

@@ -31,12 +31,6 @@ namespace OxyPlot.WindowsForms
             Invalidate();
         }
 
-        /// <summary>Redraws the control.</summary>
-        public void InvalidatePlot(bool updateData)
-        {
-            Invalidate();
-        }
-
         /// <summary>The points of a line or scatter series; other series give none.</summary>
         private static List<PointF> SeriesPoints(Series.Series s)
         {

@@ -23,10 +23,8 @@ namespace ComponentsExample
         public static void Run()
         {
             string dataFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "mysqlembeddeddata");
-            // The server reads its option file from MYSQL_HOME; the adapters are the FTDI stand-in's.
+            // The server reads its option file from MYSQL_HOME.
             Environment.SetEnvironmentVariable("MYSQL_HOME", dataFolder);
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("FTD2XX_DEVICES")))
-                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,LWAC0002:CANUSB");
             // The embedded MySQL classes are internal to the program: made as its Form1 makes them.
             Connection connection = (Connection)Activator.CreateInstance(typeof(DataBase).Assembly.GetType("Mysql.EmbeddedMysql"), dataFolder);
             DataBase database = (DataBase)Activator.CreateInstance(typeof(DataBase).Assembly.GetType("Mysql.MySqlDatabase"), connection);
@@ -84,7 +82,7 @@ namespace ComponentsExample
             database.close();
         }
 
-        private static CanDongleComponent Bus(string serial)
+        internal static CanDongleComponent Bus(string serial)
         {
             CanDongleComponent bus = new CanDongleComponent();
             bus.Init(serial, false);
@@ -103,7 +101,7 @@ namespace ComponentsExample
             control.J1939ListBase = data;
         }
 
-        private static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
         }

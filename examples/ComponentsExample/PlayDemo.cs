@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CanBus;
@@ -21,12 +20,7 @@ namespace ComponentsExample
     {
         public static void Run()
         {
-            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("FTD2XX_DEVICES")))
-                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,LWAC0002:CANUSB");
-            CanDongleComponent bus = new CanDongleComponent();
-            bus.Init("LWAC0001", false);
-            bus.DefaultSpeed = ECBps.CAN_SPEED_500K;
-            bus.open(1000000);
+            CanDongleComponent bus = J1939Demo.Bus("LWAC0001");
             CanUsbOs listener = new CanUsbOs();
             listener.SerialNumber = "LWAC0002";
             listener.Open(ECBps.Baud500kBps, 1000000);
@@ -53,11 +47,11 @@ namespace ComponentsExample
             dataBaseControl.TriggerUpdate();
 
             play.LoadMainFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "candata.txt"));
-            Find<CheckBox>(play, "chckBxPlayCan").Checked = true;
+            J1939Demo.Find<CheckBox>(play, "chckBxPlayCan").Checked = true;
             // The player's worker reports on the thread pool, so the window is not pumped (nor
             // painted) while it plays. Waits for the end of the file and its four frames.
             SynchronizationContext.SetSynchronizationContext(null);
-            Find<RadioButton>(play, "rdBtnPlay").Checked = true;
+            J1939Demo.Find<RadioButton>(play, "rdBtnPlay").Checked = true;
             DateTime end = DateTime.Now.AddSeconds(5);
             while (!(stopped && received == 4) && DateTime.Now < end)
                 Thread.Sleep(20);
@@ -71,11 +65,6 @@ namespace ComponentsExample
         private static string Frame(CanMess message)
         {
             return message.CanId.ToString("X8") + " [" + message.DataLength + "] " + BitConverter.ToString(message.Data, 0, message.DataLength).Replace('-', ' ');
-        }
-
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
         }
     }
 }

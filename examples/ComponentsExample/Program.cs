@@ -11,6 +11,9 @@ namespace ComponentsExample
         [STAThread]
         public static void Main(string[] args)
         {
+            // The adapters are the FTDI stand-in's.
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("FTD2XX_DEVICES")))
+                Environment.SetEnvironmentVariable("FTD2XX_DEVICES", "LWAC0001:CANUSB,LWAC0002:CANUSB");
             J1939Demo.Run();
             PlayDemo.Run();
         }

@@ -46,7 +46,7 @@ namespace FTDIport
         /// <summary>
         /// Time in milliseconds the adapter gets to answer a command.
         /// </summary>
-        public int ReplyTimeout = 1000;
+        private const int ReplyTimeout = 1000;
 
         public CanUsbOs()
         {
@@ -164,8 +164,8 @@ namespace FTDIport
         }
 
         /// <summary>
-        /// Sends a remote frame (Rtr) without data. The adapter's acknowledgement is not waited
-        /// for, so a receive handler may send too.
+        /// Sends message as a t/T frame (r/R without data for a remote frame). The adapter's
+        /// acknowledgement is not waited for, so a receive handler may send too.
         /// </summary>
         public override bool SendMsg(CanMess message)
         {
@@ -199,10 +199,7 @@ namespace FTDIport
 
         public override byte GetStatusInfo()
         {
-            byte flags = 0;
-            string reply = Command("F");
-            if (reply != null && reply.Length == 3 && reply[0] == 'F')
-                byte.TryParse(reply.Substring(1), NumberStyles.HexNumber, null, out flags);
+            byte flags = StatusByte("F");
             if (logging)
                 log.logging("CANUSB status " + new CanStatusFlags(flags).ToString());
             return flags;
@@ -213,11 +210,20 @@ namespace FTDIport
         /// </summary>
         public override byte GetExtStatusInfo(int index)
         {
-            byte status = 0;
-            string reply = Command(ExtStatusCommand.ToString() + index);
-            if (reply != null && reply.Length == 3 && reply[0] == ExtStatusCommand)
-                byte.TryParse(reply.Substring(1), NumberStyles.HexNumber, null, out status);
-            return status;
+            return StatusByte(ExtStatusCommand.ToString() + index);
+        }
+
+        /// <summary>
+        /// The byte xx of the answer to cmd, which starts with cmd's letter ("Fxx" to "F"); 0 when
+        /// the adapter does not answer so.
+        /// </summary>
+        private byte StatusByte(string cmd)
+        {
+            byte value = 0;
+            string reply = Command(cmd);
+            if (reply != null && reply.Length == 3 && reply[0] == cmd[0])
+                byte.TryParse(reply.Substring(1), NumberStyles.HexNumber, null, out value);
+            return value;
         }
 
         /// <summary>
@@ -344,7 +350,6 @@ namespace FTDIport
                     return null;
             }
             message.CopyData2AlterData();
-            message.timestamp = DateTime.Now;
             makeinfo(message);
             if (logging)
                 log.logging("CANUSB received " + line);

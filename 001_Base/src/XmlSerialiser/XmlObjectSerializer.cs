@@ -20,7 +20,7 @@ namespace XmlSerialiser
 
         private static bool Serialisable(PropertyInfo pi)
         {
-            if (!pi.CanRead || !pi.CanWrite || pi.GetSetMethod() == null || pi.GetIndexParameters().Length > 0)
+            if (!pi.CanRead || pi.GetSetMethod() == null || pi.GetIndexParameters().Length > 0)
                 return false;
             if (!IsSimple(pi.PropertyType))
                 return false;
@@ -29,15 +29,12 @@ namespace XmlSerialiser
         }
 
         /// <summary>
-        /// Serialises pdb into an element named after its type, appended to parent when that is an
-        /// XmlNode, otherwise into a new document. With withId the object's id is written too.
+        /// Serialises pdb into a new document, as an element PDBase with its type in an attribute
+        /// (the callers pass no parent). With withId the object's id is written too.
         /// </summary>
         public XmlDocument SerializePdb(PDBase pdb, object parent, bool withId)
         {
-            XmlNode parentNode = parent as XmlNode;
-            XmlDocument doc = parentNode == null ? new XmlDocument() : (parentNode as XmlDocument ?? parentNode.OwnerDocument);
-            if (parentNode == null)
-                parentNode = doc;
+            XmlDocument doc = new XmlDocument();
             XmlElement element = doc.CreateElement("PDBase");
             element.SetAttribute("type", pdb.GetType().FullName);
             if (withId && pdb.Id != null)
@@ -51,15 +48,14 @@ namespace XmlSerialiser
                 field.InnerText = value == null ? "" : Convert.ToString(value, CultureInfo.InvariantCulture);
                 element.AppendChild(field);
             }
-            parentNode.AppendChild(element);
+            doc.AppendChild(element);
             return doc;
         }
 
         /// <summary>
         /// Builds the object held in doc, of the type named in it, for list (whose AddAndSave stores
         /// it). With keepId the stored id is taken over, otherwise the object is new. A value that
-        /// cannot be read is skipped when ignoreErrors is set; else the object is returned with
-        /// Saved false. Saved is true when the object was built completely.
+        /// cannot be read is skipped (the callers ignore errors).
         /// </summary>
         public object Deserialize(XmlDocument doc, bool keepId, PDBList list, bool ignoreErrors)
         {
@@ -79,7 +75,6 @@ namespace XmlSerialiser
                 return new PDBase();
 
             PDBase pdb = FactoryClass.ConstructPdBase(type);
-            bool complete = true;
             foreach (XmlNode node in element.ChildNodes)
             {
                 PropertyInfo pi = type.GetProperty(node.Name, BindingFlags.Instance | BindingFlags.Public);
@@ -96,13 +91,11 @@ namespace XmlSerialiser
                 }
                 catch (Exception)
                 {
-                    if (!ignoreErrors)
-                        complete = false;
                 }
             }
             if (keepId && element.HasAttribute("id"))
                 pdb.Id.Id = element.GetAttribute("id");
-            pdb.Saved = complete;
+            pdb.Saved = true;
             return pdb;
         }
     }

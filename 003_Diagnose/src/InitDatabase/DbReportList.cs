@@ -216,19 +216,15 @@ namespace InitDatabase
         }
 
         /// <summary>
-        /// Adds item to the shown PDList (null: a new one). The InsertItem handler, or else the
-        /// edit form, edits it; only a saved item gets a row.
+        /// Adds a new item to the shown PDList (the caller passes null). The InsertItem handler,
+        /// or else the edit form, edits it; only a saved item gets a row.
         /// </summary>
         public void AddItem(object item)
         {
             PDList list = listView1.Tag as PDList;
-            PDBase pdb = item as PDBase;
             if (ReadOnly || list == null)
                 return;
-            if (pdb == null)
-                pdb = list.NewItem();
-            else
-                list.Add(pdb);
+            PDBase pdb = list.NewItem();
             if (pdb != null)
             {
                 pdb.Saved = false;
@@ -493,15 +489,8 @@ namespace InitDatabase
 
         private void listView1_KeyDown(object sender, KeyEventArgs e)
         {
-            ListViewItem lvit = listView1.SelectedItems.Count > 0 ? listView1.SelectedItems[0] : null;
             if (e.KeyCode == Keys.Enter)
                 openSelected(e);
-            else if (e.KeyCode == Keys.Insert && !ReadOnly && InsertItem != null)
-                InsertItem(lvit, e);
-            else if (e.Control && e.KeyCode == Keys.C && lvit != null && CopyItem != null)
-                CopyItem(lvit, e);
-            else if (e.Control && e.KeyCode == Keys.V && !ReadOnly && PasteItem != null)
-                PasteItem(lvit, e);
         }
 
         private void mItmExport_Click(object sender, EventArgs e)

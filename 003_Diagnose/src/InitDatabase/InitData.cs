@@ -572,12 +572,12 @@ namespace InitDatabase
                 (Box as ListView).Columns.Clear();
             }
             List<PDBase> lijst = null;
-            // The Tag may hold either a plain List<PDBase> or a PDList. The plain list is checked
+            // The Tag may hold either a plain List<PDBase> or a PDBList. The plain list is checked
             // first. Any other Tag leaves the control cleared.
             if (Box != null && Box.Tag != null && Box.Tag is List<PDBase>)
                 lijst = Box.Tag as List<PDBase>;
-            if (lijst == null && Box != null && Box.Tag != null && Box.Tag is PDList)
-                lijst = (Box.Tag as PDList).pdBaseList;
+            if (lijst == null && Box != null && Box.Tag != null && Box.Tag is PDBList)
+                lijst = (Box.Tag as PDBList).pdBaseList;
             if (lijst != null && lijst.Count > 0)
             {
                 /// listbox

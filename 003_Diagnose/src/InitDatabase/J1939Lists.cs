@@ -231,7 +231,7 @@ namespace InitDatabase
         {
             if (LB != null)
             {
-                LB.Tag = SourceAddressesList.pdBaseList;
+                LB.Tag = SourceAddressesList;
                 FillBox(LB, true);
             }
         }
@@ -240,7 +240,7 @@ namespace InitDatabase
         {
             if (LB != null)
             {
-                LB.Tag = DestAddressesList.pdBaseList;
+                LB.Tag = DestAddressesList;
                 FillBox(LB, true);
             }
         }

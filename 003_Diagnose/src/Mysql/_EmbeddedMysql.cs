@@ -42,7 +42,7 @@ namespace Mysql
     static extern uint mysql_field_count(IntPtr mysql);
 
     [DllImport("mysqlembeddeddata\\libmysqld.dll")]
-    static extern IntPtr mysql_error(IntPtr mysql);
+    static extern string mysql_error(IntPtr mysql);
 
     [DllImport("mysqlembeddeddata\\libmysqld.dll")]
     static extern ulong mysql_affected_rows(IntPtr mysql);

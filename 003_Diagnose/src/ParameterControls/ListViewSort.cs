@@ -17,34 +17,10 @@ namespace ParameterControls
     }
 
     /// <summary>
-    /// "No"/"False"/"0" before "Yes"/"True"/"1".
+    /// "No" before "Yes" (ListField's texts for a bool), which text order already gives.
     /// </summary>
-    public class ListViewBoolSort : IListViewSorter
+    public class ListViewBoolSort : ListViewTextSort
     {
-        private static int ToBool(string text)
-        {
-            switch (text.Trim().ToUpper())
-            {
-                case "YES":
-                case "TRUE":
-                case "1":
-                    return 1;
-                case "NO":
-                case "FALSE":
-                case "0":
-                    return 0;
-            }
-            return -1;
-        }
-
-        public int Compare(string lhs, string rhs)
-        {
-            int left = ToBool(lhs);
-            int right = ToBool(rhs);
-            if (left < 0 || right < 0)
-                return new ListViewTextSort().Compare(lhs, rhs);
-            return left.CompareTo(right);
-        }
     }
 
     /// <summary>

@@ -30,8 +30,10 @@ namespace ParameterControls
         public ParameterFieldEdit() {
             InitializeComponent();
             Tag = Id;
-            // One name a value, so the index is the field type (the enum also holds other names for them).
-            cmbBxType.DataSource = Enum.GetValues(typeof(Base.Fieldtype)).Cast<Base.Fieldtype>().Distinct().Select(t => t.ToString()).ToList();
+            // The first declared name of each value, so the index is the field type (the enum also
+            // holds other names for them).
+            cmbBxType.DataSource = typeof(Base.Fieldtype).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                .GroupBy(f => f.GetRawConstantValue()).Select(g => g.First().Name).ToList();
             cmbBxMarker.DataSource = Enum.GetNames(typeof(OxyPlot.MarkerType));
             cmbBxSerie.DataSource = Enum.GetNames(typeof(Diagnose.PlotLineSerie));
             // Runs after InitializeComponent so the buttons exist; it recurses into child controls

@@ -899,7 +899,7 @@ namespace Programmer
             // 
             // canRecord1
             // 
-            this.canRecord1.DongleList = null;
+            this.canRecord1.DongleList = this.canDongleComponent1;
             this.canRecord1.Location = new System.Drawing.Point(775, 449);
             this.canRecord1.MaxMessageInterval = 100;
             this.canRecord1.Name = "canRecord1";
@@ -918,7 +918,7 @@ namespace Programmer
             // canDongleInfo1
             // 
             this.canDongleInfo1.DataBaseControl = this.MaindataBase;
-            this.canDongleInfo1.DongleList = null;
+            this.canDongleInfo1.DongleList = this.canDongleComponent1;
             this.canDongleInfo1.Location = new System.Drawing.Point(777, 66);
             this.canDongleInfo1.Name = "canDongleInfo1";
             this.canDongleInfo1.NotClosing = true;

@@ -75,9 +75,6 @@ namespace Programmer
         public Form1(string inst = "")
         {
             InitializeComponent();
-            // The designer leaves the Analyse tab's message views without an adapter.
-            canDongleInfo1.DongleList = canDongleComponent1;
-            canRecord1.DongleList = canDongleComponent1;
             cmbBxCableType.DataSource = Enum.GetNames(typeof(TurboActObjects.TurboCommunicationType));
 
             string codeBase = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;

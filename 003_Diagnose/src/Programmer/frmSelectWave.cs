@@ -49,7 +49,6 @@ namespace Programmer
             }
             catch (Exception exc)
             {
-                wave = null;
                 result = opgave + ": " + exc.Message;
             }
             // Only a wave that was read is drawn; any other result is shown as text.

@@ -151,7 +151,7 @@ namespace TextFile
                         inputdata[i] = splitch[i];
                     }
                 }
-                foreach (Base.BField fld in fieldlist.fieldList)
+                foreach (Base.Field fld in fieldlist.fieldList)
                 {
                     fld.Value = "";
                     // Fields beyond the words on the line are set empty, and so are all fields

@@ -167,7 +167,7 @@ namespace TextFile
                     }
                 }
                 #endregion
-                foreach (Base.BField fld in fieldlist.fieldList)
+                foreach (Base.Field fld in fieldlist.fieldList)
                 {
                     fld.Value = "";
                     if (textline != null)

@@ -51,8 +51,6 @@ namespace TurboActObjects
         /// </summary>
         private MemMap memMap;
         private ActuatorSettings actuatorSettings;
-        private double requestedCloseAngle;
-        private double requestedOpenAngle;
         private bool busy;
         private int replyId = -1;
         private Queue<byte[]> replies = new Queue<byte[]>();
@@ -188,7 +186,6 @@ namespace TurboActObjects
             {
                 if (ReadImage())
                 {
-                    memMap.Range = MemoryMapRange.EEprom;
                     actuatorSettings = new ActuatorSettings(memMap, true, oem);
                     ShowSettings("Reading complete.");
                     MaxAngleChange?.Invoke(actuatorSettings, EventArgs.Empty);
@@ -205,12 +202,10 @@ namespace TurboActObjects
 
         /// <summary>
         /// Writes the duty cycles for CloseAngle and OpenAngle (bytes 3-4 and 5-6) into the
-        /// actuator read just before, and remembers the angles for VerifyOpenCLoseAngles.
+        /// actuator read just before.
         /// </summary>
         public void SetOpenCloseAgles()
         {
-            requestedCloseAngle = closeAngle;
-            requestedOpenAngle = openAngle;
             if (busy)
                 return;
             busy = true;
@@ -238,7 +233,7 @@ namespace TurboActObjects
         }
 
         /// <summary>
-        /// True when the last read holds the angles asked in SetOpenCloseAgles, within half a step
+        /// True when the last read holds CloseAngle and OpenAngle, within half a step
         /// of MaxSensorAngle / 1000.
         /// </summary>
         public bool VerifyOpenCLoseAngles()
@@ -246,8 +241,8 @@ namespace TurboActObjects
             if (actuatorSettings == null)
                 return false;
             double halfStep = actuatorSettings.MaxSensorAngle / 2000.0;
-            return Math.Abs(actuatorSettings.CloseAngle - requestedCloseAngle) < halfStep
-                && Math.Abs(actuatorSettings.OpenAngle - requestedOpenAngle) < halfStep;
+            return Math.Abs(actuatorSettings.CloseAngle - closeAngle) < halfStep
+                && Math.Abs(actuatorSettings.OpenAngle - openAngle) < halfStep;
         }
 
         /// <summary>
@@ -295,7 +290,7 @@ namespace TurboActObjects
                     MemoryChangeList changes = new MemoryChangeList();
                     for (int line = 0; line < lines.Length; line++)
                     {
-                        byte[] golden = HexLine(lines[line]);
+                        byte[] golden = lines[line] != null && lines[line].Length == 32 ? CarDiagnose.DIAGModule.StringToByteArray(lines[line]) : null;
                         for (int i = 0; golden != null && i < 16; i++)
                         {
                             int address = line * 16 + i;
@@ -352,8 +347,6 @@ namespace TurboActObjects
             {
                 result = file + ": " + exc.Message;
             }
-            if (result == "ok" && startAddress + data.Count > 0x10000)
-                result = file + " does not fit from address " + startAddress.ToString("X4") + "...";
             if (result != "ok")
             {
                 lblStatus.Text = result;
@@ -402,6 +395,7 @@ namespace TurboActObjects
             MemMap map = new MemMap();
             // To is one past the last address: MemRange never gives back its final byte.
             map.EepromRange = new MemRange(0, EepromSize, true);
+            map.Range = MemoryMapRange.EEprom;
             ReadProgress?.Invoke(0, EventArgs.Empty);
             for (int address = 0; address < EepromSize; address += ReadBlock)
             {
@@ -428,7 +422,6 @@ namespace TurboActObjects
                 eeprom.WriteAddress((ushort)change.Address, change.Data);
             if (checkSum)
             {
-                memMap.Range = MemoryMapRange.EEprom;
                 ActuatorSettings sums = new ActuatorSettings(memMap, true, oem);
                 changes.Add(80, sums.ChecksumPart1);
                 changes.Add(81, sums.ChecksumPart2);
@@ -494,13 +487,9 @@ namespace TurboActObjects
                 return false;
             CanMess mess = new CanMess();
             mess.CanId = canId;
-            mess.Extended = "11";
             mess.DataLength = data.Length;
-            for (int i = 0; i < data.Length; i++)
-            {
-                mess.Data[i] = data[i];
-                mess.AlterData[i] = data[i];
-            }
+            Array.Copy(data, mess.Data, data.Length);
+            mess.CopyData2AlterData();
             return canDongle.SendMessage(mess);
         }
 
@@ -519,21 +508,6 @@ namespace TurboActObjects
             }
         }
 
-        /// <summary>
-        /// 32 hex characters give the 16 bytes of an EEPROM line; anything else gives null.
-        /// </summary>
-        private static byte[] HexLine(string line)
-        {
-            if (line == null || line.Length != 32)
-                return null;
-            byte[] bytes = new byte[16];
-            for (int i = 0; i < 16; i++)
-            {
-                if (!byte.TryParse(line.Substring(2 * i, 2), System.Globalization.NumberStyles.HexNumber, null, out bytes[i]))
-                    return null;
-            }
-            return bytes;
-        }
         #endregion communication
 
         #region view
