@@ -201,6 +201,9 @@ namespace Programmer.Tests
 				Assert.Equal(5, lines.Length);
 				Assert.Equal(CanList(form).Columns.Count, lines[0].Split(';').Length);
 				Assert.StartsWith("Temperature", lines[3]);
+				// Its menu offers export and print, and no import: that one reads a list report's fields.
+				Assert.Equal(new[] { "Export", "Export csv", "Print", "Print preview" },
+					CanList(form).ContextMenu.MenuItems.Cast<MenuItem>().Where(m => m.Visible).Select(m => m.Text));
 			}
 			finally
 			{

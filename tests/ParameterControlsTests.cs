@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -23,6 +24,26 @@ namespace Programmer.Tests
 		private Parameter Param(string code)
 		{
 			return db.Data.GetCoupledParameterByOpcode(code);
+		}
+
+		/// <summary>
+		/// Saves a field of pm for each property, named after it and set by set, as the field editor
+		/// saves them, and reloads pm's fields.
+		/// </summary>
+		private List<ListField> AddFields(Parameter pm, Action<ListField> set, params string[] properties)
+		{
+			var fields = properties.Select(prop =>
+			{
+				var lf = db.Data.NewListField();
+				lf.ParameterId = pm.Id.strId;
+				lf.Discription = prop;
+				lf.PropName = prop;
+				set(lf);
+				lf.Save();
+				return lf;
+			}).ToList();
+			pm.GetFieldTableList(true);
+			return fields;
 		}
 
 		private Parameter Reload(Parameter pm)
@@ -136,23 +157,14 @@ namespace Programmer.Tests
 		public void PrintPdfWritesTheListWithItsFieldNamesAndValues()
 		{
 			var pm = Param("TURBOACTLST");
-			var fields = new[] { "Name", "PwmFrequency" }.Select(prop =>
-			{
-				var lf = db.Data.NewListField();
-				lf.ParameterId = pm.Id.strId;
-				lf.Discription = prop + " column";
-				lf.PropName = prop;
-				lf.Displaylength = 20;
-				lf.ShowReport = true;
-				lf.Save();
-				return lf;
-			}).ToList();
-			pm.GetFieldTableList(true);
+			var fields = AddFields(pm, lf => { lf.Discription += " column"; lf.Displaylength = 20; lf.ShowReport = true; }, "Name", "PwmFrequency");
 			string pdf = pm.Name + ".pdf";
 			try
 			{
 				var report = new ParameterListReport(pm);
 				pm.ExpertMode = true;
+				// A right-click on the rows opens this menu: they have none of their own.
+				Assert.Null(Find<ListView>(report, "listView1").ContextMenu);
 				report.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Print PDF").PerformClick();
 
 				var pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
@@ -172,6 +184,35 @@ namespace Programmer.Tests
 				fields.ForEach(f => f.Delete());
 				pm.GetFieldTableList(true);
 				File.Delete(pdf);
+			}
+		}
+
+		[Fact]
+		public void ListGraphDrawsTheDetailRowsOfTheSelectedActuator()
+		{
+			// The angle list of the selected actuator, its duty cycle on the x axis.
+			var pm = Param("TURBOANGLLST");
+			var fields = AddFields(pm, lf => { lf.GraphXaxis = lf.PropName == "DutyCycle"; lf.ShowGraph = lf.PropName == "Angle"; }, "DutyCycle", "Angle");
+			var pc = db.Data.NewBlockTable();
+			pc.ParameterId = pm.Id.strId;
+			pc.ControlId = new ParameterGraph().Id.strId;
+			pc.ControlSize = 400;
+			pc.Save();
+			try
+			{
+				var graph = new ParameterGraph(pm);
+				pm.ParameterList.SelectedItem = pm.ParameterList.pdBaseList.Cast<TurboActObjects.TurboAct>().Single(a => a.Name == "Actuator 1");
+
+				var plot = Find<Panel>(graph, "panel1").Controls.OfType<OxyPlot.WindowsForms.Plot>().Single();
+				var line = plot.Model.Series.OfType<OxyPlot.Series.TwoColorLineSeries>().Single();
+				Assert.Equal("Angle", line.Title);
+				Assert.Equal(new[] { "10:1", "50:49", "90:95" }, line.Points.Select(p => p.X + ":" + p.Y).OrderBy(p => p));
+			}
+			finally
+			{
+				fields.ForEach(f => f.Delete());
+				pm.GetFieldTableList(true);
+				pc.Delete();
 			}
 		}
 

@@ -160,6 +160,12 @@ namespace Programmer.Tests
             TabControl tabs = Get<TabControl>(form, "CentralTab");
             Assert.Equal(new[] { Get<TabPage>(form, "tabPage6"), Get<TabPage>(form, "tabPage1") }, tabs.TabPages.Cast<TabPage>());
             Assert.Same(Get<TabPage>(form, "tabPage6"), tabs.SelectedTab);
+            // A list parameter gets a field for each report field of its records, once however
+            // often the program starts (the database fixture started it first).
+            List<string> fields = ((TurboActObjects.InitTurboActData)Get<InitDatabase.DataBaseControl>(form, "MaindataBase").DataListBase)
+                .GetCoupledParameterByOpcode("TURBOACTLST").GetFieldTableList(true).Cast<Diagnose.ListField>().Select(f => f.PropName).ToList();
+            Assert.Contains("Gnummer", fields);
+            Assert.Equal(fields.Distinct(), fields);
         }
 
         [Fact]

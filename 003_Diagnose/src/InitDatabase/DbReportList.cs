@@ -23,7 +23,6 @@ namespace InitDatabase
         private System.Windows.Forms.ContextMenu cmReport;
         private System.Windows.Forms.MenuItem mItmExport;
         private System.Windows.Forms.MenuItem mItmExportcsv;
-        private System.Windows.Forms.MenuItem mItmImport;
         private System.Windows.Forms.MenuItem mItmPrint;
         private System.Windows.Forms.MenuItem mItmPrintPreview;
         private PrintDocument prnDocument = new PrintDocument();
@@ -77,6 +76,10 @@ namespace InitDatabase
                 init(true, "", true);
         }
 
+        /// <summary>
+        /// The rows have this list's menu only while it offers an item; otherwise a right-click on
+        /// them opens the owner's menu. Import is the owner's, which gives FList.
+        /// </summary>
         bool exportVisible = false;
         [System.ComponentModel.Category("Custom"),
             System.ComponentModel.DefaultValue(false),
@@ -89,7 +92,7 @@ namespace InitDatabase
                 exportVisible = value;
                 mItmExport.Visible = exportVisible;
                 mItmExportcsv.Visible = exportVisible;
-                mItmImport.Visible = exportVisible;
+                listView1.ContextMenu = exportVisible || printVisible ? cmReport : null;
             }
             get { return exportVisible; }
         }
@@ -106,6 +109,7 @@ namespace InitDatabase
                 printVisible = value;
                 mItmPrint.Visible = printVisible;
                 mItmPrintPreview.Visible = printVisible;
+                listView1.ContextMenu = exportVisible || printVisible ? cmReport : null;
             }
             get { return printVisible; }
         }
@@ -503,11 +507,6 @@ namespace InitDatabase
             Export(true);
         }
 
-        private void mItmImport_Click(object sender, EventArgs e)
-        {
-            Import();
-        }
-
         private void mItmPrint_Click(object sender, EventArgs e)
         {
             if (listView1.Tag is PDList)
@@ -565,7 +564,6 @@ namespace InitDatabase
             this.cmReport = new System.Windows.Forms.ContextMenu();
             this.mItmExport = new System.Windows.Forms.MenuItem("Export");
             this.mItmExportcsv = new System.Windows.Forms.MenuItem("Export csv");
-            this.mItmImport = new System.Windows.Forms.MenuItem("Import");
             this.mItmPrint = new System.Windows.Forms.MenuItem("Print");
             this.mItmPrintPreview = new System.Windows.Forms.MenuItem("Print preview");
             this.grpBxReport.SuspendLayout();
@@ -576,17 +574,14 @@ namespace InitDatabase
             this.cmReport.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.mItmExport,
             this.mItmExportcsv,
-            this.mItmImport,
             this.mItmPrint,
             this.mItmPrintPreview});
             this.mItmExport.Visible = false;
             this.mItmExportcsv.Visible = false;
-            this.mItmImport.Visible = false;
             this.mItmPrint.Visible = false;
             this.mItmPrintPreview.Visible = false;
             this.mItmExport.Click += new System.EventHandler(this.mItmExport_Click);
             this.mItmExportcsv.Click += new System.EventHandler(this.mItmExportcsv_Click);
-            this.mItmImport.Click += new System.EventHandler(this.mItmImport_Click);
             this.mItmPrint.Click += new System.EventHandler(this.mItmPrint_Click);
             this.mItmPrintPreview.Click += new System.EventHandler(this.mItmPrintPreview_Click);
             // 
@@ -602,7 +597,6 @@ namespace InitDatabase
             // 
             // listView1
             // 
-            this.listView1.ContextMenu = this.cmReport;
             this.listView1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.listView1.FullRowSelect = true;
             this.listView1.GridLines = true;

@@ -594,7 +594,6 @@ namespace ParameterControls
                             else
                                 linearAxisy.IntervalLength = 10;
 
-                            plot.Model.Axes.Add(linearAxisy);
                             linearAxisy.StringFormat = "0.00";
                             plot.Model.Axes.Add(linearAxisy);
 

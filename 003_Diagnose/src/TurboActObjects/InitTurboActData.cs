@@ -164,6 +164,10 @@ namespace TurboActObjects
                 dummyActuator = NewTurboActuator();             // workman voor list
                 dummyTurboData = NewTurboData();            
                 dummyTurboTester = NewTurboTester();            
+                // Their report fields, which the list-field loops below read, exist once populated.
+                dummyActuator.populate();
+                dummyTurboData.populate();
+                dummyTurboTester.populate();
 
                 // Table creation runs only when an Empty database is passed in; a null db skips
                 // it.
