@@ -212,6 +212,15 @@ namespace Programmer.Tests
 		}
 
 		[Fact]
+		public void PrintPageTakesEveryRowOfTheCanList()
+		{
+			Form1 form = Start();
+			DbReportList list = Get<DbReportList>(form, "dbRepListCandat");
+			PrintPage(list).Dispose();
+			Assert.Equal(CanList(form).Items.Count, Get<int>(list, "lijstCount"));
+		}
+
+		[Fact]
 		public void ColumnSortOrdersTextNumbersAndDatesAsSuch()
 		{
 			Form1 form = Start();

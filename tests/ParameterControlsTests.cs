@@ -165,11 +165,15 @@ namespace Programmer.Tests
 				pm.ExpertMode = true;
 				// A right-click on the rows opens this menu: they have none of their own.
 				Assert.Null(Find<ListView>(report, "listView1").ContextMenu);
+				// A page drawn first, as a preview draws it, leaves its page count behind.
+				pm.ParameterList.SelectedItem = pm.ParameterList.pdBaseList[0];
+				PrintPage(report).Dispose();
 				report.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Print PDF").PerformClick();
 
 				var pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
 				string text = pdftotext.StandardOutput.ReadToEnd();
 				pdftotext.WaitForExit();
+				Assert.Contains("Page: 1", text);
 				Assert.Contains("Name column", text);
 				Assert.Contains("PwmFrequency column", text);
 				foreach (TurboActObjects.TurboAct act in pm.ParameterList.pdBaseList)

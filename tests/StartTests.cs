@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -81,6 +82,21 @@ namespace Programmer.Tests
         internal static void Call(object target, string method, params object[] args)
         {
             target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// One page of owner's print document, drawn by its own PrintPage handler on a bitmap as a
+        /// print or preview draws it; the print controller then ends the page with that Graphics.
+        /// </summary>
+        internal static Bitmap PrintPage(object owner)
+        {
+            Bitmap page = new Bitmap(850, 1100);
+            using (Graphics g = Graphics.FromImage(page))
+            {
+                Call(owner, "prnDocument_PrintPage", null, new PrintPageEventArgs(g, new Rectangle(50, 50, 750, 1000), new Rectangle(0, 0, 850, 1100), null));
+                g.DrawLine(Pens.Black, 0, 0, 1, 1);
+            }
+            return page;
         }
 
         /// <summary>

@@ -186,7 +186,6 @@ namespace Base
                     {
                         e.HasMorePages = true;
                     }
-                    g.Dispose();
                     #endregion More pages
                 }
             }

@@ -510,13 +510,18 @@ namespace InitDatabase
         private void mItmPrint_Click(object sender, EventArgs e)
         {
             if (listView1.Tag is PDList)
+            {
+                prnDocument.PrintController = new StandardPrintController();
                 prnDocument.Print();
+            }
         }
 
         private void mItmPrintPreview_Click(object sender, EventArgs e)
         {
             if (listView1.Tag is PDList)
             {
+                // A preview leaves its own controller on the document: each job starts afresh.
+                prnDocument.PrintController = new StandardPrintController();
                 PrintPreviewDialog prnPreview = new PrintPreviewDialog();
                 prnPreview.Document = prnDocument;
                 prnPreview.ShowDialog();

@@ -338,6 +338,8 @@ namespace ParameterControls
             _parameter.CurrentY = 0;
             _parameter.leftMargin = 40;
             _parameter.rightMargin = 40;
+            // The page count a preview or print left: the PDF starts on page 1.
+            _parameter.PageCount = 0;
 
             _parameter.ReportPDFHeader(gfx, logo, page, tf);
             _parameter.SetPDFTableHeader(gfx, page, tf);
@@ -405,6 +407,8 @@ namespace ParameterControls
             {
                 _parameter.LijstCount = 0;
                 _parameter.PageCount = 0;
+                // A preview leaves its own controller on the document: each job starts afresh.
+                prnDocument.PrintController = new StandardPrintController();
                 if (preview)
                 {
                     prnPreview.Document = prnDocument;
@@ -1083,10 +1087,6 @@ namespace ParameterControls
                 }
 
                 _parameter.ReportFooter(e.Graphics);
-
-                // The Graphics object belongs to the print event, and it is disposed here after
-                // each page.
-                e.Graphics.Dispose();
             }
         }
 
