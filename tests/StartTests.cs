@@ -23,6 +23,8 @@ namespace Programmer.Tests
         private static readonly List<Form1> started = new List<Form1>();
         // The handler of WhenDialogShows that no dialog took yet: CloseStarted removes it.
         private static EventHandler dialogHandler;
+        // A folder of the test's own for the scripts and files it writes; Dispose removes it.
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
 
         internal static ApplicationSettingsBase Settings
         {
@@ -32,6 +34,7 @@ namespace Programmer.Tests
         public StartTests()
         {
             Reset(false);
+            Directory.CreateDirectory(folder);
         }
 
         /// <summary>
@@ -48,12 +51,13 @@ namespace Programmer.Tests
         }
 
         /// <summary>
-        /// Closes the windows a test left open. Closing the window only stops the adapter; the
-        /// device itself is closed here, as the end of the process would.
+        /// Closes the windows a test left open and removes its folder. Closing the window only
+        /// stops the adapter; the device itself is closed here, as the end of the process would.
         /// </summary>
         public void Dispose()
         {
             CloseStarted();
+            Directory.Delete(folder, true);
         }
 
         internal static void CloseStarted()
@@ -208,71 +212,45 @@ namespace Programmer.Tests
         [Fact]
         public void StartScriptThatFailsShowsTheFailedResultAndLogsNoMissingParameter()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
             string log = Path.Combine(folder, "test.log");
             File.WriteAllText(Path.Combine(folder, "init.lua"), "arg2 = \"true\"\nSetStartScript([[" + Path.Combine(folder, "start.lua") + "]])\n");
             File.WriteAllText(Path.Combine(folder, "start.lua"), "OpenLog([[" + log + "]])\nInitParam(\"LUA\", \"ALREVEXOK\", \"false\")\nreplyMessage = \"fail\"\n");
             Settings["LuaInitScript"] = Path.Combine(folder, "init.lua");
             Settings.Save();
             Form1 form = Start();
-            try
-            {
-                Assert.Equal(Color.Red, Get<TabPage>(form, "tabPage6").Controls.OfType<ParameterControls.ParameterRoundControl>().Single().RoundColor);
-                Assert.Contains("FAILED := true", File.ReadAllText(log));
-                Assert.DoesNotContain("bestaat niet", File.ReadAllText(log));
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            Assert.Equal(Color.Red, Get<TabPage>(form, "tabPage6").Controls.OfType<ParameterControls.ParameterRoundControl>().Single().RoundColor);
+            Assert.Contains("FAILED := true", File.ReadAllText(log));
+            Assert.DoesNotContain("bestaat niet", File.ReadAllText(log));
         }
 
         [Fact]
         public void ScriptSettingALuaParameterShowsEachValueInItsControl()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Settings["ExpertMode"] = true;
-            Settings.Save();
+            Reset(true);
             Form1 form = Start();
-            try
+            LuaParameter.LuaScript lua = Get<LuaParameter.LuaScript>(form, "luaScript1");
+            foreach (string value in new[] { "12", "34" })
             {
-                LuaParameter.LuaScript lua = Get<LuaParameter.LuaScript>(form, "luaScript1");
-                foreach (string value in new[] { "12", "34" })
-                {
-                    string script = Path.Combine(folder, value + ".lua");
-                    File.WriteAllText(script, "InitParam(\"LUA\", \"CABLEID1\", \"0\")\nSetParam(\"CABLEID1\", \"" + value + "\")\nreplyMessage = \"true\"\n");
-                    lua.ScriptFile = script;
-                    ParameterControls.ParameterControl control = Get<TabPage>(form, "tabPage3").Controls.OfType<ParameterControls.ParameterControl>()
-                        .Single(c => c.parameter.OpCode == "CABLEID1");
-                    Assert.Equal(value, Get<TextBox>(control, "textBox1").Text);
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
+                string script = Path.Combine(folder, value + ".lua");
+                File.WriteAllText(script, "InitParam(\"LUA\", \"CABLEID1\", \"0\")\nSetParam(\"CABLEID1\", \"" + value + "\")\nreplyMessage = \"true\"\n");
+                lua.ScriptFile = script;
+                ParameterControls.ParameterControl control = Get<TabPage>(form, "tabPage3").Controls.OfType<ParameterControls.ParameterControl>()
+                    .Single(c => c.parameter.OpCode == "CABLEID1");
+                Assert.Equal(value, Get<TextBox>(control, "textBox1").Text);
             }
         }
 
         [Fact]
         public void InitScriptWithASyntaxErrorIsReportedNotFatal()
         {
-            string bad = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N") + ".lua");
+            string bad = Path.Combine(folder, "bad.lua");
             File.WriteAllText(bad, "arg1 = = \"true\"\n");
             Settings["LuaInitScript"] = bad;
             Settings.Save();
             Form1 form = Start();
-            try
-            {
-                Assert.Contains("unexpected symbol", Get<ToolStripStatusLabel>(form, "lblStatus").Text);
-                // The pages stay as the constructor left them.
-                Assert.Equal(new[] { Get<TabPage>(form, "tabPage1"), Get<TabPage>(form, "tabPage6") }, Get<TabControl>(form, "CentralTab").TabPages.Cast<TabPage>());
-            }
-            finally
-            {
-                File.Delete(bad);
-            }
+            Assert.Contains("unexpected symbol", Get<ToolStripStatusLabel>(form, "lblStatus").Text);
+            // The pages stay as the constructor left them.
+            Assert.Equal(new[] { Get<TabPage>(form, "tabPage1"), Get<TabPage>(form, "tabPage6") }, Get<TabControl>(form, "CentralTab").TabPages.Cast<TabPage>());
         }
 
         [Fact]
@@ -305,8 +283,6 @@ namespace Programmer.Tests
         [Fact]
         public void SelectWaveStoresTheChosenFileOfTheWaveformFolder()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "wave.dtlg"), "");
             Settings["ExpertMode"] = true;
             Settings["WaveformLocation"] = folder + Path.DirectorySeparatorChar;
@@ -320,60 +296,43 @@ namespace Programmer.Tests
                 Get<ListBox>(dialog, "lstBxWaves").SelectedItem = "wave.dtlg";
                 Get<Button>(dialog, "btnOk").PerformClick();
             };
-            try
-            {
-                Get<TabControl>(form, "CentralTab").SelectedTab = Get<TabPage>(form, "tabPage7");
-                choose.Start();
-                Get<Button>(form, "button3").PerformClick();
-                Assert.Equal("wave.dtlg", Get<TextBox>(form, "txtBxFile").Text);
-                Assert.Equal("wave.dtlg", Settings["WaveForm"]);
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            Get<TabControl>(form, "CentralTab").SelectedTab = Get<TabPage>(form, "tabPage7");
+            choose.Start();
+            Get<Button>(form, "button3").PerformClick();
+            Assert.Equal("wave.dtlg", Get<TextBox>(form, "txtBxFile").Text);
+            Assert.Equal("wave.dtlg", Settings["WaveForm"]);
         }
 
         [Fact]
         public void LuaEditorOpensSavesAndRunsAScriptAndReportsASyntaxError()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "StartTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
             string script = Path.Combine(folder, "test.lua");
             string ran = Path.Combine(folder, "ran.txt");
             File.WriteAllText(script, "replyMessage = \"true\"\n");
-            Settings["ExpertMode"] = true;
-            Settings.Save();
+            Reset(true);
             Form1 form = Start();
-            try
-            {
-                Get<TextBox>(form, "txtBxScriptFile").Text = script;
-                Get<Button>(form, "btnLua").PerformClick();
-                Form editor = Get<List<Form>>(form, "editors").Single();
-                RichTextBox text = Get<RichTextBox>(editor, "rTxtBxScript");
-                ToolStripStatusLabel status = Get<ToolStripStatusLabel>(editor, "lblStatus");
-                Assert.Equal("replyMessage = \"true\"\n", text.Text);
+            Get<TextBox>(form, "txtBxScriptFile").Text = script;
+            Get<Button>(form, "btnLua").PerformClick();
+            Form editor = Get<List<Form>>(form, "editors").Single();
+            RichTextBox text = Get<RichTextBox>(editor, "rTxtBxScript");
+            ToolStripStatusLabel status = Get<ToolStripStatusLabel>(editor, "lblStatus");
+            Assert.Equal("replyMessage = \"true\"\n", text.Text);
 
-                text.Text = "io.open([[" + ran + "]], \"w\"):close()\nreplyMessage = \"true\"\n";
-                Get<ToolStripButton>(editor, "btnSave").PerformClick();
-                Assert.Equal(text.Text, File.ReadAllText(script));
-                Get<ToolStripButton>(editor, "btnRun").PerformClick();
-                Assert.True(File.Exists(ran));
-                Assert.Equal("OK!", status.Text);
+            text.Text = "io.open([[" + ran + "]], \"w\"):close()\nreplyMessage = \"true\"\n";
+            Get<ToolStripButton>(editor, "btnSave").PerformClick();
+            Assert.Equal(text.Text, File.ReadAllText(script));
+            Get<ToolStripButton>(editor, "btnRun").PerformClick();
+            Assert.True(File.Exists(ran));
+            Assert.Equal("OK!", status.Text);
 
-                // A syntax error is shown by check and by run; the editor and the window stay.
-                text.Text = "x = = 1\n";
-                Get<ToolStripButton>(editor, "btnCheck").PerformClick();
-                Assert.Contains("unexpected symbol", status.Text);
-                Get<ToolStripButton>(editor, "btnRun").PerformClick();
-                Assert.Contains("unexpected symbol", status.Text);
-                Assert.False(editor.IsDisposed);
-                Assert.False(form.IsDisposed);
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            // A syntax error is shown by check and by run; the editor and the window stay.
+            text.Text = "x = = 1\n";
+            Get<ToolStripButton>(editor, "btnCheck").PerformClick();
+            Assert.Contains("unexpected symbol", status.Text);
+            Get<ToolStripButton>(editor, "btnRun").PerformClick();
+            Assert.Contains("unexpected symbol", status.Text);
+            Assert.False(editor.IsDisposed);
+            Assert.False(form.IsDisposed);
         }
 
         [Fact]
@@ -382,8 +341,8 @@ namespace Programmer.Tests
             Form1 form = Start("LWAC0001:CANUSB,ACT00001:ACTUATOR");
             CanBus.CanRecord record = Get<CanBus.CanRecord>(form, "canRecord1");
             // The build makes the logging folder beside the exe; here it is beside the tests.
-            string folder = Get<string>(form, "logLocation");
-            Directory.CreateDirectory(folder);
+            string logFolder = Get<string>(form, "logLocation");
+            Directory.CreateDirectory(logFolder);
             string logIn = null;
             try
             {
@@ -409,7 +368,7 @@ namespace Programmer.Tests
                 Get<Button>(form, "btnOff").PerformClick();
                 Get<RadioButton>(record, "rbStop2").Checked = true;
 
-                Assert.Equal(Path.Combine(folder, Path.GetFileName(logIn)), logIn);
+                Assert.Equal(Path.Combine(logFolder, Path.GetFileName(logIn)), logIn);
                 Assert.True(File.Exists(logIn.Replace("LOGIn_", "LOG_")));
                 // Every changed frame is written, each with its own time.
                 string[] sent = File.ReadAllLines(logIn.Replace("LOGIn_", "LOGOut_"));
@@ -432,8 +391,7 @@ namespace Programmer.Tests
         [Fact]
         public void BackupThenRestoreBringsBackTheDataTheServerKeeps()
         {
-            Settings["ExpertMode"] = true;
-            Settings.Save();
+            Reset(true);
             Form1 form = Start();
             InitDatabase.DataBaseControl database = Get<InitDatabase.DataBaseControl>(form, "MaindataBase");
             // The one server of a test run keeps its data in the database fixture's copy of the
