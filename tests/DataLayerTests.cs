@@ -49,12 +49,14 @@ namespace Programmer.Tests
 			var act = Golden();
 			act.PwmFrequency = 155;
 			act.CloseAngle = 13.5;
+			act.Gnummer = @"50% \ 'x'";
 			act.Save();
 
 			var copy = Reload(db.Database, act);
 			Assert.Equal(155, copy.PwmFrequency);
 			Assert.Equal(13.5, copy.CloseAngle);
 			Assert.True(copy.GoldenUnit);
+			Assert.Equal(act.Gnummer, copy.Gnummer);
 		}
 
 		[Fact]

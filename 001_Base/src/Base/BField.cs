@@ -253,13 +253,13 @@ namespace Base
 
 
 		/// <summary>
-		/// Backslash-escapes NUL, quotes, control characters, Ctrl-Z, backslash and percent for
+		/// Backslash-escapes NUL, quotes, control characters, Ctrl-Z and backslash for
 		/// MySQL-style literals; null becomes an empty string.
 		/// </summary>
 		static string MySQLEscape(string str)
 		{
 			if (str != null) {
-				return Regex.Replace (str, @"[\x00'""\b\n\r\t\cZ\\%]", (match) => {
+				return Regex.Replace (str, @"[\x00'""\b\n\r\t\cZ\\]", (match) => {
 					var s = match.Value;
 					switch(s)
 					{
