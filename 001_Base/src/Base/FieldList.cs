@@ -250,7 +250,7 @@ namespace Base
             buffer = buffer + IdIdentifier + "=" + IdValue + ",";
             foreach (BField mf in fieldList)
             {
-                if (mf.Name.ToUpper() != IdIdentifier)
+                if (mf.Name.ToUpper() != IdIdentifier.ToUpper())
                 {
 					buffer = buffer + mf.Name + "=" + mf.Value + ",";
                 }
@@ -269,7 +269,7 @@ namespace Base
             string buffer = "UPDATE " + tabel + " SET ";
             foreach(BField mf in fieldList)
             {
-                if (mf.Name.ToUpper() != id.IdIdentifier)
+                if (mf.Name.ToUpper() != id.IdIdentifier.ToUpper())
                 {
 					if (dataBaseType == DataBaseType.Access && (checkReservedWord (mf.Name) || mf.UseDisplayName)) 
 					{
