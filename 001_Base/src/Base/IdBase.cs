@@ -95,7 +95,7 @@ namespace Base
                     if (ids.Length > 0)
                     {
                       
-                        for (int i = 1; i < ids.Length; i++)
+                        for (int i = 0; i < ids.Length; i++)
                             IdList.Add(new DbaseIdentifier(ids[i]));
 
                         idIdentifier = ids[0];
@@ -121,7 +121,7 @@ namespace Base
 	    public Boolean nullid()
 	    {
 		    if (uniqueId) {
-			return _id == "" ;
+			return string.IsNullOrEmpty(_id) ;
 		    }
 		    else
                     if (isNull)
