@@ -232,8 +232,10 @@ namespace Base
         public void SerializeList(string filename)
         {
             XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(List<PDBase>));
-            TextWriter writer = new StreamWriter(filename);
-            serializer.Serialize(writer, _pdBaseList);
+            using (TextWriter writer = new StreamWriter(filename))
+            {
+                serializer.Serialize(writer, _pdBaseList);
+            }
         }
 
         public Boolean DropListTable()
@@ -402,6 +404,7 @@ namespace Base
                      recordfile.WriteLine();
                  }
                 recordfile.Close();
+                retvalue = true;
                 }
 
             return retvalue;
