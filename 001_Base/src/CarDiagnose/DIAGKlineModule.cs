@@ -466,7 +466,7 @@ namespace CarDiagnose
             byte[] inBuffer = Klineport.ReadBuffer();
 
             // Waits up to about two seconds for the 0x55 sync byte. The bytes after it in that
-            // same chunk are dropped, and the keyword search starts with the next read.
+            // same chunk are kept for the keyword search.
             while (timeSec < 2 && !Sync)
             {
                 if (inBuffer != null)
@@ -476,12 +476,18 @@ namespace CarDiagnose
                         if (inBuffer[Index] == 0x55 && !Sync)
                         {
                             Sync = true;
+                            byte[] rest = new byte[inBuffer.Length - Index - 1];
+                            Array.Copy(inBuffer, Index + 1, rest, 0, rest.Length);
+                            inBuffer = rest;
                             break;
                         }
                     }
                 }
 
-                inBuffer = Klineport.ReadBuffer();
+                if (!Sync)
+                {
+                    inBuffer = Klineport.ReadBuffer();
+                }
                 timeSec = (DateTime.Now - startTime).Seconds;
             }
 
@@ -816,7 +822,7 @@ namespace CarDiagnose
                     returnMessageBlock = new byte[sendLen];
                     byte cntBytes = 0;
 
-                    for (int i = 0; i < inBuffer.Length; i++)
+                    for (int i = 0; i < inBuffer.Length && i < sendLen; i++)
                     {
                         returnMessageBlock[i] = inBuffer[i];
                         // The last byte of the frame is the checksum, so it is left out of the
@@ -845,7 +851,7 @@ namespace CarDiagnose
                         if (inBuffer != null && inBuffer.Length > 0)
                         {
                             cntBytesRead = (byte)inBuffer.Length;
-                            for (int i = 0; i < inBuffer.Length; i++)
+                            for (int i = 0; i < inBuffer.Length && (cntBytes + i) < sendLen; i++)
                             {
                                 returnMessageBlock[cntBytes + i] = inBuffer[i];
                                 if ((cntBytes + i) < (sendLen - 1))
@@ -943,7 +949,10 @@ namespace CarDiagnose
                     // The length byte covers the counter, the header and the data, and it also
                     // counts itself. The data part is therefore messageCnt - 2 bytes, including
                     // the 0x03 end byte.
-                    DataBuffer = new ReadWriteBuffer(messageCnt);
+                    if (!keepbuffer)
+                    {
+                        DataBuffer = new ReadWriteBuffer(messageCnt);
+                    }
                     buffer = new byte[messageCnt - 2];
 
                     WriteInvByte((byte)inChar);
@@ -1185,6 +1194,7 @@ namespace CarDiagnose
             string res = "";
 
             csOK = true;
+            LastError = ErrorResponse.NoError;
 
             if (CurrentProtocol == ProtocolType.kw1281)
             {
@@ -1193,8 +1203,8 @@ namespace CarDiagnose
                 {
                     byte[] msg = StringToByteArray(message);
 
-                    // message must decode to at least one byte, because msg[0] is always read.
-                    SendKw1281(cmd, msg[0]);
+                    // An empty message sends 0 as the extra byte.
+                    SendKw1281(cmd, msg.Length > 0 ? msg[0] : (byte)0);
 
                     readBlock();
 
@@ -1205,11 +1215,11 @@ namespace CarDiagnose
                     {
                         if (hexReply)
                         {
-                            return DataBuffer.ToHexString();
+                            res = DataBuffer.ToHexString();
                         }
                         else
                         {
-                            return DataBuffer.GetAsciiString();
+                            res = DataBuffer.GetAsciiString();
                         }
                     }
                 }
@@ -1221,11 +1231,11 @@ namespace CarDiagnose
                         {
                             if (hexReply)
                             {
-                                return kw1281Info.ToHexString();
+                                res = kw1281Info.ToHexString();
                             }
                             else
                             {
-                                return kw1281Info.GetAsciiString();
+                                res = kw1281Info.GetAsciiString();
                             }
                         }
                     }
