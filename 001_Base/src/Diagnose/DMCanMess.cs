@@ -67,9 +67,9 @@ namespace Diagnose
 
         public DMCanMess(DataBase dbQuery, Diagnose.DiagnoseRun diagnoseRun, List<string> ls) : base(dbQuery, false, null, null)
         {
-            string str = ls.Aggregate((x, y) => x + "," + y);
+            string str = string.Join(",", ls);
             init();
-            if (null != diagnoseRun)
+            if ((null != diagnoseRun) && (ls.Count > 0))
             {
                 diagnoseRun.Id.dbaseType = this.Dbase.dataBaseType;
                 this.ExecuteSql("Select * from " + Tablename +" where IDDiagnoseRun = " + diagnoseRun.Id.Id +" and Canid in (" + str+ ") order by ordernummer");
