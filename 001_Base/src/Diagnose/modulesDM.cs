@@ -9,7 +9,7 @@ using Base;
 namespace Diagnose
 {
     /// <summary>
-    /// Name exists as a table column but not as a property; the four properties here have no
+    /// Name exists as a table column but not as a property; the four properties here have
     /// columns in the created table.
     /// </summary>
     public class Module : PDBase
@@ -51,7 +51,7 @@ namespace Diagnose
 
         public Boolean CreateTable()
         {
-            String z = "CREATE TABLE IF NOT EXISTS " + Tablename + " (ID VARCHAR(32), Name VARCHAR(255), PRIMARY KEY (id))";
+            String z = "CREATE TABLE IF NOT EXISTS " + Tablename + " (ID VARCHAR(32), Name VARCHAR(255), Description VARCHAR(255), ModuleType VARCHAR(255), Communication VARCHAR(255), Protocol VARCHAR(255), PRIMARY KEY (id))";
             return (ExecuteSql(z));
         }
 
