@@ -47,6 +47,7 @@ namespace FTDIport
             //Add the BackgroundWorker which continuously copies serial data 
             parserTask = new BackgroundWorker();
             parserTask.WorkerReportsProgress = true;
+            parserTask.WorkerSupportsCancellation = true;
             parserTask.DoWork += new DoWorkEventHandler(parserTask_DoWork);
             parserTask.ProgressChanged += parserTask_ProgressChanged;
 
@@ -84,11 +85,12 @@ namespace FTDIport
         void parserTask_DoWork(object sender, DoWorkEventArgs e)
         {
             uint recCharsAvailable = 0;
-            // The loop has no exit, so Dispose does not stop it; the worker keeps waiting on the
-            // event.
-            while (true)
+            // The loop runs until Dispose cancels the worker and signals the event.
+            while (!parserTask.CancellationPending)
             {
                 fdtiRxvdDataEvent.WaitOne();
+                if (parserTask.CancellationPending)
+                    break;
 
                 FTDI.FT_STATUS ftStatus = this._ftdi.GetRxBytesAvailable(ref recCharsAvailable);
                 if (ftStatus == FTDI.FT_STATUS.FT_OK)
@@ -203,8 +205,13 @@ namespace FTDIport
 
         public void Dispose()
         {
+            ClosePort();
+
             if (parserTask != null)
             {
+                parserTask.CancelAsync();
+                if (fdtiRxvdDataEvent != null)
+                    fdtiRxvdDataEvent.Set();
                 parserTask.Dispose();
             }
 
