@@ -37,10 +37,10 @@ namespace FTDIport
             if (!comport.IsOpen)
             {
                 comport.PortName = portName;
-                comport.BaudRate = baudRate;
-                comport.DataBits = databits;
+                if (baudRate > 0) comport.BaudRate = baudRate;
+                if (databits > 0) comport.DataBits = databits;
                 comport.Parity = parity;
-                comport.StopBits = stopBits;
+                if (stopBits != StopBits.None) comport.StopBits = stopBits;
                 comport.ReadTimeout = 1000;
                 comport.WriteTimeout = 1000;
 
