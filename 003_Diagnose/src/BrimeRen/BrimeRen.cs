@@ -212,11 +212,11 @@ namespace BrimeRen
                             TabPage drag_tab = (TabPage)e.Data.GetData(typeof(TabPage));
                             
                             // Both indices come from the current collection; the dragged page is
-                            // always found because the mouse went down on one of its tabs.
+                            // missing (-1) if it was undocked earlier in the same drag.
                             int index_src = FindIndex(drag_tab);
                             int index_dst = FindIndex(current_tab);
                             
-                            if (index_src != index_dst)
+                            if ((index_src >= 0) && (index_src != index_dst))
                             {
                                 // Rebuilds the list without the source, then inserts at the target
                                 // index. Example: pages A B C, dragging A onto C gives B C, then
