@@ -49,9 +49,8 @@ namespace CanBus
                         startstat1 = _activeCanBusDongle.Open(defaultSpeed, rs232Baudrate);
                         i++;
                     }
-                    // Success is judged by this further Open call, so Open runs at least twice
-                    // even when the first attempt succeeds.
-                    if (_activeCanBusDongle.Open(defaultSpeed, rs232Baudrate))
+                    // Success is judged by the result of the attempts above.
+                    if (startstat1)
                     {
                         // StatusChange passes the status text as the sender argument, so handlers
                         // must read the message from there.
