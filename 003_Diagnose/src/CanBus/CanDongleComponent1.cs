@@ -85,7 +85,7 @@ namespace CanBus
                 // The id is raised before sending, so after chckBxSend resets it to 0 the first
                 // frame goes out with id 1.
                 SendMess.CanId++;
-                SendMessage(SendMess);
+                this.Invoke((MethodInvoker)delegate { SendMessage(SendMess); });
                 // Checked after the send, so at least one frame is sent even if cancellation was
                 // already requested.
                 if (parserTask.CancellationPending || received)
@@ -602,6 +602,7 @@ namespace CanBus
                 {
                     // The handler is attached before Open and stays attached whether or not Open
                     // succeeds.
+                    _activeCanBusDongle.MessageReceived -= new EventHandler(activeCanBusDongle_MessageReceived);
                     _activeCanBusDongle.MessageReceived += new EventHandler(activeCanBusDongle_MessageReceived);
                     if (_activeCanBusDongle.Open(defaultSpeed, rs232Baudrate))
                     {
