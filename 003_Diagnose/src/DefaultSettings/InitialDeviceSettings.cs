@@ -813,7 +813,7 @@ namespace DefaultSettings
                     return initluaLocationDefault;
                 if (TestDevice == ActiveDatabase.dbacu)
                     return initluaLocationDefault;
-                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             }
         }
 
@@ -844,7 +844,7 @@ namespace DefaultSettings
                 // its logs to the Valve folder when ExternalConfig is "Needle".
                 if (TestDevice == ActiveDatabase.dbacu)
                     return luaLocationTurbo;
-                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             }
         }
 
@@ -877,7 +877,7 @@ namespace DefaultSettings
                 if (TestDevice == ActiveDatabase.dbacu)
                 { if (externalConfig == "Needle") { return luaLocationValve; } else { return luaLocationTurbo; }; }
 
-                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                return Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             }
         }
 
