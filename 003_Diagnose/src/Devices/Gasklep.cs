@@ -393,7 +393,7 @@ namespace Devices
                         CurrentResponse.State++;
                     }
                 }
-                else if (CurrentResponse != null && CurrentResponse.State == 1)
+                if (CurrentResponse != null && CurrentResponse.State == 1)
                 {
                     if (CurrentResponse.ResponseLen > 0)
                     {
