@@ -22,7 +22,7 @@ namespace Diagnose
 		{
 			// id Field and Primary key must be present. Fields should be COma seperated, no blanks
 			string query;
-			query = "CREATE TABLE IF NOT EXISTS " + Tablename + " (Id VARCHAR (32), name VARCHAR(255) NULL, port VARCHAR(4) NULL, direction VARCHAR(1) NULL, porttype int NULL, channel int NULL, devider int NULL, portnr int NULL, IDParameter VARCHAR(32) NULL, PRIMARY KEY (id))";
+			query = "CREATE TABLE IF NOT EXISTS " + Tablename + " (Id VARCHAR (32), name VARCHAR(255) NULL, port VARCHAR(4) NULL, direction VARCHAR(1) NULL, porttype int NULL, channel int NULL, devider int NULL, portnr int NULL, IDConfig VARCHAR(255) NULL, IDParameter VARCHAR(32) NULL, PRIMARY KEY (id))";
 			return ExecuteSql(query);
 		}
 
