@@ -101,10 +101,12 @@ namespace Diagnose {
             if (bf != null) {
                 bf.DisplayName = "IDParameter";
                 bf.FieldType = Fieldtype.T_QSTRING;
-                // IDParameter is filled only when a parameter is linked; otherwise the field keeps
-                // whatever value it held before.
+                // IDParameter is filled only when a parameter is linked; otherwise the field is
+                // cleared.
                 if ((pdObject as ModbusFunction).parameter != null) {
                     bf.setQuotedStringValue((pdObject as ModbusFunction).parameter.Id.strId);
+                } else {
+                    bf.setQuotedStringValue("");
                 }
             }
 
