@@ -223,7 +223,7 @@ namespace Diagnose
                 + "BlockParamUnit int, BlockParamValueA int, BlockParamValueB int, OpCode VARCHAR(10), Gauge Varchar(1), Discription text, "
                 + "spnnr int,  spnStartByte int, spnStartBit int, numberOfBits int, spnOffset VARCHAR(10), spnDatarange Varchar(100), resolution Varchar(50), Transmissionrate text, "
                 + " spnImplemented varchar(1), "
-                + "Trackbar varchar(1), LuaControl varchar(1), " + " PRIMARY KEY (id))";
+                + "Trackbar varchar(1), LuaControl varchar(1), PGN VARCHAR(255), IdMaster VARCHAR(255), " + " PRIMARY KEY (id))";
 
             return ExecuteSql(tablestring);
         }
