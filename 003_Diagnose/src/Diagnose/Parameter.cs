@@ -1568,9 +1568,8 @@ namespace Diagnose
                         if (enumTable != null)
                         {
                             enumTable.value = enumTable.Discription + " " + _CurrentValue + " " + enumTable.Unit;
-                            // Unlike type 1, this conversion is not guarded, so a non-numeric
-                            // _CurrentValue throws out of ControlResponse.
-                            _value = Convert.ToDouble(_CurrentValue, culture);
+                            // A non-numeric _CurrentValue gives 0, as in type 1.
+                            double.TryParse(_CurrentValue, NumberStyles.Float | NumberStyles.AllowThousands, culture, out _value);
                             if (checkResponse)
                             {
                                 if ((enumTable.WaardeRust != 0) && (_value > enumTable.WaardeRust))
@@ -1851,12 +1850,13 @@ namespace Diagnose
             string Eenh = (string)lua["Eenh"];
             double dbl = (double)lua["dbl"];
             string strResult = (string)lua["StrResult"];
+            lua.Dispose();
             this.Eenheid = Eenh;
-            // A non-empty text result wins over the number. The number is formatted in the current
-            // culture, not in en-US, so later en-US parsing can misread it.
+            // A non-empty text result wins over the number. The number is formatted in en-US
+            // culture, matching the later en-US parsing.
             if (strResult != "")
                 return strResult;
-            return dbl.ToString();
+            return dbl.ToString(culture);
 
         }
         #endregion
