@@ -1415,8 +1415,11 @@ namespace InitDatabase
                     sender is ListBox && (sender as ListBox).SelectedItem != null)
                 if (MessageBox.Show("Are you sure?", "", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    ((sender as ListBox).SelectedItem as PDBase).Delete();
-                    (sender as ListBox).Items.RemoveAt((sender as ListBox).SelectedIndex);
+                    PDBase delItem = (sender as ListBox).SelectedItem as PDBase;
+                    delItem.Delete();
+                    List<PDBase> bound = (sender as ListBox).DataSource as List<PDBase>;
+                    bound.Remove(delItem);
+                    ((CurrencyManager)(sender as ListBox).BindingContext[bound]).Refresh();
                 }
         }
 
@@ -1779,7 +1782,7 @@ namespace InitDatabase
         {
             Diagnose.Module nl = null;
             Diagnose.DMModule dmModule = new Diagnose.DMModule(Database, nl);
-            ModulLijst = new Diagnose.ModuleLijst(typeof(Diagnose.DMModule), dmModule, Moduleld);
+            ModulLijst = new Diagnose.ModuleLijst(typeof(Diagnose.Module), dmModule, Moduleld);
             if (LB != null)
             {
                 LB.Tag = ModulLijst;
