@@ -93,6 +93,12 @@ namespace InitDatabase
                 DMSourceAddresses dadm = new DMSourceAddresses(Database, null);
                 DestAddressesList = new SourceAddressesLijst(typeof(SourceAddresses), dadm, SourceAddressesLd);
 
+                DMManufacturers mdm = new DMManufacturers(Database, null);
+                ManufacturersList = new ManufacturersLijst(typeof(Manufacturers), mdm, ManufacturersLd);
+
+                DMSlots sldm = new DMSlots(Database, null);
+                SlotsList = new SlotsLijst(typeof(Slots), sldm, SlotsLd);
+
                 //Fill Parameter list
                 FillSPNParameterList();
                 // Needs the SPN parameter list filled just above and SPNandPGNList built earlier.
