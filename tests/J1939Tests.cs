@@ -116,8 +116,8 @@ namespace Programmer.Tests
 			monitor.ShowMessages = true;
 			Select(Find<ComboBox>(sim, "cmbBxSourceAddress"), 249);
 			Select(Find<ComboBox>(sim, "cmbBxDestAddress"), 0);
-			Find<TextBox>(sim, "hxTxtbxMsb").Text = "04";
-			Find<TextBox>(sim, "hxTxtbxLsb").Text = "F0";
+			Find<TextBox>(sim, "hxTxtbxMsb").Text = "F0";
+			Find<TextBox>(sim, "hxTxtbxLsb").Text = "04";
 			Find<Button>(sim, "btnRequest").PerformClick();
 
 			CanMess request;

@@ -60,11 +60,11 @@ namespace ComponentsExample
             WaitFor(() => Spn(monitorData, 190).strValue == "1500" && Spn(monitorData, 110).strValue == "85");
             sim.rBStopSim.Checked = true;
 
-            // Request PGN 0xF004 (EEC1, least significant byte first) from the engine.
+            // Request PGN 0xF004 (EEC1; sent least significant byte first) from the engine.
             Select(Find<ComboBox>(sim, "cmbBxSourceAddress"), 249);
             Select(Find<ComboBox>(sim, "cmbBxDestAddress"), 0);
-            Find<TextBox>(sim, "hxTxtbxMsb").Text = "04";
-            Find<TextBox>(sim, "hxTxtbxLsb").Text = "F0";
+            Find<TextBox>(sim, "hxTxtbxMsb").Text = "F0";
+            Find<TextBox>(sim, "hxTxtbxLsb").Text = "04";
             ListBox received = Find<ListBox>(monitor, "lstBxPNGlist");
             Find<Button>(sim, "btnRequest").PerformClick();
             WaitFor(() => received.Items.Count == 3);

@@ -304,10 +304,14 @@ namespace J1939Protocol
             if ((selectedSourceAddresses != null) && (selectedDestAddresses != null))
             {
                 // Both boxes hold at most two hex digits, so the value always fits a byte. Empty
-                // or non-hex text makes byte.Parse throw a FormatException, and it is not caught
-                // here.
-                byte highByte = byte.Parse(hxTxtbxMsb.Text.Trim(), NumberStyles.HexNumber);
-                byte lowByte = byte.Parse(hxTxtbxLsb.Text.Trim(), NumberStyles.HexNumber);
+                // or non-hex text is reported and nothing is sent.
+                byte highByte, lowByte;
+                if (!byte.TryParse(hxTxtbxMsb.Text.Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out highByte) ||
+                    !byte.TryParse(hxTxtbxLsb.Text.Trim(), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out lowByte))
+                {
+                    OnStatusChange(" Invalid PGN!", e);
+                    return;
+                }
 
                 CanMess canmessage = new CanMess();
 
@@ -318,13 +322,13 @@ namespace J1939Protocol
                 canmessage.PF = 0xEA;
                 canmessage.Priority = 6;
 
-                // The MSB box goes to byte 0 and the LSB box to byte 1. Byte 2 is not set here and
+                // The LSB box goes to byte 0 and the MSB box to byte 1. Byte 2 is not set here and
                 // keeps whatever CanMess starts with.
-                canmessage.Data[0] = highByte;
-                canmessage.Data[1] = lowByte;
+                canmessage.Data[0] = lowByte;
+                canmessage.Data[1] = highByte;
 
-                canmessage.AlterData[0] = highByte;
-                canmessage.AlterData[1] = lowByte;
+                canmessage.AlterData[0] = lowByte;
+                canmessage.AlterData[1] = highByte;
 
                 // Three data bytes is the length of a J1939 request message.
                 canmessage.DataLength = 3;
@@ -466,6 +470,11 @@ namespace J1939Protocol
         /// </summary>
         private void btnReload_Click(object sender, EventArgs e)
         { // BEGIN btnReload_Click(object, EventArgs)
+            if (bckgrdWrkrSimone.IsBusy == true)
+            { // BEGIN IF
+                OnStatusChange("Simulation is running", e);
+                return;
+            } // END IF
             ReloadSimList();
         } // END btnReload_Click(object, EventArgs)
 
