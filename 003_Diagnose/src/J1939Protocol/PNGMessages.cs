@@ -445,6 +445,7 @@ namespace J1939Protocol
             if (binding)
             {
                 lstBxPNGlist.ResetBindings();
+                myCurrencyManager.Refresh();
             }
             else
             {
@@ -529,7 +530,8 @@ namespace J1939Protocol
                             if(!findLocalParameter(prm))
                                 prm.Range = SelectedDatabase.GetCanMsglijst().Count();
                         }
-                        activeParameterDisplay.UpdateParameterList(prm, false);
+                        if (activeParameterDisplay != null)
+                            activeParameterDisplay.UpdateParameterList(prm, false);
                         // This leaves only the parameter loop; the check below ends the whole
                         // replay.
                         if (rdBtnStop.Checked)
