@@ -593,7 +593,7 @@ namespace J1939Protocol
 
         /// <summary>
         /// Appends the parameters of pgn and estimates the transport size. It does not clear
-        /// ParameterList, so calling it again adds duplicates and another ChangeTrue handler.
+        /// ParameterList; parameters already present are not added again and keep one ChangeTrue handler.
         /// </summary>
         private void FillParameterList(int pgn)
         {
@@ -612,9 +612,11 @@ namespace J1939Protocol
                         {
                             Updatetime = spn.pm.Updatetime;
                         }
+                        spn.pm.ChangeTrue -= pm_ChangeTrue;
                         spn.pm.ChangeTrue += pm_ChangeTrue;
                         transportMessagelen += spn.pm.numberOfBits;
-                        ParameterList.Add(spn.pm);
+                        if (!ParameterList.Contains(spn.pm))
+                            ParameterList.Add(spn.pm);
                     }
                 }
                 // Total bits become whole bytes, rounding down. More than 7 bytes needs
@@ -654,10 +656,10 @@ namespace J1939Protocol
                 Message.makeInfo();
                 if (Message.PGN == 60160)
                 {
-                    if (Message.Data[0] == 0)
+                    if (Message.Data[0] <= 1)
                     {
-                        // This resets only when sequence number 0 arrives. Normal sequences start
-                        // at 1, so in that case data keeps being appended across transfers.
+                        // A new transfer starts at sequence number 1 (or 0), so the buffer is
+                        // emptied before its first payload is appended.
                         MessageData.Reset();
                     }
                     CanMess cm = FindMessage(Message.Data[0]);
@@ -787,7 +789,7 @@ namespace J1939Protocol
                             if (par.spnImplemented)
                             {
                                 byte[] blockdata = new byte[8];
-                                Array.Copy(MessageData.Read(par.spnStartByte, par.SpnLength()), 0, blockdata, 0, par.SpnLength());
+                                Array.Copy(MessageData.Read(par.spnStartByte - 1, par.SpnLength()), 0, blockdata, 0, par.SpnLength());
                                 // Each parameter is edited inside its own 8-byte window read from
                                 // spnStartByte, so SetValue is given start byte 1 and only the bit
                                 // offset.
@@ -870,7 +872,7 @@ namespace J1939Protocol
                                     blockdata[i] = (byte)(value >> (i * 8));
                                 }
                                 // The edited window is written back at the zero-based position of
-                                // spnStartByte, so the read and the write disagree by one byte.
+                                // spnStartByte, the same position it was read from.
                                 MessageData.ReplaceOffset(blockdata, par.SpnLength(), (par.spnStartByte - 1));
                             }
                         }
