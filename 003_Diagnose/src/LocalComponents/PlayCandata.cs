@@ -440,7 +440,8 @@ namespace LocalComponents
         diagnoserun.Location = this.textBox2.Text;
         
         // Input run name
-        CreateDialog();
+        if (!CreateDialog())
+          return;
 
         // load messages from main file
         Cursor.Current = Cursors.WaitCursor;
@@ -944,11 +945,11 @@ namespace LocalComponents
           // message after a later one gives the same figure.
           if (can.timestamp > lastMessage.timestamp)
           {
-            miltime = (can.timestamp - lastMessage.timestamp).Milliseconds;
+            miltime = (long)(can.timestamp - lastMessage.timestamp).TotalMilliseconds;
           }
           else
           {
-            miltime = (lastMessage.timestamp - can.timestamp).Milliseconds;
+            miltime = (long)(lastMessage.timestamp - can.timestamp).TotalMilliseconds;
           }
           txtBxTime.Text = miltime.ToString();
         }
