@@ -2637,6 +2637,8 @@ namespace LuaParameter
 
                         if ((TestLog != null) && (logv))
                             TestLog.logEntry(code + " := " + waarde);
+
+                        return "true";
                     }
                     else
 
