@@ -145,11 +145,15 @@ namespace Mysql
       [MarshalAs(UnmanagedType.LPStr)]
       public string        name;             /* Name of column */
       [MarshalAs(UnmanagedType.LPStr)]
+      public string        org_name;         /* Original column name, if an alias */
+      [MarshalAs(UnmanagedType.LPStr)]
       public string        table;            /* Table of column if column was a field */
       [MarshalAs(UnmanagedType.LPStr)]
       public string        org_table;        /* Org table name if table was an alias */
       [MarshalAs(UnmanagedType.LPStr)]
       public string        db;               /* Database for table */
+      [MarshalAs(UnmanagedType.LPStr)]
+      public string        catalog;          /* Catalog for table */
       [MarshalAs(UnmanagedType.LPStr)]
       public string        def;              /* Default value (set by mysql_list_fields) */
       [MarshalAs(UnmanagedType.U8)]
@@ -161,6 +165,10 @@ namespace Mysql
       [MarshalAs(UnmanagedType.U4)]
       public uint org_name_length;
       [MarshalAs(UnmanagedType.U4)]
+      public uint table_length;
+      [MarshalAs(UnmanagedType.U4)]
+      public uint org_table_length;
+      [MarshalAs(UnmanagedType.U4)]
       public uint db_length;
       [MarshalAs(UnmanagedType.U4)]
       public uint catalog_length;
@@ -170,6 +178,8 @@ namespace Mysql
       public uint flags;                   /* Div flags */
       [MarshalAs(UnmanagedType.U4)]
       public uint decimals;                /* Number of decimals in field */
+      [MarshalAs(UnmanagedType.U4)]
+      public uint charsetnr;               /* Character set */
       [MarshalAs(UnmanagedType.U1)]
       public byte _type; /* Type of field. Se mysql_com.h for types */
     } ;
