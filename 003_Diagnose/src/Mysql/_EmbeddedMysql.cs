@@ -134,7 +134,7 @@ namespace Mysql
       // Host, user and password arguments are ignored; the embedded server is always reached with
       // empty credentials and port 0.
       mysql = mysql_real_connect(ptr, "" , "", "", database, 0, null, 0);
-      if (ptr == IntPtr.Zero)
+      if (mysql == IntPtr.Zero)
       {
         if (_DebugLogging || logging)
         log.logging("Error while Connecting to database: " + database);
@@ -144,17 +144,17 @@ namespace Mysql
         if (_DebugLogging) 
           log.logging("Connected to database: " + database);
       }
-      return ptr;
+      return mysql;
     }
 
     public override ulong Execsql(string query )
     {
       ulong result = 0;
-      if (mysql_query(mysql, query) > -1)
+      if (mysql_query(mysql, query) == 0)
       {
         result = mysql_affected_rows(mysql);
         // Zero affected rows is reported as 1, so a successful SELECT or DDL still counts as
-        // success; 0 means only that the query call returned a negative value.
+        // success; 0 means only that the query call returned an error.
         if (result == 0)
           result = 1;
         if (_DebugLogging) 
