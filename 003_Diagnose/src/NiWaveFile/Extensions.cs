@@ -29,8 +29,8 @@ namespace NiWaveFile
 
         public static double Max(this List<double> values, int start , int end)
         {
-            // Starting at 0 means a range of all-negative values returns 0, not its largest value.
-            double result = 0;
+            // Starting at the first value of the range; an empty range returns 0.
+            double result = start < end ? values[start] : 0;
 
             for (int i = start; i < end; i++)
             {
@@ -48,9 +48,8 @@ namespace NiWaveFile
 
         public static double Min(this List<double> values, int start, int end)
         {
-            // Starting at 0 means a range of all-positive values returns 0, not its smallest
-            // value.
-            double result = 0;
+            // Starting at the first value of the range; an empty range returns 0.
+            double result = start < end ? values[start] : 0;
 
             for (int i = start; i < end; i++)
             {
