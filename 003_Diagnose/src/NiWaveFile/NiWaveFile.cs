@@ -39,11 +39,11 @@ namespace NiWaveFile
                      DTLG[3] == 'G')
                 {
                     // first read the header to check if it is a correct datalogger file
-                    br.ReadChars(4);
+                    br.ReadBytes(4);
                     if (br.ReadUInt32() > 0)
                     {
                       
-                        br.ReadChars(14);
+                        br.ReadBytes(14);
                         br.ReadUInt16();
                         br.ReadByte();
 
@@ -57,7 +57,7 @@ namespace NiWaveFile
                                 {
                                     // we are now at the correct position within the file....
                                     // read the header size as specified in the dtlg header
-                                    br.ReadChars(22);
+                                    br.ReadBytes(22);
 
                                     byteArray = br.ReadBytes(4);
                                     // Stored values are big-endian; reversing makes them readable
@@ -68,12 +68,12 @@ namespace NiWaveFile
                                     // only the remainder named by the header size is skipped.
                                     headerSize = 62;
                                     // If the stated header size is below 62, rest goes negative,
-                                    // and ReadChars throws for a negative count.
+                                    // and ReadBytes throws for a negative count.
                                     int rest = (int) inHeaderSize- headerSize;
 
                                     // The extra 20 bytes sit between the header and the interval
                                     // value.
-                                    br.ReadChars(rest + 20);
+                                    br.ReadBytes(rest + 20);
 
                                     byteArray = br.ReadBytes(8);
                                     Array.Reverse(byteArray);
