@@ -271,9 +271,12 @@ namespace ParameterControls
 				if (value > this.minValue)
 				{
 					this.maxValue = value;
-					// The divider only ever rises here, never falls back to 1, and the suffix is
-					// appended to the current dial text each time it is above 1. Example: MaxValue
+					// The divider is chosen afresh from the new maximum, and a suffix left by the
+					// previous divider is removed before the current one is appended. Example: MaxValue
 					// 5000 gives divider 10, so labels show value / 10 and " X 10" is added.
+					string oldSuffix = " X " + divider.ToString();
+					if(divider>1 && this.dialText.EndsWith(oldSuffix, StringComparison.Ordinal)) this.dialText = this.dialText.Substring(0, this.dialText.Length - oldSuffix.Length);
+					divider=1;
 					if(this.maxValue>1000)divider=10;
 					if(this.maxValue>10000)divider=100;
 					if(this.maxValue>100000)divider=1000;
@@ -340,7 +343,6 @@ namespace ParameterControls
 				this.currentValue = value;
                 // Only the needle depends on the value, so the cached scale bitmap is reused and
                 // the value is not clamped to MinValue or MaxValue here.
-                requiresRedraw = false;
                 this.Invalidate();
 			}
 		}
@@ -659,8 +661,8 @@ namespace ParameterControls
         {
             if (pc != null)
             {
-                this.width = pc.ControlSize;
-                this.height = pc.ControlSize;
+                this.Width = pc.ControlSize;
+                this.Height = pc.ControlSize;
                 // pc.X holds Top and pc.Y holds Left; ParameterGauge_MouseUp saves them the same
                 // way, so change both together.
                 this.Top = pc.X;
@@ -849,6 +851,7 @@ namespace ParameterControls
 
                     Brush b = new SolidBrush(NeedleColor2);
                     g.FillPolygon(b, points);
+                    b.Dispose();
 
                     PointF[] points2 = new PointF[3];
                     theta = GetRadian(v);
@@ -866,6 +869,7 @@ namespace ParameterControls
                     LinearGradientBrush b2 = new
                     LinearGradientBrush(points2[0], points2[2], nColor, NeedleColor2);
                     g.FillPolygon(b2, points2);
+                    b2.Dispose();
                     Rectangle rect = new Rectangle(this.x, this.y, this.width, this.height);
 
                     this.DrawCenterPoint(g, rect, width / 2 + this.x, this.height / 2 + this.y,
@@ -883,11 +887,15 @@ namespace ParameterControls
                     lineFront.X = (int)(cx + (radius * Math.Cos(theta)));
                     lineFront.Y = (int)(cy + (radius * Math.Sin(theta)));
 
-                    g.FillEllipse(new SolidBrush(NeedleColor2), cx - needleWidth*3,
-                        cy - needleWidth*3, needleWidth*6, needleWidth*6);
-                    g.DrawLine(new Pen(nColor, needleWidth), (int)cx, cy, lineFront.X, lineFront.Y);
+                    using (Brush lineBrush = new SolidBrush(NeedleColor2))
+                        g.FillEllipse(lineBrush, cx - needleWidth*3,
+                            cy - needleWidth*3, needleWidth*6, needleWidth*6);
+                    using (Pen linePen = new Pen(nColor, needleWidth))
+                    {
+                        g.DrawLine(linePen, (int)cx, cy, lineFront.X, lineFront.Y);
 
-                    g.DrawLine(new Pen(nColor, needleWidth), (int)cx, cy, lineBack.X, lineBack.Y);
+                        g.DrawLine(linePen, (int)cx, cy, lineBack.X, lineBack.Y);
+                    }
                     break;
 
                 case (int)NeedleTypes.PenShapePointed:
@@ -908,9 +916,12 @@ namespace ParameterControls
                     LinearGradientBrush stanGrad = new LinearGradientBrush(needleRect, Color.FromArgb(glossAlpha, Color.White) , 
                         NeedleColor2, LinearGradientMode.Vertical);
                     g.FillEllipse(stanGrad, needleRect);
-                    g.DrawLine(new Pen(nColor, needleWidth), lineBack.X, lineBack.Y, lineFront.X, lineFront.Y);
-                    g.DrawLine(new Pen(nColor, needleWidth/4), lineBack.X, lineBack.Y,
-                        lineFrontMax.X, lineFrontMax.Y);
+                    stanGrad.Dispose();
+                    using (Pen wideShapePen = new Pen(nColor, needleWidth))
+                        g.DrawLine(wideShapePen, lineBack.X, lineBack.Y, lineFront.X, lineFront.Y);
+                    using (Pen thinShapePen = new Pen(nColor, needleWidth/4))
+                        g.DrawLine(thinShapePen, lineBack.X, lineBack.Y,
+                            lineFrontMax.X, lineFrontMax.Y);
                     Rectangle rect3 = new Rectangle(lineFront.X, lineFront.Y, needleWidth, needleWidth);
                     DrawEndPoint(g, rect3, lineFront.X, lineFront.Y, NeedleColor2, nColor);
                     break;
@@ -924,11 +935,14 @@ namespace ParameterControls
                     // This sweep runs from the scale start to the needle angle, so the arc grows
                     // with the value.
                     g.DrawArc(p, rect2, fromAngle+offsetAngle, v - (fromAngle+offsetAngle));
+                    p.Dispose();
 
                     break;
             }
             DrawGloss(g);
             gr.DrawImage(fb, 0, 0);
+            g.Dispose();
+            fb.Dispose();
 		}
 
         private void DrawGloss(Graphics g)
@@ -942,6 +956,7 @@ namespace ParameterControls
             LinearGradientBrush b = new
                 LinearGradientBrush(rect, Color.FromArgb(glossAlpha, Color.White), Color.Transparent, LinearGradientMode.Vertical);
             g.FillEllipse(b, rect);
+            b.Dispose();
         }
 
         private void DrawCenterPoint(Graphics g, Rectangle rect, int cX, int cY, Color NeedleColor, Color NColor)
@@ -951,11 +966,13 @@ namespace ParameterControls
             LinearGradientBrush b = new
                 LinearGradientBrush(rect, NColor, Color.FromArgb(100, dialColor), LinearGradientMode.Vertical);
             g.FillEllipse(b, rectF);
+            b.Dispose();
 
             sD = this.Width / 7;
             rectF = new RectangleF(cX - sD / 2, cY - sD / 2, sD, sD);
             b = new LinearGradientBrush(rect, Color.SlateGray, NeedleColor, LinearGradientMode.ForwardDiagonal);
             g.FillEllipse(b, rectF);
+            b.Dispose();
 
         }
         private void DrawEndPoint(Graphics g, Rectangle rect, int cX, int cY, Color NeedleColor, Color NColor)
@@ -964,11 +981,13 @@ namespace ParameterControls
             RectangleF rectF = new RectangleF(cX - sD / 2, cY - sD / 2, sD, sD);
             SolidBrush b = new SolidBrush(NColor);
             g.FillEllipse(b, rectF);
+            b.Dispose();
 
             sD = this.Width / 11;
             rectF = new RectangleF(cX - sD / 2, cY - sD / 2, sD, sD);
             b = new SolidBrush(NeedleColor);
             g.FillEllipse(b, rectF);
+            b.Dispose();
 
         }
         private void DrawCalibration(Graphics g, Rectangle rect, int cX, int cY)
