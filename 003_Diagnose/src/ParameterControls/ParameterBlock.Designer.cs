@@ -185,15 +185,21 @@ namespace ParameterControls
                 _ParameterComponent.ScriptFileName = txtBxScriptFile.Text;
                 _ParameterComponent.X = nmrcTxtbxY.IntValue;
                 _ParameterComponent.Y = nmrcTxtbxX.IntValue;
-                _ParameterComponent.maxValue = Double.Parse(txtBxMax.Text, culture);
-                _ParameterComponent.minValue = Double.Parse(txtBxMin.Text, culture);
-                _ParameterComponent.greenMax = Double.Parse(nmrcTxtbxGreenMax.Text, culture);
-                _ParameterComponent.greenMin = Double.Parse(nmrcTxtbxGreenMin.Text, culture);
-                _ParameterComponent.DefaultValue = Double.Parse(nmrcTxtbxDefault.Text, culture);
+                _ParameterComponent.maxValue = ParseValue(txtBxMax.Text, _ParameterComponent.maxValue);
+                _ParameterComponent.minValue = ParseValue(txtBxMin.Text, _ParameterComponent.minValue);
+                _ParameterComponent.greenMax = ParseValue(nmrcTxtbxGreenMax.Text, _ParameterComponent.greenMax);
+                _ParameterComponent.greenMin = ParseValue(nmrcTxtbxGreenMin.Text, _ParameterComponent.greenMin);
+                _ParameterComponent.DefaultValue = ParseValue(nmrcTxtbxDefault.Text, _ParameterComponent.DefaultValue);
                 _ParameterComponent.idUnit = cmbBxSoort.Text;
                 if (SelectedParameterItem != null)
                     _ParameterComponent.ControlId = SelectedParameterItem.Id;
             }
+        }
+
+        private double ParseValue(string text, double current)
+        {
+            double value;
+            return Double.TryParse(text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, culture, out value) ? value : current;
         }
 
         private void btnOK_Click(object sender, EventArgs e)
