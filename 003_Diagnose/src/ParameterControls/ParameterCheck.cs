@@ -776,6 +776,10 @@ namespace ParameterControls
 
         private void ParameterCheck_MouseClick(object sender, MouseEventArgs e)
         {
+            if (_parameter == null)
+            {
+                return;
+            }
             // Only a boolean output toggles on click. Inputs are read-only here.
             if ((_parameter.idUnit == "boolean") && (_parameter.In == false))
             {
