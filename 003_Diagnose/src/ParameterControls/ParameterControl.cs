@@ -203,11 +203,12 @@ namespace ParameterControls
                         comboBox1.Visible = true;
                         comboBox1.DisplayMember = "value";
                         // Vul de combobox met waarden
+                        comboBox1.Items.Clear();
                         foreach (EnumTable t in _parameter.GetTableList(false))
                         {
-                            // Items are added, not replaced, so calling Init again on the same
-                            // panel (as the component-change handler does) appends the enum
-                            // entries a second time.
+                            // The list is cleared first, so calling Init again on the same
+                            // panel (as the component-change handler does) does not append the
+                            // enum entries a second time.
                             comboBox1.Items.Add(t as Object);
                         }
                     }
@@ -565,11 +566,9 @@ namespace ParameterControls
 
                 if (trackBar1.Visible)
                 {
-                    int ig = 0;
-                    // With these styles a value such as "12.5" does not parse as an Int32, so ig
-                    // stays 0 and is then clamped to the range; the trackbar shows the minimum, or
-                    // 0 when the range includes 0.
-                    Int32.TryParse(_parameter.CurrentValue, styles, culture, out ig);
+                    // The value parsed above is truncated toward zero and then clamped to the
+                    // range, so a value such as "12.5" shows as 12.
+                    int ig = (int)val;
 
                     // The range is set again on every update in case the parameter's limits have
                     // changed since Init.
@@ -621,9 +620,8 @@ namespace ParameterControls
 					}
 					_parameter.Value = val;
 					// The text is refilled from the value the parameter keeps, which can differ
-					// from what was typed. ToString uses the current culture, not en-US, so on a
-					// comma culture the next parse can misread it.
-					textBox1.Text = _parameter.Value.ToString();
+					// from what was typed. ToString uses the same en-US culture as the parse.
+					textBox1.Text = _parameter.Value.ToString(culture);
 					val = _parameter.Value;
                     if (_parameter.idUnit != "can")
                     {
