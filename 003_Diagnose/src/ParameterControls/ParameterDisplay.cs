@@ -148,15 +148,17 @@ namespace ParameterControls
     private void ParameterPanel_MouseUp(object sender, MouseEventArgs e)
     {
       paramDrag = false;
-      // Erases the final frame. Unlike the skin panel, the rectangle is not normalised, so a drag
-      // up or left has negative size and IntersectsWith selects nothing.
+      // Erases the final frame, then normalises the rectangle like the skin panel so a drag up or
+      // left still selects with IntersectsWith.
       ControlPaint.DrawReversibleFrame(paramRectangle, parameterPanel.BackColor, FrameStyle.Dashed);
+      Rectangle paramR = Rectangle.FromLTRB(Math.Min(paramRectangle.Left, paramRectangle.Right), Math.Min(paramRectangle.Top, paramRectangle.Bottom),
+        Math.Max(paramRectangle.Left, paramRectangle.Right), Math.Max(paramRectangle.Top, paramRectangle.Bottom));
       for (int i = 0; i < parameterPanel.Controls.Count; i++)
       {
         // Control bounds are converted to screen coordinates because the drag rectangle is stored
         // in screen coordinates.
         Rectangle rect = parameterPanel.Controls[i].RectangleToScreen(parameterPanel.Controls[i].ClientRectangle);
-        if (rect.IntersectsWith(paramRectangle) && parameterPanel.Controls[i] is ParameterControl)
+        if (rect.IntersectsWith(paramR) && parameterPanel.Controls[i] is ParameterControl)
         {
           (parameterPanel.Controls[i] as ParameterControl).parameter.Selected = true;
         }
@@ -529,13 +531,16 @@ namespace ParameterControls
               AddParameterControl(param);
             param.TriggerThreadsaveBinding();
           }
-          // Remove takes the control only from parameterPanel, and the list entry is dropped only
-          // for diagnose parameters; others stay coupled.
+          // Remove takes the control from the panel AddParameterControl placed it on, and the list
+          // entry is dropped only for diagnose parameters; others stay coupled.
           if (remove)
           {
             if (param.Parametercontrol != null)
             {
-              parameterPanel.Controls.Remove(param.Parametercontrol);
+              if (param.isSpn && spnParameterPanel != null)
+                spnParameterPanel.Controls.Remove(param.Parametercontrol);
+              else if (parameterPanel != null)
+                parameterPanel.Controls.Remove(param.Parametercontrol);
               param.Parametercontrol = null;
             }
             if (param.isDiagnose == true)
