@@ -346,6 +346,9 @@ namespace ParameterControls
 
             // Like the on-screen list, the PDF uses the filtered rows whenever a filter is active.
             // This needs localList, which is set only when the list is initialised.
+            if (localList == null)
+                return;
+
             List<PDBase> Data = localList.pdBaseList;
 
             if (localList.IsFiltered)
@@ -395,9 +398,10 @@ namespace ParameterControls
         {
             if (_parameter != null)
             {
-                // This needs a selected item on the parameter list, because its info text is part
-                // of the page heading.
-                _parameter.prnDocument_ReportSettings(e, _parameter.Name + " / " + _parameter.ParameterList.SelectedItem.info);
+                // The info text of the selected item on the parameter list, when there is one, is
+                // part of the page heading.
+                string selectedInfo = _parameter.ParameterList.SelectedItem != null ? _parameter.ParameterList.SelectedItem.info : "";
+                _parameter.prnDocument_ReportSettings(e, _parameter.Name + " / " + selectedInfo);
                 prnDocument_PrintReport(e);
             }
         }
@@ -517,9 +521,8 @@ namespace ParameterControls
                 dbReportList1.init(false, "", false);
             }
 
-            // This reads info even when the sender is not a PDBase, and it fails if the sender is
-            // null.
-            if (!String.IsNullOrEmpty((sender as PDBase).info))
+            // The title is taken from the info of the sender only when the sender is a PDBase.
+            if (sender is PDBase && !String.IsNullOrEmpty((sender as PDBase).info))
                 dbReportList1.Tittle = (sender as PDBase).info;
         }
 
