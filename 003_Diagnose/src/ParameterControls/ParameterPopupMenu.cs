@@ -177,7 +177,7 @@ namespace ParameterControls
             int tabadd = 0;
             // Widths are measured on a slice of this string instead of the real text, so a column
             // is as wide as that many of these sample letters. A description or Displaylength
-            // longer than the string makes Substring throw ArgumentOutOfRangeException.
+            // longer than the string is measured at the full string length.
             String Characters = "ABCDEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZ".ToString();
 
             // backgroundImg is used only to get a Graphics for MeasureString. Graphics.FromImage
@@ -229,7 +229,7 @@ namespace ParameterControls
                 TempResult = new SizeF();
                 // Label width comes from the description length, e.g. a 5-character description is
                 // measured as the first 5 sample letters.
-                TempResult = tmpgraph.MeasureString(Characters.Substring(0, txt.Length), TempFont);
+                TempResult = tmpgraph.MeasureString(Characters.Substring(0, Math.Min(txt.Length, Characters.Length)), TempFont);
                 // Rounds the measured width to a whole number through a format string. This uses
                 // the current culture, which yields no group separators for values below 10000.
                 int tempwidth = int.Parse(TempResult.Width.ToString("####0"));
@@ -251,7 +251,7 @@ namespace ParameterControls
 
             // The second pass starts again at the top, so each editor sits on the same row as the
             // label from the first pass. Entries whose type is not handled below still get a label
-            // but no editor, which shifts later editors up against the labels.
+            // but no editor.
             ytop = 0;
             int txtwidthmax = 0;
 
@@ -259,7 +259,7 @@ namespace ParameterControls
             {
                 // Editor width follows Displaylength. The widest value also places the Save button
                 // and sets the form width.
-                TempResult = tmpgraph.MeasureString(Characters.Substring(0, lf.Displaylength), TempFont);
+                TempResult = tmpgraph.MeasureString(Characters.Substring(0, Math.Min(lf.Displaylength, Characters.Length)), TempFont);
                 txtmaxwidth = int.Parse(TempResult.Width.ToString("####0"));
                 if (txtmaxwidth > txtwidthmax)
                   txtwidthmax = txtmaxwidth;
@@ -386,6 +386,8 @@ namespace ParameterControls
                                 cmb.Enabled = true;
                             this.frm.Controls.Add(cmb);
                         }
+                        else
+                            ytop = ytop + height;
                         break;
                 }
 
