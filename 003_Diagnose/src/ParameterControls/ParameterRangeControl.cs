@@ -438,9 +438,12 @@ namespace ParameterControls
                 }
 
                 // Redraw only on an actual colour change to avoid needless repaints. The brush is
-                // not rebuilt here, so the painted colour follows backGroundBrush, not fillColor.
+                // rebuilt here, so the painted colour follows fillColor.
                 if (fillColor != oldColor)
                 {
+                    if (backGroundBrush != null)
+                        backGroundBrush.Dispose();
+                    backGroundBrush = new SolidBrush(Color.FromArgb(100, fillColor));
                     requiresRedraw = true;
                     this.Invalidate();
                 }
@@ -534,11 +537,11 @@ namespace ParameterControls
                     {
                         backGroundBrush = new SolidBrush(Color.FromArgb(120, fillColor));
                     }
-                    // Width / 100 is integer division, so widths under 100 give 0 px per percent
-                    // and no fill. Width 250 at 40% gives 2 * 40 = 80 px.
-                    int lOffset = (this.Width / 100) * leftOffset;
-                    int rOffset = (this.Width / 100) * rightOffset;
-                    int fillWidth = (this.Width / 100) * fillPercent;
+                    // Width is multiplied before dividing by 100, so the fill stays proportional.
+                    // Width 250 at 40% gives 250 * 40 / 100 = 100 px.
+                    int lOffset = this.Width * leftOffset / 100;
+                    int rOffset = this.Width * rightOffset / 100;
+                    int fillWidth = this.Width * fillPercent / 100;
 
                     // Width is fill minus rim and both insets, so it can go zero or negative when
                     // insets exceed the fill.
@@ -547,7 +550,7 @@ namespace ParameterControls
                     gBack.FillRectangle(backGroundBrush, backRect);
 
                     if (logo != null && pc != null && pc.ControlScaleTransparent)
-                        e.Graphics.DrawImage(logo, backRect);
+                        gBack.DrawImage(logo, backRect);
                 }
 
                 if (RimColorBrush == null)
@@ -581,7 +584,7 @@ namespace ParameterControls
 
         /// <summary>
         /// Arrow keys move the fill by 1 within 0..100 when editRight is set. The field is changed
-        /// directly, so the bar is not redrawn until another change raises requiresRedraw.
+        /// directly and requiresRedraw is raised so the bar is redrawn.
         /// </summary>
         private void ParameterRangeControl_KeyDown(object sender, KeyEventArgs e)
         {
@@ -590,11 +593,15 @@ namespace ParameterControls
                 if (e.KeyCode == Keys.Right && this.fillPercent < 100)
                 {
                     this.fillPercent += 1;
+                    requiresRedraw = true;
+                    this.Invalidate();
                 }
 
                 if (e.KeyCode == Keys.Left && this.fillPercent > 0)
                 {
                     this.fillPercent  -= 1;
+                    requiresRedraw = true;
+                    this.Invalidate();
                 }
             }
         }
