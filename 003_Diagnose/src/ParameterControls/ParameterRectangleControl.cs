@@ -391,6 +391,9 @@ namespace ParameterControls
 
                 if (fillColor != oldColor)
                 {
+                    if (backGroundBrush != null)
+                        backGroundBrush.Dispose();
+                    backGroundBrush = null;
                     requiresRedraw = true;
                     this.Invalidate();
                 }
@@ -470,6 +473,8 @@ namespace ParameterControls
 
             if (backgroundImg == null || requiresRedraw)
             {
+                if (backgroundImg != null)
+                    backgroundImg.Dispose();
                 backgroundImg = new Bitmap(this.Width, this.Height);
 
                 Graphics gBack = Graphics.FromImage(backgroundImg);
@@ -493,7 +498,7 @@ namespace ParameterControls
                     gBack.FillRectangle(backGroundBrush, backRect);
 
                     if (logo != null && pc != null && pc.ControlScaleTransparent)
-                        e.Graphics.DrawImage(logo, backRect);
+                        gBack.DrawImage(logo, backRect);
                 }
 
                 if (RimColorBrush == null)
@@ -526,8 +531,7 @@ namespace ParameterControls
         #endregion
 
         /// <summary>
-        /// Steps the fill by 1 within 0..100 but does not invalidate, so the new value shows only
-        /// on a later redraw.
+        /// Steps the fill by 1 within 0..100 and redraws the control.
         /// </summary>
         private void ParameterRectangleControl_KeyDown(object sender, KeyEventArgs e)
         {
@@ -542,6 +546,9 @@ namespace ParameterControls
                 {
                     this.fillPercent  -= 1;
                 }
+
+                requiresRedraw = true;
+                this.Invalidate();
             }
         }
 
