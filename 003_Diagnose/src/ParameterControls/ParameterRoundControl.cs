@@ -823,13 +823,16 @@ namespace ParameterControls
 
 			// The gloss is drawn into a fresh full-size bitmap on every paint and then composited
 			// over the cached background.
-			Image buttonOverlay = new Bitmap(this.Width, this.Height);
-
-			Graphics bufferedGraphics = Graphics.FromImage(buttonOverlay);
+			using (Image buttonOverlay = new Bitmap(this.Width, this.Height))
+			{
+			using (Graphics bufferedGraphics = Graphics.FromImage(buttonOverlay))
+			{
 			bufferedGraphics.SmoothingMode = SmoothingMode.AntiAlias;
 			DrawGloss(bufferedGraphics);
+			}
 
 			e.Graphics.DrawImage(buttonOverlay, 0, 0);
+			}
 		}
 
 
