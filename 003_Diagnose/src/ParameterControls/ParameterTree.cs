@@ -90,6 +90,15 @@ namespace ParameterControls
     public ParameterTree()
     {
       InitializeComponent();
+
+      contextMenu.MenuItems.Clear();
+      contextMenu.MenuItems.Add(mItmOpen);
+      contextMenu.MenuItems.Add(mItmExport);
+      contextMenu.MenuItems.Add(mItmImport);
+      mItmOpen.Click += new EventHandler(MItmOpen_Click);
+      mItmExport.Click += new EventHandler(MItmExport_Click);
+      mItmImport.Click += new EventHandler(MItmImport_Click);
+
       InitControl();
     }
 
@@ -266,36 +275,32 @@ namespace ParameterControls
       // bool.
       expertMode = (bool)sender;
 
-      if (this.ContextMenu == null)
+      // The popup menu and its handlers are created only once, on the first call.
+      if (pmMenu == null)
       {
         pmMenu = new ParameterPopupMenu(_parameter, Id.strId);
+        pmMenu.mItmAdd.Click += new EventHandler(mItmAdd_Click);
+        pmMenu.mItmEdit.Click += new EventHandler(mItmEdit_Click);
+        pmMenu.mItmSelect.Click += new EventHandler(mItmSelect_Click);
+        pmMenu.mItmAddRoot.Click += new EventHandler(mItmAddRoot_Click);
+        pmMenu.mItmExport.Click += new EventHandler(mItmExport_Click);
+        pmMenu.mItmImport.Click += new System.EventHandler(this.mItmImport_Click);
+        pmMenu.mItmReset.Click += new System.EventHandler(this.mItmReset_Click);
       }
 
-      // The popup menu handlers are attached only the first time, while ContextMenu is still null.
-      // On any later call ContextMenu is already set, so control falls through and installs the
-      // basic Open/Export/Import menu.
+      // Otherwise control falls through and installs the basic Open/Export/Import menu.
       if (expertMode || this._parameter.ShowMenuInList)
       {
-        if (this.ContextMenu == null)
-        {
-          this.ContextMenu = pmMenu.PmMenu;
-          pmMenu.mItmAdd.Click += new EventHandler(mItmAdd_Click);
-          pmMenu.mItmEdit.Click += new EventHandler(mItmEdit_Click);
-          pmMenu.mItmSelect.Click += new EventHandler(mItmSelect_Click);
-          pmMenu.mItmAddRoot.Click += new EventHandler(mItmAddRoot_Click);
-          pmMenu.mItmExport.Click += new EventHandler(mItmExport_Click);
-          pmMenu.mItmImport.Click += new System.EventHandler(this.mItmImport_Click);
-          pmMenu.mItmReset.Click += new System.EventHandler(this.mItmReset_Click);
+        this.ContextMenu = pmMenu.PmMenu;
 
-          if ((_parameter.idUnit == "list") && (_parameter.ParameterList != null) && (_parameter.TypeList == ListType.Normal))
-          {
-            updateTree();
-          }
-          btnSelect.Visible = true;
-          btnExport.Visible = true;
-          btnImport.Visible = true;
-          return;
+        if ((_parameter.idUnit == "list") && (_parameter.ParameterList != null) && (_parameter.TypeList == ListType.Normal))
+        {
+          updateTree();
         }
+        btnSelect.Visible = true;
+        btnExport.Visible = true;
+        btnImport.Visible = true;
+        return;
       }
 
       this.ContextMenu = this.contextMenu;
@@ -562,6 +567,7 @@ namespace ParameterControls
       {
         TreeNodeCollection tnc = this.treeView1.Nodes;
         findPdbInTreeRecursive(tnc);
+        if (this.treeView1.SelectedNode is PdTreeNode) { FindRootNode((PdTreeNode)this.treeView1.SelectedNode); }
       }
     }
 
@@ -876,11 +882,14 @@ namespace ParameterControls
           // gives 75 * 0.03 = 2.25 pixels, and any width below 5 gives a zero-width pen.
           Pen himPen = new Pen(RimColorBrush, (float)(this.Width / 5 * .03));
           g.DrawRectangle(himPen, rectImg);
+          himPen.Dispose();
 
           Pen mypen = new Pen(this.rimColor);
           g.DrawRectangle(mypen, rectImg);
+          mypen.Dispose();
         }
 
+        g.Dispose();
         requiresRedraw = true;
       }
 
@@ -953,6 +962,7 @@ namespace ParameterControls
     {
       TreeNodeCollection tnc = this.treeView1.Nodes;
       findInTreeRecursive(tnc);
+      if (this.treeView1.SelectedNode is PdTreeNode) { FindRootNode((PdTreeNode)this.treeView1.SelectedNode); }
     }
 
     /// <summary>
