@@ -163,7 +163,7 @@ namespace ParameterPosition
                         int blockX = 0;
                         var spaceX = 2;
                         // Sort the list:
-                        SelectedControls.OrderBy(ParameterComponent => ParameterComponent.Y);
+                        SelectedControls.Sort((a, b) => a.Y.CompareTo(b.Y));
                         for (var counter = 0; counter < SelectedControls.Count; counter++)
                         {
                             var par = SelectedControls[counter];
@@ -180,7 +180,7 @@ namespace ParameterPosition
                         int blockY = 0;
                         var spaceY = 2;
                         // Sort the list:
-                        SelectedControls.OrderBy(ParameterComponent => ParameterComponent.X);
+                        SelectedControls.Sort((a, b) => a.X.CompareTo(b.X));
                         for (var counter = 0; counter < SelectedControls.Count; counter++)
                         {
                             var par = SelectedControls[counter];
