@@ -61,6 +61,7 @@ namespace TextFile
 
         public SpaceTextQuery(SpaceTextDatabase database)
         {
+            this.database = database;
             if (database != null)
             {
                 _Filename = database.Filename;
