@@ -57,6 +57,7 @@ namespace TextFile
             if (database != null)
             {
                 _Filename = database.Filename;
+                this.database = database;
             }
         }
 
@@ -148,7 +149,7 @@ namespace TextFile
                 {
                     // Inside the section, a line starting with the line tag ends it. The rest of
                     // the file is consumed, and the fields keep the previous row's values.
-                    if (textline.Substring(0, _LineTag.Length) == _LineTag)
+                    if (textline.StartsWith(_LineTag, StringComparison.Ordinal))
                     {
                         myFile.ReadToEnd();
                         EndOfTextFile = true;
@@ -160,7 +161,7 @@ namespace TextFile
                     // In tag-only mode, lines without the tag at the start are skipped. Fields
                     // begin right after the tag, so tag "AB" puts the first field at column 2.
                     position = _LineTag.Length;
-                    while (!EndOfTextFile && textline.Substring(0, _LineTag.Length) != _LineTag)
+                    while (!EndOfTextFile && !textline.StartsWith(_LineTag, StringComparison.Ordinal))
                     {
                         textline = myFile.ReadLine();
                         Eof();
