@@ -57,13 +57,21 @@ namespace TurboActObjects
 
         public bool CreateTable()
         {
-            // This schema holds only Id, Angle, DutyCycle, Torque, ClockWise and priority; every
-            // other field mapped below has no column made here.
+            // This schema holds Id, priority and a column for every field mapped below.
             String stringQuery = "CREATE TABLE IF NOT EXISTS " + Tablename + "(" + "Id" + " VARCHAR (32), " +
                                                                                 "Angle VARCHAR (20) NULL, " +
                                                                                 "DutyCycle VARCHAR (20), " +
                                                                                 "Torque VARCHAR (20), " +
                                                                                 "ClockWise VARCHAR (1), " +
+                                                                                TurboData.CST_dbGoldAngle + " VARCHAR (20), " +
+                                                                                TurboData.CST_dbGoldTorque + " VARCHAR (20), " +
+                                                                                TurboData.CST_dbMeasureIndex + " VARCHAR (3), " +
+                                                                                TurboData.CST_dbTorqueTest + " VARCHAR (1), " +
+                                                                                TurboData.CST_dbDiff + " VARCHAR (20), " +
+                                                                                TurboData.CST_dbGdiff + " VARCHAR (20), " +
+                                                                                TurboData.CST_dbGTdiff + " VARCHAR (20), " +
+                                                                                TurboData.CST_dbClearance + " VARCHAR (20), " +
+                                                                                PDBase.CST_dbIdMaster + " VARCHAR (32), " +
                                                                                 "priority int, " +
                                                                                 "PRIMARY KEY (id))";
             return ExecuteSql(stringQuery);
