@@ -279,9 +279,8 @@ namespace TurboActObjects
         }
 
         /// <summary>
-        /// Every GetField here lacks a null check, so the table must have all these columns.
-        /// PrintReportDirect is written by PopulateFields but never read back here, so after a
-        /// reload it keeps its default.
+        /// Every GetField here except PrintReportDirect lacks a null check, so the table must have
+        /// all the other columns. PrintReportDirect keeps its default when its column is missing.
         /// </summary>
         public override void PopulateObject(PDBase pdObject)
         {
@@ -292,6 +291,11 @@ namespace TurboActObjects
             (pdObject as TurboTester).UnitTest = GetField(TurboTester.CST_dbUnitTest).getBoolValue();
             (pdObject as TurboTester).ProductionTest = GetField(TurboTester.CST_dbProductionTest).getBoolValue();
             (pdObject as TurboTester).CustomerTest = GetField(TurboTester.CST_dbCustomerTest).getBoolValue();
+            BField bfPrintReportDirect = GetField(TurboTester.CST_dbPrintReportDirect);
+            if (bfPrintReportDirect != null)
+            {
+                (pdObject as TurboTester).PrintReportDirect = bfPrintReportDirect.getBoolValue();
+            }
             (pdObject as TurboTester).Angle = GetField(TurboTester.CST_dbAngle).getDoubleValue("en-US");
             (pdObject as TurboTester).LasttestNumber = GetField(TurboTester.CST_dbLasttestNumber).getIntValue();
             (pdObject as TurboTester).CANDevice = GetField(TurboTester.CST_dbCANDevice).getStringValue();
