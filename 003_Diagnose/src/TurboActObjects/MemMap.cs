@@ -240,13 +240,12 @@ namespace TurboActObjects
 
         /// <summary>
         /// The subtraction wraps for an address below Van, giving a large value that fails the
-        /// length check, so such bytes are dropped. Checking against bufferLen also drops the last
-        /// address of the span.
+        /// length check, so such bytes are dropped.
         /// </summary>
         public void Addbyte(ushort index, byte data)
         {
             ushort b = (ushort)(index - van);
-            if (b < bufferLen)
+            if (Buffer != null && b < Buffer.Length)
             {
                 Buffer[b] = data;
             }
@@ -260,14 +259,13 @@ namespace TurboActObjects
 
 
         /// <summary>
-        /// Returns null when the span would reach the end of the buffer; the check uses &lt; rather
-        /// than &lt;=, so the last byte can never be read this way.
+        /// Returns null when the span would run past the end of the buffer.
         /// </summary>
         public byte[] Read(int offset, int len)
         {
             byte[] data = null;
 
-            if (offset + len < Buffer.Length)
+            if (offset + len <= Buffer.Length)
             {
                 data = new byte[len];
                 Array.Copy(Buffer, offset, data, 0, len);
@@ -283,7 +281,7 @@ namespace TurboActObjects
         {
             ushort data = 0;
 
-            if (offset + 2 < Buffer.Length)
+            if (offset + 2 <= Buffer.Length)
             {
                 byte[] byteData = new byte[2];
                 Array.Copy(Buffer, offset, byteData, 0, 2);
@@ -293,13 +291,13 @@ namespace TurboActObjects
         }
 
         /// <summary>
-        /// Returns 0 for an offset past the end, and also for the final byte of the buffer.
+        /// Returns 0 for an offset past the end.
         /// </summary>
         public byte ReadByte(int offset)
         {
             byte data = 0;
 
-            if (offset + 1 < Buffer.Length)
+            if (offset + 1 <= Buffer.Length)
             {
                 byte[] byteData = new byte[1];
                 Array.Copy(Buffer, offset, byteData, 0, 1);
@@ -309,14 +307,14 @@ namespace TurboActObjects
         }
 
         /// <summary>
-        /// Takes an absolute address, not an offset; writes outside the span, and to the final
-        /// byte, are ignored without error.
+        /// Takes an absolute address, not an offset; writes outside the span are ignored without
+        /// error.
         /// </summary>
         public void WriteAddress(ushort address, byte data)
         {
             ushort pos = (ushort)(address-van);
             
-            if (pos + 1 < Buffer.Length)
+            if (pos + 1 <= Buffer.Length)
             {
                Buffer[pos] = data;
             }
@@ -333,7 +331,7 @@ namespace TurboActObjects
             byte data = 0;
             ushort pos = (ushort)(address - van);
             
-            if (pos + 1 < Buffer.Length)
+            if (pos + 1 <= Buffer.Length)
             {
                 byte[] byteData = new byte[1];
                 Array.Copy(Buffer, pos, byteData, 0, 1);
@@ -350,7 +348,7 @@ namespace TurboActObjects
         {
             string data="";
 
-            if (offset + len < Buffer.Length)
+            if (offset + len <= Buffer.Length)
             {
                 byte[] byteData = new byte[len];                
                 data="";
