@@ -1224,12 +1224,12 @@ namespace parameterDevice {
                 {
                     bool ok = true;
 
-                    if (parameter.ModbusCode == "RPMU")
+                    if (parameter.ModbusCode.Trim() == "RPMU")
                     {
                         this.calculateRpm(parameter);
                     }
 
-                    if (parameter.ModbusCode == "ONOFF")
+                    if (parameter.ModbusCode.Trim() == "ONOFF")
                     {
                         if (parameter.blnValue)
                             parameter.ModbusValue = parameter.maxValue.ToString();
