@@ -626,8 +626,15 @@ namespace parameterDevice
                 {
                     try
                     {
-                        // The previous localPmD is replaced without being stopped or disposed
-                        // here, and its event handlers stay attached.
+                        // The previous localPmD is stopped, detached and disposed before it is replaced.
+                        if (localPmD != null)
+                        {
+                            localPmD.StatusChange -= new EventHandler(localPmD_StatusChange);
+                            localPmD.SendSimMessage -= new EventHandler(localPmD_SendSimMessage);
+                            localPmD.Stop();
+                            localPmD.Dispose();
+                            localPmD = null;
+                        }
                         localPmD = new ParameterDevice(SelectedDatabase.CoupledParameterList, dataBaseControl.InitialSettings);
                         localPmD.StatusChange += new EventHandler(localPmD_StatusChange);
                         localPmD.SendSimMessage += new EventHandler(localPmD_SendSimMessage);
@@ -650,6 +657,9 @@ namespace parameterDevice
                         }
                         // Init parameter device
                         localPmD.Init();
+                        // CAN stopped with the previous device goes on through the new one.
+                        if (canDongle != null && canDongle.ActiveDongle != null && canDongle.ActiveDongle.active)
+                            localPmD.StartCan(canDongle);
 
 
                         // Subscribers get the new ParameterDevice as the sender.
