@@ -535,10 +535,10 @@ namespace LuaParameter
         {
             if (DataBaseControl != null)
                 DataBaseControl.ActivateDatabase();
-            // This is the assembly directory as a "file:\..." path. It is replaced when
+            // This is the assembly directory as a local path. It is replaced when
             // LogLocation is non-empty, but the replacement comes from LuaLocation.
             string afilename = Path.GetDirectoryName(
-                System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             if (DataBaseControl != null && DataBaseControl.InitialSettings.LogLocation != "")
                 afilename = Path.GetDirectoryName(DataBaseControl.InitialSettings.LuaLocation);
 
@@ -754,12 +754,11 @@ namespace LuaParameter
                                 glua["DiagnoseOn"] = true;
                                 glua["CanbusOn"] = true;
                                 string logFileName = Path.GetDirectoryName(
-                                 System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+                                 new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
                                 // LogPath gets a trailing backslash only when a LogLocation is
-                                // configured. The fallback assembly directory has none, and it
-                                // keeps the "file:\" prefix because Remove(0, 6) is not applied
-                                // here.
+                                // configured. The fallback assembly directory, a local path, has
+                                // none.
                                 if (dataBaseControl.InitialSettings.LogLocation != "")
                                     logFileName = Path.GetDirectoryName(dataBaseControl.InitialSettings.LogLocation) + "\\";
 
