@@ -64,18 +64,18 @@ namespace FTDIport
         }
 
         /// <summary>
-        /// The arguments go straight to SerialPort. The defaults of 0 for baudRate and databits are
-        /// outside its valid range, so callers must pass real values.
+        /// The arguments go to SerialPort; the defaults of 0 for baudRate and databits and no stop
+        /// bits keep SerialPort's own settings.
         /// </summary>
         public override bool Open(string portName, int baudRate = 0, int databits = 0, Parity parity = Parity.None, StopBits stopBits = StopBits.None)
         {
             if (!comport.IsOpen)
             {
                 comport.PortName = portName;
-                comport.BaudRate = baudRate;
-                comport.DataBits = databits;
+                if (baudRate > 0) comport.BaudRate = baudRate;
+                if (databits > 0) comport.DataBits = databits;
                 comport.Parity = parity;
-                comport.StopBits = stopBits;
+                if (stopBits != StopBits.None) comport.StopBits = stopBits;
                 // 1000 ms timeouts on reads and writes.
                 comport.ReadTimeout = 1000;
                 comport.WriteTimeout = 1000;
