@@ -158,11 +158,14 @@ namespace Diagnose
 			{
 				Fi.DisplayName = "IDParameter";
 				Fi.FieldType = Fieldtype.UnQuotedString;
-				// Written only when a parameter is loaded, so a port with no parameter leaves the
-				// field untouched.
+				// Written only when a parameter is loaded; a port with no parameter clears the field.
 				if (((LabjackPort)pdObject).parameter != null)
 				{
 					Fi.setQuotedStringValue(((LabjackPort)pdObject).parameter.Id.strId);
+				}
+				else
+				{
+					Fi.setQuotedStringValue("");
 				}
 			}
 		}

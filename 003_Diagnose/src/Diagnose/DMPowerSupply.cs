@@ -117,6 +117,10 @@ namespace Diagnose
                 {
                     f.setQuotedStringValue(((PowerSupply)pdObject).parameter.Id.strId);
                 }
+                else
+                {
+                    f.setQuotedStringValue("");
+                }
             }
         }
 
