@@ -488,10 +488,10 @@ namespace ParameterControls
                     {
                         backGroundBrush = new SolidBrush(Color.FromArgb(120, fillColor));
                     }
-                    // Integer division: widths under 100 give zero-length fills and offsets. At
-                    // width 200, an offset of 10 is 20 px and a fill of 50% is 100 px.
-                    int fOffset = (this.Width / 100) * fillOffset;
-                    int fillWidth = (this.Width / 100) * fillPercent;
+                    // Width is multiplied before dividing by 100, so the fill stays proportional. At
+                    // width 250, an offset of 10 is 25 px and a fill of 50% is 125 px.
+                    int fOffset = this.Width * fillOffset / 100;
+                    int fillWidth = this.Width * fillPercent / 100;
 
                     Rectangle backRect = new Rectangle((int)(0.5 * scaleWidth) + fOffset, (int)(0.5 * scaleWidth), fillWidth - (int)scaleWidth, this.Height - (int)scaleWidth);
 
