@@ -524,6 +524,8 @@ namespace ParameterControls
             // requiresRedraw; otherwise the previous image is blitted again.
             if (backgroundImg == null || requiresRedraw)
             {
+                if (backgroundImg != null)
+                    backgroundImg.Dispose();
                 backgroundImg = new Bitmap(this.Width, this.Height);
 
                 Graphics gBack = Graphics.FromImage(backgroundImg);
