@@ -193,7 +193,7 @@ namespace Base
         }
         /// <summary>
         /// A column's width is the drawn width of the first Displaylength characters of a fixed
-        /// sample string. Substring throws if Displaylength is negative or longer than the sample.
+        /// sample string, at most the whole sample. Substring throws if Displaylength is negative.
         /// </summary>
         protected virtual void MeasureFields(PDBase pdb)
         {
@@ -202,7 +202,7 @@ namespace Base
             var fieldlist = pdb.DmObject.Query.fieldlist.ReportList();
             foreach (Field field in fieldlist)
             {
-                int width = (int)g.MeasureString(Dummy.Substring(0, field.Displaylength), ReportFont).Width;
+                int width = (int)g.MeasureString(Dummy.Substring(0, Math.Min(field.Displaylength, Dummy.Length)), ReportFont).Width;
                 field.ReportWidth = width;
             }
         }

@@ -2318,11 +2318,11 @@ namespace Diagnose
         public void MeasurePDFFields(XGraphics g,List<PDBase> Columns, XFont PDFfont)
         {
             // Widths are measured on a sample of wide capitals; a Displaylength longer than the
-            // sample makes Substring throw.
+            // sample is measured at the full sample length.
             string TestString = "ABCDEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZ";
             foreach (ListField Field in Columns)
             {
-                Field.ReportWidth = (int)g.MeasureString(TestString.Substring(0, Field.Displaylength),
+                Field.ReportWidth = (int)g.MeasureString(TestString.Substring(0, Math.Min(Field.Displaylength, TestString.Length)),
                         PDFfont).Width;
             }
         }
@@ -2331,7 +2331,7 @@ namespace Diagnose
             string TestString = "ABCDEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZABCDEEEEEEEEEEEEFGHIJKLMNOPQRSTUVWXYZ";
             foreach (ListField Field in Columns)
             {
-                Field.ReportWidth = (int)g.MeasureString(TestString.Substring(0, Field.Displaylength),
+                Field.ReportWidth = (int)g.MeasureString(TestString.Substring(0, Math.Min(Field.Displaylength, TestString.Length)),
                         ReportFont).Width;
             }
         }
