@@ -82,6 +82,7 @@ namespace Programmer.Tests
 			var pm = Param("CABLEID2");
 			string caption = pm.Caption;
 			double max = pm.maxValue;
+			double min = pm.minValue;
 			var edit = new ParameterEditControl();
 			edit.initParameter(pm);
 			try
@@ -92,12 +93,15 @@ namespace Programmer.Tests
 					form.Show();
 					Find<TextBox>(edit, "txtBxCaption").Text = "Cable two";
 					Find<TextBox>(edit, "txtBxMax").Text = "250.5";
+					// A cleared number box keeps its value.
+					Find<TextBox>(edit, "txtBxMin").Text = "";
 					Find<Button>(edit, "btnOK").PerformClick();
 				}
 
 				var copy = Reload(pm);
 				Assert.Equal("Cable two", copy.Caption);
 				Assert.Equal(250.5, copy.maxValue);
+				Assert.Equal(min, copy.minValue);
 			}
 			finally
 			{

@@ -388,9 +388,8 @@ namespace ParameterControls
             {
                 // All numbers parse with the fixed en-US culture, matching the boxes'
                 // numberNotation and the ToString(culture) calls in initParameter. An empty or
-                // non-numeric box throws FormatException here. Fields assigned before that point
-                // stay changed in memory, and nothing is persisted.
-                localParameter.Multiplier = double.Parse(nmrcTxtbxMult.Text, culture);
+                // non-numeric box keeps the value the parameter had.
+                localParameter.Multiplier = ParseValue(nmrcTxtbxMult.Text, localParameter.Multiplier);
                 localParameter.OpCode = txtBxCode.Text;
                 localParameter.discription = rchTxtBxDiscription.Text;
                 localParameter.TransmissionRate = rchTxtBxTransmissionRate.Text;
@@ -399,11 +398,11 @@ namespace ParameterControls
                 localParameter.Caption = txtBxCaption.Text;
                 localParameter.Name = txtBxName.Text;
                 localParameter.Eenheid = txtBxUnity.Text;
-                localParameter.Ordernummer = int.Parse(txtBxOrdernr.Text);
-                localParameter.maxValue = double.Parse(txtBxMax.Text, culture);
-                localParameter.minValue = double.Parse(txtBxMin.Text, culture);
-                localParameter.Average = double.Parse(nmrcTxtbxSave.Text, culture);
-                localParameter.DefaultValue = double.Parse(nmrcTxtbxDefault.Text, culture);
+                localParameter.Ordernummer = (int)ParseValue(txtBxOrdernr.Text, localParameter.Ordernummer);
+                localParameter.maxValue = ParseValue(txtBxMax.Text, localParameter.maxValue);
+                localParameter.minValue = ParseValue(txtBxMin.Text, localParameter.minValue);
+                localParameter.Average = ParseValue(nmrcTxtbxSave.Text, localParameter.Average);
+                localParameter.DefaultValue = ParseValue(nmrcTxtbxDefault.Text, localParameter.DefaultValue);
                 localParameter.idUnit = cmbBxSoort.Text;
                 localParameter.Visual = chckBxVisual.Checked;
                 localParameter.ShowGraphics = chckBxShowGraphics.Checked;
@@ -412,7 +411,7 @@ namespace ParameterControls
                 localParameter.Checkbox = rdBtnCheckbox.Checked;
                 localParameter.ValueVisible = chckBxValueVisible.Checked;
                 localParameter.StayInRange = chckBxStayInRange.Checked;
-                localParameter.Updatetime = int.Parse(nmrcTxtbxUpdateTime.Text);
+                localParameter.Updatetime = (int)ParseValue(nmrcTxtbxUpdateTime.Text, localParameter.Updatetime);
                 localParameter.TypeResponse = cmbBxResponseType.SelectedIndex;                                
                 localParameter.Response = txtBxExpected.Text;                
                 localParameter.checkResponse = chckBxResponse.Checked;
@@ -420,7 +419,7 @@ namespace ParameterControls
                 localParameter.spnDatarange = txtBxSpnDatarange.Text;
                 localParameter.spnStartByte = TxtbxStartbyte.IntValue;
                 localParameter.spnStartBit = TxtbxStartbit.IntValue;
-                localParameter.spnOffset = double.Parse(TxtbxOffset.Text, culture);
+                localParameter.spnOffset = ParseValue(TxtbxOffset.Text, localParameter.spnOffset);
                 localParameter.numberOfBits = TxtbxNumberOfBits.IntValue;
                 localParameter.resolution = txtBxResolution.Text;
                 localParameter.spnImplemented = chckBxImplemented.Checked;
@@ -449,6 +448,12 @@ namespace ParameterControls
         /// The designer gives this button DialogResult.OK. When the control sits in a modal form,
         /// the click also closes that form with OK.
         /// </summary>
+        private double ParseValue(string text, double current)
+        {
+            double value;
+            return Double.TryParse(text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, culture, out value) ? value : current;
+        }
+
         private void btnOK_Click(object sender, System.EventArgs e)
         {
             Save();

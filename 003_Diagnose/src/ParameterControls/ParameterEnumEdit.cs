@@ -75,6 +75,12 @@ namespace ParameterControls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
+        private double ParseValue(string text, double current)
+        {
+            double value;
+            return Double.TryParse(text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, culture, out value) ? value : current;
+        }
+
         private void btnOK_Click(object sender, EventArgs e)
         {
             if (SelectedEnumTable != null) {
@@ -82,10 +88,10 @@ namespace ParameterControls
                 SelectedEnumTable.Discription = txtBxName.Text;
                 SelectedEnumTable.value = txtBxValue.Text;
                 SelectedEnumTable.Unit = txtBxUnity.Text;
-                SelectedEnumTable.Mask = int.Parse(nmrcTxtbxMask.Text, culture);
-                SelectedEnumTable.Waarde = double.Parse(nmrcTxtbxWaardeVan.Text, culture);
-                SelectedEnumTable.WaardeTo = double.Parse(nmrcTxtbxWaardeNaar.Text, culture);
-                SelectedEnumTable.WaardeRust = double.Parse(nmrcTxtbxWaardeRust.Text, culture);
+                SelectedEnumTable.Mask = (int)ParseValue(nmrcTxtbxMask.Text, SelectedEnumTable.Mask);
+                SelectedEnumTable.Waarde = ParseValue(nmrcTxtbxWaardeVan.Text, SelectedEnumTable.Waarde);
+                SelectedEnumTable.WaardeTo = ParseValue(nmrcTxtbxWaardeNaar.Text, SelectedEnumTable.WaardeTo);
+                SelectedEnumTable.WaardeRust = ParseValue(nmrcTxtbxWaardeRust.Text, SelectedEnumTable.WaardeRust);
                 SelectedEnumTable.LineColor = btnColor.BackColor;
                 SelectedEnumTable.LineOORColor = btnColor2.BackColor;
             }

@@ -152,6 +152,12 @@ namespace ParameterControls
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
+        private double ParseValue(string text, double current)
+        {
+            double value;
+            return Double.TryParse(text, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, culture, out value) ? value : current;
+        }
+
         private void btnOK_Click(object sender, EventArgs e)
         {
             if (SelectedListField != null) {
@@ -159,11 +165,10 @@ namespace ParameterControls
                 SelectedListField.ShowGraph = chckBxShowGraph.Checked;
                 SelectedListField.Discription = txtBxName.Text;
                 SelectedListField.Unit = txtBxUnity.Text;
-                // An empty or unparsable box makes Parse throw FormatException, and the properties
-                // already assigned above keep their new values.
-                SelectedListField.Waarde = double.Parse(nmrcTxtbxWaardeVan.Text, culture);
-                SelectedListField.WaardeTo = double.Parse(nmrcTxtbxWaardeNaar.Text, culture);
-                SelectedListField.WaardeRust = double.Parse(nmrcTxtbxWaardeRust.Text, culture);
+                // An empty or unparsable box keeps the value the field had.
+                SelectedListField.Waarde = ParseValue(nmrcTxtbxWaardeVan.Text, SelectedListField.Waarde);
+                SelectedListField.WaardeTo = ParseValue(nmrcTxtbxWaardeNaar.Text, SelectedListField.WaardeTo);
+                SelectedListField.WaardeRust = ParseValue(nmrcTxtbxWaardeRust.Text, SelectedListField.WaardeRust);
                 SelectedListField.LineColor = btnColor.BackColor;
                 SelectedListField.LineOORColor = btnColor2.BackColor;
                 SelectedListField.MarkerColor = btnMarkerColor.BackColor;
@@ -178,11 +183,11 @@ namespace ParameterControls
                 SelectedListField.Marker = cmbBxMarker.SelectedIndex;
                 SelectedListField.LineSerie = (Diagnose.PlotLineSerie)cmbBxSerie.SelectedIndex;
                 SelectedListField.Readonly = chckBxReadOnly.Checked;
-                SelectedListField.Decimals = int.Parse(nmrcTxtbxDecimals.Text, culture);
-                SelectedListField.Displaylength = int.Parse(nmrcTxtbxLength.Text, culture);
+                SelectedListField.Decimals = (int)ParseValue(nmrcTxtbxDecimals.Text, SelectedListField.Decimals);
+                SelectedListField.Displaylength = (int)ParseValue(nmrcTxtbxLength.Text, SelectedListField.Displaylength);
                 SelectedListField.Filter = chckBxFilter.Checked;
                 SelectedListField.FilterValue = txtBxFilter.Text;
-                SelectedListField.TabOrder = int.Parse(nmrcTxtbxTaborder.Text, culture);
+                SelectedListField.TabOrder = (int)ParseValue(nmrcTxtbxTaborder.Text, SelectedListField.TabOrder);
 
                 // With no selection Idxaxis keeps its earlier value; this method never clears it.
                 Diagnose.ListField _xAxis = (Diagnose.ListField)cmbBxXaxis.SelectedItem;
