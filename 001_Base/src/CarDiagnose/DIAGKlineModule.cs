@@ -1069,7 +1069,7 @@ namespace CarDiagnose
 
             if (inBuffer != null)
             {
-                return (byte)((byte)(send ^ 0xFF)) == ((int)inBuffer[0]);
+                return (byte)(send ^ 0xFF) == ((int)inBuffer[0]);
             }
 
             return false;

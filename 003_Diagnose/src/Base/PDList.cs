@@ -126,7 +126,7 @@ namespace Base
 
                     // The page's first record sets the column widths and header text for the whole
                     // page.
-                    PDBase datarecord = (PDBase)_pdBaseList[LijstCount];
+                    PDBase datarecord = _pdBaseList[LijstCount];
                     MeasureFields(datarecord);
 #region TableData
                     int recordcount = 0;
@@ -147,7 +147,7 @@ namespace Base
                     CurrentY += ReportFontHeight;
                     g.DrawLine(new Pen(Brushes.Black, 2f), CurrentX, CurrentY, rightMargin , CurrentY);
                     CurrentY += ReportFontHeight;
-                    SetTableHeader((PDBase)datarecord, leftmargin);
+                    SetTableHeader(datarecord, leftmargin);
 
                     CurrentY = CurrentY + (ReportFontHeight);
                     CurrentY += ReportFontHeight;
@@ -164,7 +164,7 @@ namespace Base
                         }
                         else
                         {
-                            datarecord = (PDBase)_pdBaseList[LijstCount];
+                            datarecord = _pdBaseList[LijstCount];
 
                             SetTableData(datarecord, leftmargin);
                             CurrentY += ReportFontHeight;

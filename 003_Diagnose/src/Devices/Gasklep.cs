@@ -365,7 +365,7 @@ namespace Devices
         /// </summary>
         private void OutputPort_HexMessageReceived(object sender, EventArgs e)
         {
-            byte[] res = (byte[])(sender as byte[]);
+            byte[] res = sender as byte[];
             ReceiveBuffer.Write(res);
 
             if (ReceiveBuffer.Count > 0)

@@ -104,7 +104,7 @@ namespace Devices
 
         private void OutputPort_HexMessageReceived(object sender, EventArgs e)
         {
-            byte[] res = (byte[])(sender as byte[]);
+            byte[] res = sender as byte[];
             ReceiveBuffer.Write(res);
 
             // At least 4 bytes are needed before any frame header can be searched for.

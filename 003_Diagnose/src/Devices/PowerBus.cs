@@ -56,7 +56,7 @@ namespace Devices
 
         private void OutputPort_TextMessageReceived(object sender, EventArgs e)
         {
-            string res = (string)(sender as string);
+            string res = sender as string;
 
             // A reply that arrives with no pending request is dropped.
             if (ResponseQueue.Dequeue(out CurrentResponse, 0))

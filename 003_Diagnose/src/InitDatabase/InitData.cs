@@ -1704,14 +1704,14 @@ namespace InitDatabase
 
         protected void FillLuaParameters()
         {
-            Diagnose.DMParameter dmpm = new Diagnose.DMParameter(Database, "1", (bool)true);
+            Diagnose.DMParameter dmpm = new Diagnose.DMParameter(Database, "1", true);
             foreach (Diagnose.Parameter pm in new Diagnose.ParameterLijst(typeof(Diagnose.Parameter), dmpm, Parameterld).pdBaseList)
                 UpdateParameterList(pm);
         }
 
         protected void FillImplementedParameters()
         {
-            Diagnose.DMParameter dmpm = new Diagnose.DMParameter(Database, "1", (bool)false);
+            Diagnose.DMParameter dmpm = new Diagnose.DMParameter(Database, "1", false);
             foreach (Diagnose.Parameter pm in new Diagnose.ParameterLijst(typeof(Diagnose.Parameter), dmpm, Parameterld).pdBaseList)
                 UpdateParameterList(pm);
         }
@@ -1727,7 +1727,7 @@ namespace InitDatabase
             }
         }
         
-        public void FillDiagErrorCodes(Control LB = null, string Errorlist = "", bool dtc = (bool)false)
+        public void FillDiagErrorCodes(Control LB = null, string Errorlist = "", bool dtc = false)
         {
             // An empty Errorlist does nothing and keeps the previous DiagErrorCodeLijst and box
             // contents.

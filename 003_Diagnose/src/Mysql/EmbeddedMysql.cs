@@ -459,8 +459,8 @@ namespace Mysql
               
               // Field order in the list matches column order, because the constructor added the
               // fields by column index.
-              myFieldList.fieldList[(int)i].Value = result;
-              myFieldList.fieldList[(int)i].datalength = (int)lenghts[i];
+              myFieldList.fieldList[i].Value = result;
+              myFieldList.fieldList[i].datalength = (int)lenghts[i];
             }
           }
         }

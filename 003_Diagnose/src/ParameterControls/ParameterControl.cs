@@ -583,7 +583,7 @@ namespace ParameterControls
                     {
                         ig = trackBar1.Maximum;
                     }
-                    trackBar1.Value = (int)ig;
+                    trackBar1.Value = ig;
                 }
 			}
 			if (_parameter.idUnit == "enum")

@@ -533,7 +533,7 @@ namespace TurboActObjects
 
                 // Takes the top 11 bits of bytes 9 and 10 as the address and the low 4 bits of
                 // byte 10 as the length. Example: 0x12, 0x34 gives address 0x91 and length 4.
-                a = byte9 << 8 | (byte)byte10;
+                a = byte9 << 8 | byte10;
                 b = a >> 5;
 
                 baseAddress = b;

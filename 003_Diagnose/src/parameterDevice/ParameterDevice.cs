@@ -688,7 +688,7 @@ namespace parameterDevice {
                         // above come out as negative Int16 values.
                         Values[i] = Response.Response[2 * i + 3];
                         Values[i] = (Int16)(Values[i] << 8);
-                        Values[i] = (Int16)((Int16)Values[i] + (Int16)Response.Response[2 * i + 4]);
+                        Values[i] = (Int16)(Values[i] + (Int16)Response.Response[2 * i + 4]);
                         
                     }
                     for (int i = 0; i < size; i++)
