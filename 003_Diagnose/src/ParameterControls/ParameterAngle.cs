@@ -719,7 +719,7 @@ namespace ParameterControls
                 double tD = Math.Abs(pc.greenMax - pc.greenMin);
                 double tU = Math.Abs(pc.maxValue - pc.minValue);
                 int perc = (int)((tD / tU) * 100);
-                ThresholdPercent = (int)perc;
+                ThresholdPercent = perc;
                 this.GradientColor = pc.ControlBackColor;
 
                 float v = this.MaxValue - this.MinValue;
@@ -795,7 +795,7 @@ namespace ParameterControls
                 // 0, Max 200, value 50, offset 0, from 135, to 405 gives 25%, then 270 * 25 / 100
                 // = 67.5, plus 135 = 202.5 degrees. While both limits are still 0, v stays 0 and
                 // the needle rests at fromAngle.
-                v = ((100 * ((float)this.currentValue + offsetAngle - this.MinValue))) / v;
+                v = ((100 * (this.currentValue + offsetAngle - this.MinValue))) / v;
             }
             v = ((toAngle-fromAngle) * v) / 100;
             v += fromAngle;
@@ -892,9 +892,9 @@ namespace ParameterControls
                             cy - needleWidth*3, needleWidth*6, needleWidth*6);
                     using (Pen linePen = new Pen(nColor, needleWidth))
                     {
-                        g.DrawLine(linePen, (int)cx, cy, lineFront.X, lineFront.Y);
+                        g.DrawLine(linePen, cx, cy, lineFront.X, lineFront.Y);
 
-                        g.DrawLine(linePen, (int)cx, cy, lineBack.X, lineBack.Y);
+                        g.DrawLine(linePen, cx, cy, lineBack.X, lineBack.Y);
                     }
                     break;
 
@@ -1021,7 +1021,7 @@ namespace ParameterControls
             {
                 startVal = 360 - this.offsetAngle;
             }
-            markerValue = (float)MinValue + (startVal / this.divider);
+            markerValue = MinValue + (startVal / this.divider);
 
             for (int n = 0; n <= divisions; n++)
             {
