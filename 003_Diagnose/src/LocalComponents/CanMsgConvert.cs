@@ -25,29 +25,26 @@ namespace LocalComponents
         {
             // Always eight digits, e.g. 0x1A5 -> "000001A5", so values compare as text in the
             // table; a negative int turns into its two's-complement form.
-            string strDataLen = pCanId.ToString("X8");
-            return strDataLen;
+            return pCanId.ToString("X8");
         }
         // wandelt CanId in den einzutragenden Wert in der Tabelle "ExpectCanMsgTab" um
         public string CanIdToString(int pCanId, bool leadingZeros)
         {
             if (leadingZeros)
             {
-                string strDataLen = pCanId.ToString("X8");
-                return strDataLen;
+                return pCanId.ToString("X8");
             }
             else
             {
                 // No padding, e.g. 0x1A5 -> "1A5"; StrToCanId still reads it back.
-                string strDataLen = pCanId.ToString("X");
-                return strDataLen;
+                return pCanId.ToString("X");
             }
         }
 
         // wandelt rtr in den einzutragenden Wert in der Tabelle "ExpectCanMsgTab" um
-        public string RtrToStr(bool pStr)
+        public string RtrToStr(bool pRtr)
         {
-            if (pStr == false)
+            if (pRtr == false)
             {
                 return "0";  // kein Remote Frame
             }
@@ -62,15 +59,13 @@ namespace LocalComponents
         {
             // "X1" is only a minimum width, so lengths 0..15 give one digit (12 -> "C") and 16
             // gives "10".
-            string strDataLen = pDataLen.ToString("X1");
-            return strDataLen;
+            return pDataLen.ToString("X1");
         }
 
         // wandelt DataByte in den einzutragenden Wert in der Tabelle "ExpectCanMsgTab" um
         public string DataByteToStr(Byte pDataByte)
         {
-            string strDataBuf = pDataByte.ToString("X2");
-            return strDataBuf;
+            return pDataByte.ToString("X2");
         }
 
         // wandelt CanId in den einzutragenden Wert in der Tabelle "ExpectCanMsgTab" um
@@ -107,8 +102,7 @@ namespace LocalComponents
         {
             // HexNumber takes no "0x" prefix or sign, and text above 7FFFFFFF overflows int, so
             // only identifiers written by CanIdToString read back; null or empty text throws.
-            int intDataLen = int.Parse(pCanId, System.Globalization.NumberStyles.HexNumber);
-            return intDataLen;
+            return int.Parse(pCanId, System.Globalization.NumberStyles.HexNumber);
         }
 
         // wandelt "ExpectCanMsgTab.Rtr" wieder in boolean um
@@ -128,8 +122,7 @@ namespace LocalComponents
         // wandelt "ExpectCanMsgTab.DataLen" wieder in int um
         public int StrToDataLen(string pDataLen)
         {
-            int intDataLen = int.Parse(pDataLen, System.Globalization.NumberStyles.HexNumber);
-            return intDataLen;
+            return int.Parse(pDataLen, System.Globalization.NumberStyles.HexNumber);
         }
 
         // wandelt "ExpectCanMsgTab.DataBuffer" wieder in Byte um
@@ -138,8 +131,7 @@ namespace LocalComponents
             // Parsed as int first, so text over two hex digits such as "1FF" gets past the parse
             // and then makes Convert.ToByte throw OverflowException; empty or non-hex text throws
             // FormatException.
-            byte uintDataLen = Convert.ToByte(int.Parse(pDataByte, System.Globalization.NumberStyles.HexNumber));
-            return uintDataLen;
+            return Convert.ToByte(int.Parse(pDataByte, System.Globalization.NumberStyles.HexNumber));
         }
 
         // wandelt die CanId's aus der Tabelle "ExpectCanMsgTab" wieder in int um
