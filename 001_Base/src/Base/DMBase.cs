@@ -175,11 +175,11 @@ public abstract class DMBase
  
  	public string GetSelectQuery(PDBase Pdb)
 	{
-		string siql = "";
+		string sql = "";
  		if (query != null && query.fieldlist != null && Pdb != null && Pdb.Id != null){
-			siql = this.query.fieldlist.GetSelectQuery(Tablename,Pdb.Id.IdIdentifier);
+			sql = this.query.fieldlist.GetSelectQuery(Tablename,Pdb.Id.IdIdentifier);
 		}
-		return siql;
+		return sql;
 	}
 	
 	public bool CreateDataObject(PDBase ObjectToSave)
