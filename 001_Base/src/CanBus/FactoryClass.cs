@@ -9,8 +9,7 @@ namespace CanBus
     /// </summary>
     public static CanBusDongle ConstructCanDongle(Type t)
     {
-      object o = Activator.CreateInstance(t);
-      return o as CanBusDongle;
+      return Activator.CreateInstance(t) as CanBusDongle;
     }
   }
 }

@@ -11,11 +11,7 @@ namespace Diagnose
         /// </summary>
         public int ShiftRight(int a, int b)
         {
-            int res = 0;
-
-            res = a >> b;
-
-            return res;
+            return a >> b;
 
         }
         /// <summary>
@@ -23,17 +19,11 @@ namespace Diagnose
         /// </summary>
         public int ShiftLeft(int a, int b)
         {
-            int res = 0;
-
-            res = a << b;
-
-            return res;
+            return a << b;
         }
         public int LogicOr(int a, int b)
         {
-            int res = a | b;
-
-            return res;
+            return a | b;
 
         }
         /// <summary>
@@ -42,10 +32,7 @@ namespace Diagnose
         /// </summary>
         public string AddChars(int a, int b)
         {
-            string res = ((char)a).ToString() + ((char)b).ToString();
-
-
-            return res;
+            return ((char)a).ToString() + ((char)b).ToString();
         }
 
         /// <summary>

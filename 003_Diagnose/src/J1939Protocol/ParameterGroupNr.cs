@@ -316,8 +316,7 @@ namespace J1939Protocol
             mask = mask << shiftsize;
             // The field sits inside a 64-bit little-endian frame image, so isolating it is
             // mask-then-shift with no byte swapping.
-            ulong Value = (Data & mask) >> shiftsize;
-            return Value;
+            return (Data & mask) >> shiftsize;
         }
 
         /// <summary>

@@ -2382,8 +2382,7 @@ namespace LuaParameter
                     if (pm.idUnit == "list")
                 {
                      // List parameters are always executed, even when only a Get was requested.
-                     var messageAdded = ExecuteParameter(pm);
-                     return messageAdded;
+                     return ExecuteParameter(pm);
                 }
                 else
                 {

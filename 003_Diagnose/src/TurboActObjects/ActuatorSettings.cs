@@ -326,8 +326,7 @@ namespace TurboActObjects
         {
             get
             {
-                double a = MinimumDutyCycle / 10.0;
-                return a;
+                return MinimumDutyCycle / 10.0;
             }
         }
 
@@ -335,8 +334,7 @@ namespace TurboActObjects
         {
             get
             {              
-                double a = MaximumDutyCycle / 10.0;                
-                return a;
+                return MaximumDutyCycle / 10.0;
             }
         }
 

@@ -51,8 +51,7 @@ namespace TurboActObjects
         {
             if (turboActList != null && turboActList.SelectedItem != null)
             {
-                TurboAct result = turboActList.SelectedItem as TurboAct;
-                return result;
+                return turboActList.SelectedItem as TurboAct;
             }
             else
                 return null;
