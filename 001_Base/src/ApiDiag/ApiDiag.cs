@@ -235,8 +235,8 @@ namespace ApiDiag
             {
                 string[] serialnrs;
                 if (ExternalModule is CarDiagnose.DIAGKlineModule)
-                    serialnrs = listofDevices.GetSerialnumbers(1);
-                else serialnrs = listofDevices.GetSerialnumbers(2);
+                    serialnrs = listofDevices.GetSerialnumbers((int)FTDIID.RS232);
+                else serialnrs = listofDevices.GetSerialnumbers((int)FTDIID.CANUSB);
 
                 return String.Join(",", serialnrs);
             }

@@ -308,9 +308,9 @@ namespace ParameterControls
 
         private void fillList(bool refresh = false)
         {
-            // Filled only when TypeList casts to 0 and a list object exists. Otherwise the list
-            // box is not cleared and keeps earlier items.
-            if (localParameter != null && localParameter.ParameterList != null && (int)localParameter.TypeList == 0)
+            // Filled only when TypeList is Master (the value Normal shares) and a list object
+            // exists. Otherwise the list box is not cleared and keeps earlier items.
+            if (localParameter != null && localParameter.ParameterList != null && localParameter.TypeList == Diagnose.ListType.Master)
             {
                     lstBxList.Items.Clear();
                     lstBxList.DisplayMember = "Info";

@@ -104,7 +104,7 @@ namespace Programmer
             }
             // These values are forced on every start, so anything btnSave_Click stored for them is
             // overwritten at the next launch.
-            if (settings.CanBusSpeed != 6) settings.CanBusSpeed = 6;
+            if (settings.CanBusSpeed != (int)CanBus.ECBps.Baud500kBps) settings.CanBusSpeed = (int)CanBus.ECBps.Baud500kBps;
             if (settings.DefaultDbase != "Turbo") settings.DefaultDbase = "Turbo";
             settings.DbaseActive = true;          
             settings.DonglesActive = true;

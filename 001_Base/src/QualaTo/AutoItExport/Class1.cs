@@ -159,8 +159,8 @@ namespace QualaTo.AutoItExport
             {
                 string[] serialnrs;
                 if (ExternalModule is CarDiagnose.DIAGKlineModule)
-                    serialnrs = listofDevices.GetSerialnumbers(1);
-                else serialnrs = listofDevices.GetSerialnumbers(2);
+                    serialnrs = listofDevices.GetSerialnumbers((int)FTDIport.FTDIID.RS232);
+                else serialnrs = listofDevices.GetSerialnumbers((int)FTDIport.FTDIID.CANUSB);
 
                 return String.Join(",", serialnrs);
             }
