@@ -14,7 +14,7 @@ namespace NiWaveFile
         /// <summary>
         /// Loads a wave data file
         /// </summary>
-        public static string openWaveFile(string wafeFile, out List<double> data, out double interval)
+        public static string openWaveFile(string waveFile, out List<double> data, out double interval)
         {
             interval = 0;
             data = null;
@@ -22,11 +22,11 @@ namespace NiWaveFile
             // Returns "ok" on success; any other value is a message to show, and data stays null.
             string result = "ok";
 
-            if (!(string.IsNullOrEmpty(wafeFile)) && File.Exists(wafeFile))
+            if (!(string.IsNullOrEmpty(waveFile)) && File.Exists(waveFile))
             {
                 // The reader is closed only at the end of this block, so an exception while
                 // reading leaves the file open.
-                BinaryReader br = new BinaryReader(new FileStream(wafeFile, FileMode.Open));
+                BinaryReader br = new BinaryReader(new FileStream(waveFile, FileMode.Open));
                 byte[] byteArray;
 
                 char[] DTLG = br.ReadChars(4);
@@ -99,31 +99,31 @@ namespace NiWaveFile
                                 }
                                 else
                                 {
-                                    result = wafeFile + " has wrong array size, size must be variable length...";
+                                    result = waveFile + " has wrong array size, size must be variable length...";
                                 }
 
                             }
                             else
                             {
-                                result = wafeFile + " has wrong array dimension, we can only handle one dimensional arrays...";
+                                result = waveFile + " has wrong array dimension, we can only handle one dimensional arrays...";
                             }
 
                         }
                         else
                         {
-                            result = wafeFile + " is of wrong type, type should be array of double...";
+                            result = waveFile + " is of wrong type, type should be array of double...";
                         }
 
                     }
                     else
                     {
-                        result = wafeFile + " is empty...";
+                        result = waveFile + " is empty...";
                     }
 
                 }
                 else
                 {
-                    result = wafeFile + " is Not an NI file, we can only read Datalogger (DTLG) files...";
+                    result = waveFile + " is Not an NI file, we can only read Datalogger (DTLG) files...";
                 }
 
                 br.Close();
