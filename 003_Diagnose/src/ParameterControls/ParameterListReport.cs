@@ -309,13 +309,13 @@ namespace ParameterControls
                     pmMenu.mItmPrintPreview.Click += mItmPrintPreview_Click;
                     pmMenu.mItmPrintPDF.Click += mItmPrintPDF_Click;
                     pmMenu.mItmExport.Click += mItmExport_Click;
-                    pmMenu.mItmExportcvs.Click += mItmExportcvs_Click;
+                    pmMenu.mItmExportCsv.Click += mItmExportCsv_Click;
                     pmMenu.mItmImport.Click += mItmImport_Click;
                 }
             }
         }
 
-        private void mItmExportcvs_Click(object sender, EventArgs e)
+        private void mItmExportCsv_Click(object sender, EventArgs e)
         {
             dbReportList1.Export(true);
         }

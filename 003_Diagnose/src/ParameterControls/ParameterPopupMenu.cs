@@ -32,7 +32,7 @@ namespace ParameterControls
         public MenuItem mItmAdd = new MenuItem("Add");
         public MenuItem mItmAddRoot = new MenuItem("Add Root node");
         public MenuItem mItmExport = new MenuItem("Export");
-        public MenuItem mItmExportcvs = new MenuItem("Export cvs");
+        public MenuItem mItmExportCsv = new MenuItem("Export cvs");
         public MenuItem mItmImport = new MenuItem("IMport");
         public MenuItem mItmEdit = new MenuItem("Edit");
         public MenuItem mItmSelect = new MenuItem("Select");
@@ -73,7 +73,7 @@ namespace ParameterControls
                     PmMenu.MenuItems.Add(mItmPrint);
                     PmMenu.MenuItems.Add(mItmPrintPDF);
                     PmMenu.MenuItems.Add(mItmExport);
-                    PmMenu.MenuItems.Add(mItmExportcvs);
+                    PmMenu.MenuItems.Add(mItmExportCsv);
                     PmMenu.MenuItems.Add(mItmImport);
                     break;
             }
@@ -136,8 +136,8 @@ namespace ParameterControls
             if (this.mItmAddRoot != null)
                 this.mItmAddRoot.Dispose();
 
-            if (this.mItmExportcvs != null)
-                this.mItmExportcvs.Dispose();
+            if (this.mItmExportCsv != null)
+                this.mItmExportCsv.Dispose();
             if (this.frm != null)
                 this.frm.Dispose();
         }
