@@ -3,7 +3,7 @@ using System;
 namespace ComponentsExample
 {
     /// <summary>
-    /// The library components of 003_Diagnose as another bench program would host them: the J1939
+    /// The library components of the Diagnose part as another bench program would host them: the J1939
     /// simulator and monitor, then CAN record and replay. Prints what they show and ends.
     /// </summary>
     public class Program
