@@ -114,6 +114,89 @@ namespace Programmer.Tests
 		}
 
 		[Fact]
+		public void TextWithAQuoteStaysOneLiteralInTheOtherDialectsAndAnAccessTrueReadsBack()
+		{
+			foreach (var type in new[] { Base.DataBaseType.SQLite, Base.DataBaseType.MSSQL, Base.DataBaseType.Access, Base.DataBaseType.Sybase })
+			{
+				var field = new Base.BField { dataBaseType = type };
+				field.setMyStringValue("12\" pipe");
+				Assert.Equal("\"12\"\" pipe\"", field.Value);
+			}
+			var flag = new Base.BField { dataBaseType = Base.DataBaseType.Access };
+			flag.setBoolValue(true);
+			Assert.True(flag.getBoolValue());
+		}
+
+		[Fact]
+		public void TablesMadeByTheMappersInANewDatabaseHoldWhatTheyStore()
+		{
+			db.Connection.Execsql("CREATE DATABASE IF NOT EXISTS tablecreate");
+			Base.DataBase fresh = DatabaseFixture.Client(db.DataFolder);
+			Assert.True(fresh.Open("tablecreate", "localhost", "dbacu", ""));
+			try
+			{
+				// A parameter's fields come back in their tab order.
+				Assert.True(new Diagnose.DMListField(fresh, false).CreateTable());
+				var pm = new Diagnose.Parameter { DmObject = new Diagnose.DMParameter(fresh) };
+				pm.Id.Id = System.Guid.NewGuid().ToString("N");
+				foreach (var name in new[] { "Second", "First" })
+				{
+					var field = new Diagnose.ListField { DmObject = new Diagnose.DMListField(fresh, false), ParameterId = pm.Id.strId, PropName = name };
+					field.TabOrder = name == "First" ? 1 : 2;
+					field.Save();
+				}
+				Assert.Equal(new[] { "First", "Second" }, pm.GetFieldTableList(true).Cast<Diagnose.ListField>().Select(f => f.PropName));
+
+				// A bench keeps its settings.
+				Assert.True(new TurboActObjects.DMTurboTester(fresh).CreateTable());
+				var bench = new TurboActObjects.TurboTester { DmObject = new TurboActObjects.DMTurboTester(fresh), Name = "Bench 1", CANbusSpeed = 500, UnitTest = true };
+				bench.Save();
+				var copy = new TurboActObjects.TurboTester { DmObject = new TurboActObjects.DMTurboTester(fresh) };
+				copy.Id.Id = bench.Id.strId;
+				copy.load();
+				Assert.Equal(new object[] { "Bench 1", 500, true }, new object[] { copy.Name, copy.CANbusSpeed, copy.UnitTest });
+			}
+			finally
+			{
+				db.Connection.Execsql("DROP DATABASE tablecreate");
+			}
+		}
+
+		[Fact]
+		public void ActuatorListIsWrittenAsXml()
+		{
+			string file = System.IO.Path.GetTempFileName();
+			db.Data.GetCoupledParameterByOpcode("TURBOACTLST").ParameterList.SerializeList(file);
+			string xml = System.IO.File.ReadAllText(file);
+			System.IO.File.Delete(file);
+			Assert.Contains("<Name>Golden unit</Name>", xml);
+			Assert.Contains("<Name>Actuator 1</Name>", xml);
+		}
+
+		[Fact]
+		public void AFailedLeverCheckKeepsItsReasonWhenTheOtherChecksPass()
+		{
+			var list = db.Data.GetCoupledParameterByOpcode("TURBOACTLST").ParameterList;
+			var act = list.pdBaseList.Cast<TurboActObjects.TurboAct>().Single(a => a.Name == "Actuator 1");
+			list.SelectedItem = act;
+			act.GLeverAngle = 30.0;
+			act.LeverAngle = 31.5;
+			act.LeverAngleTol = 1.0;
+			try
+			{
+				list.UpdateDetailList();
+				Assert.False(act.TestOK);
+				Assert.StartsWith("Lever angle is out of range!", act.TestResult);
+			}
+			finally
+			{
+				act.LeverAngleTol = 0;
+				act.LeverAngle = 30.0;
+				act.Save();
+			}
+		}
+
+		[Fact]
 		public void QueryOnAMissingTableGivesNoRows()
 		{
 			var query = db.Database.GetNewQuery();

@@ -339,15 +339,19 @@ namespace Base
 			switch (dataBaseType) {
 			case DataBaseType.MySQL:
 			case DataBaseType.EmbeddedMySQL:
-			case DataBaseType.SQLite:
 			case DataBaseType.MySQLClient:
 				_value =string.Format("\"{0}\"",MySQLEscape(value));
 				break;
+			case DataBaseType.SQLite:
+				// SQLite takes no backslash escapes: a double quote in the text is doubled.
+				_value = string.Format ("\"{0}\"", (value ?? "").Replace ("\"","\"\""));
+				break;
 			case DataBaseType.MSSQL:
 			case DataBaseType.Access:
-				_value = string.Format ("\"{0}\"", value);
-				// Single quotes are doubled after the text is wrapped in double quotes, e.g.
-				// O'Neil becomes "O''Neil".
+			case DataBaseType.Sybase:
+				_value = string.Format ("\"{0}\"", (value ?? "").Replace ("\"","\"\""));
+				// Double quotes in the text are doubled before it is wrapped, and single quotes
+				// after, e.g. O'Neil becomes "O''Neil".
 				_value = _value.Replace ("'","''");
 				break;
 
@@ -385,7 +389,7 @@ namespace Base
 		}
 		/// <summary>
 		/// Bools are stored as 1/0 for most dialects and as true/false for Access; getBoolValue
-		/// reads back only "1" or "True", so an Access false or true written here reads as false.
+		/// reads "1" and "true" in any case as true.
 		/// </summary>
 		public void setBoolValue(bool value)
 		{
@@ -620,7 +624,7 @@ namespace Base
 		{
 			bool val = false;
 			if (orgValue != null) {
-				if (orgValue == "1" || orgValue == "True") {
+				if (orgValue == "1" || string.Equals (orgValue, "True", StringComparison.OrdinalIgnoreCase)) {
 					val = true;
 				}
 			}

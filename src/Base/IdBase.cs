@@ -16,6 +16,7 @@ namespace Base
 
         private Boolean hasPrimaryKey = true;
 
+        [System.Xml.Serialization.XmlIgnore]
         public List<DbaseIdentifier> IdList = new List<DbaseIdentifier>();
    
         public DataBaseType dbaseType = DataBaseType.MySQL;

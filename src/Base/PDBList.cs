@@ -231,7 +231,8 @@ namespace Base
 
         public void SerializeList(string filename)
         {
-            XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(List<PDBase>));
+            // The types of the items are named, so that items of a derived type can be written.
+            XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(List<PDBase>), _pdBaseList.Select(pdb => pdb.GetType()).Distinct().ToArray());
             using (TextWriter writer = new StreamWriter(filename))
             {
                 serializer.Serialize(writer, _pdBaseList);

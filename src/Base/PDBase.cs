@@ -17,8 +17,10 @@ namespace Base
         private Boolean  changed;
         
         private DMBase dmObject;
+        [XmlIgnore]
         public System.Type DatamanagerType = typeof(DMBase);
 
+        [XmlIgnore]
         public System.Type DataListType = typeof(PDBList);
 
         private string showField ;
@@ -27,6 +29,7 @@ namespace Base
 
         public Boolean Changed { get { return changed; } set { changed = value; } }
 
+        [XmlIgnore]
         public DMBase DmObject
         {
             get
@@ -80,13 +83,17 @@ namespace Base
         public String infoDisplay { get { return _infoDisplay; } set { _infoDisplay = value; } }
 
         protected  PDBList detailList;
+        [XmlIgnore]
         public PDBList DetailList {get{return detailList;} set{detailList = value ;}}
 
         protected PDBList detail1stList;
+        [XmlIgnore]
         public PDBList Detail1stList { get { return detail1stList; } set { detail1stList = value; } }
         protected PDBList detail2ndList;
+        [XmlIgnore]
         public PDBList Detail2ndList { get { return detail2ndList; } set { detail2ndList = value; } }
         protected PDBList detail3thList;
+        [XmlIgnore]
         public PDBList Detail3thList { get { return detail3thList; } set { detail3thList = value; } }
         protected PDBList workList;
         public  PDBList WorkList { get{ return workList ;} }
@@ -445,6 +452,13 @@ namespace Base
             if (DmObject == null) throw new Exception(GetType().Name + ".Create: no DMObject assigned!");
             DmObject.CreateDataObject(this);
         }
+        /// <summary>
+        /// The parameterless constructor that XmlSerializer needs; it keeps the primary key.
+        /// </summary>
+        public PDBase() : this(true)
+        {
+        }
+
         public PDBase(bool hasPrimaryKey = true)
         {
             Id = new IdBase();

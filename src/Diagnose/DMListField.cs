@@ -67,10 +67,13 @@ namespace Diagnose {
 
         /// <summary>
         /// IF NOT EXISTS leaves an existing table as it is, so columns added here never reach a
-        /// table that already exists.
+        /// table that already exists. The table holds every column that PopulateFields writes.
         /// </summary>
         public bool CreateTable() {
-            string stSQL = "CREATE TABLE IF NOT EXISTS " + Tablename + " (Id VARCHAR(32), Discription  VARCHAR(100), Unit VARCHAR(50), Position int, Mask int, Waarde VARCHAR(20),  WaardeTo VARCHAR(20), WaardeRust VARCHAR(20), IDParameter VARCHAR(32), PRIMARY KEY (id))";
+            string stSQL = "CREATE TABLE IF NOT EXISTS " + Tablename + " (Id VARCHAR(32), Discription  VARCHAR(100), Unit VARCHAR(50), Position int, Mask int, Waarde VARCHAR(20),  WaardeTo VARCHAR(20), WaardeRust VARCHAR(20), IDParameter VARCHAR(32), "
+                + "Color VARCHAR(10), OORColor VARCHAR(10), MarkerColor VARCHAR(10), HasIndex VARCHAR(1), Report VARCHAR(1), Readonly VARCHAR(1), Filter VARCHAR(1), FilterValue VARCHAR(100), "
+                + "PropName VARCHAR(100), Displaylength int, ReportWidth int, Marker int, TabOrder int, Decimals int, LineSerie int, FieldType int, Idxaxis VARCHAR(32), "
+                + "ShowGraph VARCHAR(1), ShowList VARCHAR(1), ShowReport VARCHAR(1), Editable VARCHAR(1), CloneField VARCHAR(1), GraphXaxis VARCHAR(1), GraphXValue VARCHAR(1), XMeasureOnly VARCHAR(1), PRIMARY KEY (id))";
 
             return ExecuteSql(stSQL);
         }

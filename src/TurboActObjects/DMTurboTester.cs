@@ -39,10 +39,14 @@ namespace TurboActObjects
 
         public bool CreateTable()
         {
-            // This schema matches the measurement table and has none of the bench columns mapped
-            // below, so a table made by this method alone would not hold bench settings.
+            // The bench columns mapped below, beside the measurement columns DutyCycle, Torque,
+            // ClockWise and priority that the schema has always held.
             String stringQuery = "CREATE TABLE IF NOT EXISTS " + Tablename + "(" + "Id" + " VARCHAR (32), " +
                                                                                 "Angle VARCHAR (20) NULL, " +
+                                                                                "Name VARCHAR (255), Location VARCHAR (255), SerialNumber VARCHAR (255), " +
+                                                                                "UnitTest VARCHAR (1), ProductionTest VARCHAR (1), CustomerTest VARCHAR (1), PrintReportDirect VARCHAR (1), " +
+                                                                                "LasttestNumber int, CANDevice VARCHAR (255), CANbusSpeed int, CANDevice2 VARCHAR (255), CANbusSpeed2 int, " +
+                                                                                "SizeX int, SizeY int, LocationX int, LocationY int, LuaInitScript VARCHAR (255), WindowState int, Language VARCHAR (1), " +
                                                                                 "DutyCycle VARCHAR (20), " +
                                                                                 "Torque VARCHAR (20), " +
                                                                                 "ClockWise VARCHAR (1), " +

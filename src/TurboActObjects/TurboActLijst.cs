@@ -75,14 +75,14 @@ namespace TurboActObjects
                     (selectedItem as TurboAct).TorqueDiff = tdiff;
                     double angletol = (selectedItem as TurboAct).AngleTolerance;
                     // A tolerance of zero or less disables the angle check. Passing this check
-                    // clears TestResult, which also wipes any lever-angle text set above, though
-                    // TestOK stays false.
+                    // clears TestResult only for a unit that passed, so the lever-angle text set
+                    // above stays with a failed unit.
                     if (angletol > 0 && diff > angletol)
                     {
                         (selectedItem as TurboAct).TestOK = false;
                         (selectedItem as TurboAct).TestResult = "Angle is out of range! \n";
                     }
-                    else
+                    else if ((selectedItem as TurboAct).TestOK)
                     {
                         (selectedItem as TurboAct).TestResult = "";
                     }
@@ -137,15 +137,15 @@ namespace TurboActObjects
 
                         // The minimum torque fails when it is below the torque tolerance; a
                         // tolerance of zero or less disables the check. The else branch clears
-                        // TestResult, so a clearance message is lost when torque passes, while
-                        // TestOK stays false.
+                        // TestResult only for a unit that passed, so a clearance or lever
+                        // message stays with a failed unit.
                         if (torquetol > 0 && tdiff < torquetol)
                         {
                             (selectedItem as TurboAct).TestResult = (selectedItem as TurboAct).TestResult + " Torque is too low! \n";
                             (selectedItem as TurboAct).TorqueFault = true;
                             (selectedItem as TurboAct).TestOK = false;
                         }
-                        else
+                        else if ((selectedItem as TurboAct).TestOK)
                         {
                             (selectedItem as TurboAct).TestResult = "";
                         }
