@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using CanBus;
 using CanUsbComponent;
 using Diagnose;
@@ -97,6 +98,54 @@ namespace Programmer.Tests
 				Assert.Equal(new byte[] { 1, 3, 2, 0x12, 0x34 }, bytes);
 				Assert.Equal("FT000001", modbus.PortName);
 			}
+		}
+
+		[Fact]
+		public void ValveCommandTwelveGoesOutAsItsOwnRequestByte()
+		{	using (FTDIHexPort valvePort = new FTDIHexPort())
+			using (FTDIHexPort partner = new FTDIHexPort())
+			{	BlockingCollection<byte[]> received = new BlockingCollection<byte[]>();
+				partner.HexMessageReceived += (s, e) => received.Add((byte[])s);
+				Assert.True(valvePort.Open("FT000001") && partner.Open("FT000002"));
+				// The throttle valve driver is internal; its timer sends the queued request.
+				object valve = Activator.CreateInstance(typeof(HexPort).Assembly.GetType("Devices.Gasklep"), valvePort);
+				valve.GetType().GetMethod("SendValveCommando").Invoke(valve, new object[] { 12, 0, 0, 0, 0, 0, 0 });
+
+				byte[] bytes = null;
+				StartTests.PumpUntil(() => received.TryTake(out bytes));
+				Assert.Equal(new byte[] { 0x3C }, bytes);
+				((IDisposable)valve).Dispose();
+			}
+		}
+
+		/// <summary>
+		/// A text port whose writes fail until Works is set; Reply raises a received line.
+		/// </summary>
+		private class PowerSupplyPort : TextPort
+		{	public bool Works;
+			public override event EventHandler TextMessageReceived;
+			protected override void OnTextMessagereceived(string message, EventArgs e) { TextMessageReceived(message, e); }
+			public void Reply(string message) { OnTextMessagereceived(message, EventArgs.Empty); }
+			public override bool Write(string message) { return Works; }
+			public override bool IsOpen() { return true; }
+			public override bool Open(string portName, int baudRate = 0, int databits = 0, System.IO.Ports.Parity parity = System.IO.Ports.Parity.None, System.IO.Ports.StopBits stopBits = System.IO.Ports.StopBits.None) { return true; }
+			public override bool ClosePort() { return true; }
+		}
+
+		[Fact]
+		public void PowerSupplyReplyIsPairedWithTheRequestThatWasSent()
+		{	PowerSupplyPort port = new PowerSupplyPort();
+			object power = Activator.CreateInstance(typeof(TextPort).Assembly.GetType("Devices.PowerBus"), port);
+			Func<string, string, bool> send = (command, id) => (bool)power.GetType().GetMethod("SendCommand").Invoke(power, new object[] { command, id });
+			List<Devices.DeviceResponse> replies = new List<Devices.DeviceResponse>();
+			power.GetType().GetEvent("MessageReceived").AddEventHandler(power, new EventHandler((s, e) => replies.Add((Devices.DeviceResponse)s)));
+
+			Assert.False(send("VOLT 12\r", "volt"));
+			port.Works = true;
+			Assert.True(send("CURR?\r", "curr"));
+			port.Reply("1.5");
+
+			Assert.Equal(new[] { "curr CURR?\r 1.5" }, replies.Select(r => r.ParameterId + " " + r.TxtRequest + " " + r.TxtResponse));
 		}
 
 		[Fact]

@@ -229,11 +229,11 @@ namespace Devices
                                        int pwm = 0,
                                        int frequency = 0)
         {
-            // The request byte is the ASCII code of the first digit of Messagenr, for example 3
-            // becomes 0x33.
+            // The request byte is '0' plus Messagenr, the ASCII digit for 1 to 9: for example 3
+            // becomes 0x33 and 12 becomes 0x3C.
             byte[] messagebyte = new byte[1];
             string msg = Messagenr.ToString();
-            messagebyte[0] = (byte)msg[0];
+            messagebyte[0] = (byte)('0' + Messagenr);
 
             DeviceResponse response = new DeviceResponse();
             response.Request = messagebyte;

@@ -103,9 +103,14 @@ namespace Devices
                 {
                     // This logs even when logging is off.
                     log.logging(ex.Message);
+                    // Nothing was sent and no reply comes for this request, so the queue is emptied
+                    // rather than pairing later replies with it.
+                    ResponseQueue.Clear();
                     return false;
                 }
 
+                if (!result)
+                    ResponseQueue.Clear();
                 return result;
             }
             else
