@@ -155,5 +155,14 @@ namespace Programmer.Tests
 			Assert.Equal(-1, Class1.OpenInterface(0x01, "KLIN9999"));
 			Assert.Equal((int)ErrorResponse.Port_not_open, Class1.ReturnLastError());
 		}
+
+		[Fact]
+		public async Task MeasuringBlockModuleWhoseSetupFailedCloses()
+		{	object module = Activator.CreateInstance(typeof(apiDiag).Assembly.GetType("KWPMeasuringBlocks.TELBEVOKlineModule"), (byte)0x10, "turbo", false);
+			module.GetType().GetProperty("KlinePortSerialnr").SetValue(module, "KLIN9999");
+			Assert.False((bool)module.GetType().GetMethod("SetUpCommunication").Invoke(module, new object[] { 0 }));
+			Task close = Task.Run(() => module.GetType().GetMethod("CloseConnection").Invoke(module, null));
+			Assert.Same(close, await Task.WhenAny(close, Task.Delay(10000)));
+		}
 	}
 }

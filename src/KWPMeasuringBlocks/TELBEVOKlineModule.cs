@@ -50,7 +50,7 @@ namespace KWPMeasuringBlocks
         private string componentNummer = "";
         private string softwareVersie = "";
         private string dealerid = "";
-        private bool cancelled = false;
+        private bool cancelled = true;
         private bool csOK = true;
         private byte telbevoID = 0;
         private bool itsAlive = true;
@@ -89,6 +89,10 @@ namespace KWPMeasuringBlocks
                 {
                     cancelled = true;
                 }
+            }
+            else
+            {
+                cancelled = true;
             }
         }
 
@@ -511,12 +515,12 @@ namespace KWPMeasuringBlocks
         }
 
         /// <summary>
-        /// Collects one KWP2000 frame from one or more adapter reads. It clears csOK when nothing
-        /// arrives within a second or when the checksum does not match. It never sets csOK back to
-        /// true.
+        /// Collects one KWP2000 frame from one or more adapter reads. It sets csOK for each frame
+        /// and clears it when nothing arrives within a second or when the checksum does not match.
         /// </summary>
         private byte[] readKWP2000()
         {
+            csOK = true;
             byte chk = 0;
             byte bufferLen = 0;
             byte availLen = 0;
@@ -801,7 +805,7 @@ namespace KWPMeasuringBlocks
         private void sendWhileAlive(KlineCommands cmd, byte Kengetal = 0)
         {
             ConnectionIsOpen = false;
-            // cancelled is set only when the worker ended without an exception.
+            // cancelled is set when the worker has ended, and is true while none runs.
             while (!cancelled)
             {
                 Application.DoEvents();
