@@ -238,6 +238,11 @@ namespace Programmer.Tests
                     .Single(c => c.parameter.OpCode == "CABLEID1");
                 Assert.Equal(value, Get<TextBox>(control, "textBox1").Text);
             }
+            // A script that gives no reply fails, whatever the one before it replied.
+            string log = Path.Combine(folder, "test.log");
+            File.WriteAllText(Path.Combine(folder, "noreply.lua"), "OpenLog([[" + log + "]])\n");
+            lua.ScriptFile = Path.Combine(folder, "noreply.lua");
+            Assert.Contains("FAILED := true", File.ReadAllText(log));
         }
 
         [Fact]
@@ -251,6 +256,11 @@ namespace Programmer.Tests
             Assert.Contains("unexpected symbol", Get<ToolStripStatusLabel>(form, "lblStatus").Text);
             // The pages stay as the constructor left them.
             Assert.Equal(new[] { Get<TabPage>(form, "tabPage1"), Get<TabPage>(form, "tabPage6") }, Get<TabControl>(form, "CentralTab").TabPages.Cast<TabPage>());
+            // Later scripts still run.
+            string log = Path.Combine(folder, "test.log");
+            File.WriteAllText(Path.Combine(folder, "later.lua"), "OpenLog([[" + log + "]])\nreplyMessage = \"true\"\n");
+            Get<LuaParameter.LuaScript>(form, "luaScript1").ScriptFile = Path.Combine(folder, "later.lua");
+            Assert.True(File.Exists(log));
         }
 
         [Fact]

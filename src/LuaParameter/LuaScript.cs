@@ -370,6 +370,9 @@ namespace LuaParameter
                     selectedDatabase.FillDiagErrorCodes(errorListbox, EerrorList, false);
                 if (selectedDatabase.GetDiagErrorCodeLijst() != null)
                 {
+                    // The DIAGINFO parameter collects one line per error of this list.
+                    if (param != null)
+                        param.strValue = "";
                     foreach (PDBase pd in selectedDatabase.GetDiagErrorCodeLijst())
                     {
                         if (pd != null)
@@ -377,11 +380,11 @@ namespace LuaParameter
                             if (param != null)
                             {
                                 if (lp.Taal == "NL")
-                                    param.strValue = meldingen.GetMelding(lp.Taal, 18) + (pd as DiagErrorCodes).InfoNL + "\n";
+                                    param.strValue += meldingen.GetMelding(lp.Taal, 18) + (pd as DiagErrorCodes).InfoNL + "\n";
                                 if (lp.Taal == "DE")
-                                    param.strValue = meldingen.GetMelding(lp.Taal, 18) + (pd as DiagErrorCodes).InfoDE + "\n";
+                                    param.strValue += meldingen.GetMelding(lp.Taal, 18) + (pd as DiagErrorCodes).InfoDE + "\n";
                                 if (lp.Taal == "GB")
-                                    param.strValue = meldingen.GetMelding(lp.Taal, 18) + (pd as DiagErrorCodes).InfoGB + "\n";
+                                    param.strValue += meldingen.GetMelding(lp.Taal, 18) + (pd as DiagErrorCodes).InfoGB + "\n";
                                 param.blnChange = true;
                             }
                             else
@@ -627,11 +630,20 @@ namespace LuaParameter
                 lLua.RegisterFunction("Delay", lp, lp.GetType().GetMethod("delay"));
 
                 // scriptRunning is set while the init script runs so that property setters fired
-                // from inside it cannot start a second script. No try/finally surrounds DoFile, so
-                // an error thrown by the script leaves scriptRunning true and the engine
-                // undisposed, and every later StartScript call is then skipped.
+                // from inside it cannot start a second script. An error thrown by the script
+                // clears it and disposes the engine before it goes on to the caller, so later
+                // scripts still start.
                 scriptRunning = true;
-                lLua.DoFile(scriptName);
+                try
+                {
+                    lLua.DoFile(scriptName);
+                }
+                catch
+                {
+                    scriptRunning = false;
+                    lLua.Dispose();
+                    throw;
+                }
                 SCriptEventArgs e = new SCriptEventArgs();
                 // The init script can overwrite arg1..arg4 and c_File1..c_File4. The values are
                 // read back after DoFile, and a script that sets one of them to a non-string makes
@@ -721,12 +733,12 @@ namespace LuaParameter
                             else
                                 glua["Taal"] = "NL";
                       
-                            // localPMD is set only by the UpdateActivedevices event. If that event
-                            // has not fired before a script starts, this line throws while
-                            // ActiveDevicesControl is set.
+                            // localPMD is set only by the UpdateActivedevices event; until that
+                            // event has fired there is no device to initialise.
                             if (activeDevicesControl != null)
                             {
-                                localPMD.InitMCPDevice();
+                                if (localPMD != null)
+                                    localPMD.InitMCPDevice();
                                 activeDevicesControl.stopMotor();
                                 activeDevicesControl.stopPower();
                                 // At this point scriptRunning is still false, so this enables run
@@ -831,11 +843,13 @@ namespace LuaParameter
                                 lastMessage = "OK!";
                                 
                                 // Script errors are caught so the pass/fail step below still runs.
-                                // An exception-free script that never sets replyMessage gives null
-                                // and is treated as a failure.
+                                // replyMessage is cleared first, so a script that never sets it
+                                // gives null and is treated as a failure, whatever an earlier run
+                                // on the shared engine replied.
                                 try
                                 {
                                     scriptRunning = true;
+                                    glua["replyMessage"] = null;
                                     glua.DoFile(scriptFile);
                                 }
                                 catch (Exception e)
