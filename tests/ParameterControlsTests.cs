@@ -158,6 +158,51 @@ namespace Programmer.Tests
 		}
 
 		[Fact]
+		public void EnumGraphOfAValueKeepsOneCategoryAxisOverClears()
+		{
+			var pm = db.Data.NewParameter();
+			pm.Name = "Category test";
+			pm.OpCode = "CATEGORYTEST";
+			pm.idUnit = "value";
+			pm.Range = 50;
+			pm.Save();
+			var pc = db.Data.NewBlockTable();
+			pc.ParameterId = pm.Id.strId;
+			pc.ControlId = new ParameterGraph().Id.strId;
+			pc.idUnit = "enum";
+			pc.ControlSize = 400;
+			pc.Save();
+			try
+			{
+				var graph = new ParameterGraph(pm);
+				Call(graph, "button1_Click", null, EventArgs.Empty);
+				Call(graph, "button1_Click", null, EventArgs.Empty);
+
+				var plot = Find<Panel>(graph, "panel1").Controls.OfType<OxyPlot.WindowsForms.Plot>().Single();
+				Assert.Single(plot.Model.Axes.OfType<OxyPlot.Axes.CategoryAxis>(), a => a.Position == OxyPlot.Axes.AxisPosition.Bottom);
+			}
+			finally
+			{
+				pc.Delete();
+				pm.Delete();
+			}
+		}
+
+		[Fact]
+		public void Dsg7GearDrawsItsRimBelowTheLabelBand()
+		{
+			// The height follows the width.
+			var gear = new ParameterInDSG7Gear { Width = 200 };
+			using (var page = new System.Drawing.Bitmap(gear.Width, gear.Height))
+			using (var g = System.Drawing.Graphics.FromImage(page))
+				Call(gear, "OnPaintBackground", new PaintEventArgs(g, gear.ClientRectangle));
+			var background = Get<System.Drawing.Bitmap>(gear, "backgroundImg");
+			// The left edge of the lower half against its middle, where only the dial is.
+			int y = gear.Height * 3 / 4;
+			Assert.NotEqual(background.GetPixel(gear.Width / 2, y), background.GetPixel(1, y));
+		}
+
+		[Fact]
 		public void PrintPdfWritesTheListWithItsFieldNamesAndValues()
 		{
 			var pm = Param("TURBOACTLST");
@@ -201,6 +246,8 @@ namespace Programmer.Tests
 			// The angle list of the selected actuator, its duty cycle on the x axis.
 			var pm = Param("TURBOANGLLST");
 			var fields = AddFields(pm, lf => { lf.GraphXaxis = lf.PropName == "DutyCycle"; lf.ShowGraph = lf.PropName == "Angle"; }, "DutyCycle", "Angle");
+			// A graph made while no component is stored for it.
+			var bare = new ParameterGraph(pm);
 			var pc = db.Data.NewBlockTable();
 			pc.ParameterId = pm.Id.strId;
 			pc.ControlId = new ParameterGraph().Id.strId;
@@ -215,6 +262,7 @@ namespace Programmer.Tests
 				var line = plot.Model.Series.OfType<OxyPlot.Series.TwoColorLineSeries>().Single();
 				Assert.Equal("Angle", line.Title);
 				Assert.Equal(new[] { "10:1", "50:49", "90:95" }, line.Points.Select(p => p.X + ":" + p.Y).OrderBy(p => p));
+				Assert.Equal(3, Find<Panel>(bare, "panel1").Controls.OfType<OxyPlot.WindowsForms.Plot>().Single().Model.Series.OfType<OxyPlot.Series.TwoColorLineSeries>().Single().Points.Count);
 			}
 			finally
 			{

@@ -312,7 +312,8 @@ namespace ParameterControls
                         {
                             case PlotLineSerie.Line:
                                 plot.Model.IsLegendVisible = true;
-                                plot.Model.LegendTitle = pc.Name;
+                                if (pc != null)
+                                    plot.Model.LegendTitle = pc.Name;
                                 plot.Model.LegendPlacement = LegendPlacement.Inside;
                                 plot.Model.LegendPosition = LegendPosition.TopCenter;
                                 plot.Model.LegendOrientation = LegendOrientation.Horizontal;
@@ -322,7 +323,9 @@ namespace ParameterControls
 
                                 // Two-colour line: Color is used on one side of Limit (WaardeTo)
                                 // and Color2, the out-of-range colour, on the other.
-                                var d1 = new TwoColorLineSeries { Title = PDField.Discription, StrokeThickness = pc.NeedleSize };
+                                var d1 = new TwoColorLineSeries { Title = PDField.Discription };
+                                if (pc != null)
+                                    d1.StrokeThickness = pc.NeedleSize;
                                 d1.MarkerStroke = OxyColor.FromArgb(PDField.MarkerColor.A, PDField.MarkerColor.R, PDField.MarkerColor.G, PDField.MarkerColor.B);
                                 d1.MarkerType = (MarkerType)PDField.Marker;
                                 plot.Model.Series.Add(d1);
@@ -340,14 +343,16 @@ namespace ParameterControls
 
                             case PlotLineSerie.Bar:
                                 plot.Model.IsLegendVisible = true;
-                                plot.Model.LegendTitle = pc.Name;
+                                if (pc != null)
+                                    plot.Model.LegendTitle = pc.Name;
                                 plot.Model.LegendPlacement = LegendPlacement.Inside;
                                 plot.Model.LegendPosition = LegendPosition.TopCenter;
                                 plot.Model.LegendOrientation = LegendOrientation.Horizontal;
                                 LocalLineSerie = PlotLineSerie.Bar;
 
                                 var d2 = new BarSeries { Title = PDField.Discription };
-                                d2.BarWidth = pc.NeedleSize;
+                                if (pc != null)
+                                    d2.BarWidth = pc.NeedleSize;
                                 plot.Model.Series.Add(d2);
                                 d2.MouseDown += (Plot, e) =>
                                 {
@@ -358,7 +363,8 @@ namespace ParameterControls
 
                             case PlotLineSerie.Pie:
                                 plot.Model.IsLegendVisible = true;
-                                plot.Model.LegendTitle = pc.Name;
+                                if (pc != null)
+                                    plot.Model.LegendTitle = pc.Name;
                                 plot.Model.LegendPlacement = LegendPlacement.Inside;
                                 plot.Model.LegendPosition = LegendPosition.TopCenter;
                                 plot.Model.LegendOrientation = LegendOrientation.Horizontal;
@@ -387,14 +393,16 @@ namespace ParameterControls
 
                                 var d4 = new ColumnSeries { Title = PDField.Discription };
                                 plot.Model.Series.Add(d4);
-                                d4.ColumnWidth = pc.NeedleSize;
+                                if (pc != null)
+                                    d4.ColumnWidth = pc.NeedleSize;
                                 d4.FillColor = OxyColor.FromArgb(PDField.LineColor.A, PDField.LineColor.R, PDField.LineColor.G, PDField.LineColor.B);
                                 lineDataSets.Add(d4);
                                 break;
                                 
                             case PlotLineSerie.Dots:
                                 plot.Model.IsLegendVisible = true;
-                                plot.Model.LegendTitle = pc.Name;
+                                if (pc != null)
+                                    plot.Model.LegendTitle = pc.Name;
                                 plot.Model.LegendPlacement = LegendPlacement.Inside;
                                 plot.Model.LegendPosition = LegendPosition.TopCenter;
                                 plot.Model.LegendOrientation = LegendOrientation.Horizontal;
@@ -404,7 +412,8 @@ namespace ParameterControls
                                 plot.Model.Series.Add(d5);
                                 d5.MarkerStroke = OxyColor.FromArgb(PDField.MarkerColor.A, PDField.MarkerColor.R, PDField.MarkerColor.G, PDField.MarkerColor.B);
                                 d5.MarkerType = (MarkerType)PDField.Marker;
-                                d5.MarkerStrokeThickness = pc.NeedleSize;
+                                if (pc != null)
+                                    d5.MarkerStrokeThickness = pc.NeedleSize;
                                 d5.TextColor = OxyColor.FromArgb(PDField.LineColor.A, PDField.LineColor.R, PDField.LineColor.G, PDField.LineColor.B);
                                 d5.MouseDown += (Plot, e) =>
                                 {
@@ -1591,6 +1600,10 @@ namespace ParameterControls
                                 tel += 1;
                             }
 
+                            // The axis of an earlier ModGraph run is replaced, not kept beside
+                            // the new one.
+                            if (ca != null)
+                                plot.Model.Axes.Remove(ca);
                             ca = new CategoryAxis { Position = AxisPosition.Bottom, Title = _parameter.Name, ItemsSource = tempArray };
                             ca.MajorGridlineStyle = LineStyle.Solid;
                             ca.MinorGridlineStyle = LineStyle.Dot;
@@ -1598,8 +1611,6 @@ namespace ParameterControls
 
                             this.ca.MajorGridlineStyle = LineStyle.None;
                             this.ca.ExtraGridlineStyle = LineStyle.None;
-                            // This adds a new category axis each time ModGraph runs, and ClearAll
-                            // runs ModGraph.
                             plot.Model.Axes.Add(ca);
                         }
                     }

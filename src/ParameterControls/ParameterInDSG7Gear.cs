@@ -428,6 +428,8 @@ namespace ParameterControls
             // or a resize sets requiresRedraw.
             if (backgroundImg == null || requiresRedraw)
             {
+                if (backgroundImg != null)
+                    backgroundImg.Dispose();
                 backgroundImg = new Bitmap(this.Width, this.Height);
                 Graphics bg = Graphics.FromImage(backgroundImg);
                 bg.SmoothingMode = SmoothingMode.HighQuality;
@@ -439,6 +441,7 @@ namespace ParameterControls
                 {
                     Brush b = new SolidBrush(Color.FromArgb(120, dialColor));
                     bg.FillRectangle(b, 0, 0, Width, Height);
+                    b.Dispose();
                 }
                 
                 // The rim is 3% of the width. For example, a width of 450 gives a rim of 13.5.
@@ -470,12 +473,21 @@ namespace ParameterControls
                 bg.SetClip(Rect);
                 bg.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 bg.DrawString(s, custFont, b2, new PointF(centerX, nameY), m);
+                bg.ResetClip();
 
                 p = new Pen(new SolidBrush(Color.FromArgb(100, rimColor)), (float)(this.Width * 0.03));
                 bg.DrawRectangle(p,rectImg);
 
                 p2 = new Pen(rimColor);
                 bg.DrawRectangle(p2,rectImg);
+
+                // The drawing objects are released once the bitmap is complete.
+                p.Dispose();
+                p2.Dispose();
+                b1.Dispose();
+                b2.Dispose();
+                custFont.Dispose();
+                bg.Dispose();
                 
                 // Cleared only after the bitmap is complete, so later paints reuse it.
                 requiresRedraw = false;
