@@ -373,7 +373,9 @@ namespace Programmer.Tests
                 {
                     Get<TrackBar>(form, "trackBar1").Value = value;
                     string duty = " 300 8 " + value.ToString("X2") + " ";
-                    PumpUntil(() => rows.Items.Cast<object>().Any(r => rows.GetItemText(r).Contains(duty)));
+                    // The worker adds rows from the pool while they are read: a read it interrupts is
+                    // taken again on the next round.
+                    PumpUntil(() => { try { return rows.Items.Cast<object>().Any(r => rows.GetItemText(r).Contains(duty)); } catch (InvalidOperationException) { return false; } });
                 }
                 Get<Button>(form, "btnOff").PerformClick();
                 Get<RadioButton>(record, "rbStop2").Checked = true;
