@@ -107,12 +107,13 @@ namespace Programmer.Tests
 			{	BlockingCollection<byte[]> received = new BlockingCollection<byte[]>();
 				partner.HexMessageReceived += (s, e) => received.Add((byte[])s);
 				Assert.True(valvePort.Open("FT000001") && partner.Open("FT000002"));
-				// The throttle valve driver is internal; its timer sends the queued request.
+				// The throttle valve driver is internal; a tick of its timer sends the queued request.
 				object valve = Activator.CreateInstance(typeof(HexPort).Assembly.GetType("Devices.Gasklep"), valvePort);
 				valve.GetType().GetMethod("SendValveCommando").Invoke(valve, new object[] { 12, 0, 0, 0, 0, 0, 0 });
+				StartTests.Call(valve, "messageTimer_Tick", null, EventArgs.Empty);
 
-				byte[] bytes = null;
-				StartTests.PumpUntil(() => received.TryTake(out bytes));
+				byte[] bytes;
+				Assert.True(received.TryTake(out bytes, 2000));
 				Assert.Equal(new byte[] { 0x3C }, bytes);
 				((IDisposable)valve).Dispose();
 			}
