@@ -423,7 +423,7 @@ namespace ParameterControls
         {
             base.OnPaintBackground(e);
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
-            e.Graphics.FillRectangle(new SolidBrush(Color.Transparent), new Rectangle(0, 0, this.Width, this.Height));
+            e.Graphics.FillRectangle(Brushes.Transparent, new Rectangle(0, 0, this.Width, this.Height));
             // The background is drawn into a cached bitmap and rebuilt only when a property change
             // or a resize sets requiresRedraw.
             if (backgroundImg == null || requiresRedraw)
@@ -475,7 +475,7 @@ namespace ParameterControls
                 bg.DrawString(s, custFont, b2, new PointF(centerX, nameY), m);
                 bg.ResetClip();
 
-                p = new Pen(new SolidBrush(Color.FromArgb(100, rimColor)), (float)(this.Width * 0.03));
+                p = new Pen(Color.FromArgb(100, rimColor), (float)(this.Width * 0.03));
                 bg.DrawRectangle(p,rectImg);
 
                 p2 = new Pen(rimColor);
