@@ -46,6 +46,20 @@ namespace Programmer.Tests
 			return fields;
 		}
 
+		/// <summary>
+		/// Saves the component of pm that a ParameterGraph takes, showing the values as idUnit.
+		/// </summary>
+		private ParameterComponent GraphComponent(Parameter pm, string idUnit)
+		{
+			var pc = db.Data.NewBlockTable();
+			pc.ParameterId = pm.Id.strId;
+			pc.ControlId = new ParameterGraph().Id.strId;
+			pc.idUnit = idUnit;
+			pc.ControlSize = 400;
+			pc.Save();
+			return pc;
+		}
+
 		private Parameter Reload(Parameter pm)
 		{
 			var copy = new Parameter();
@@ -127,12 +141,7 @@ namespace Programmer.Tests
 				et.Discription = name;
 				et.Save();
 			}
-			var pc = db.Data.NewBlockTable();
-			pc.ParameterId = pm.Id.strId;
-			pc.ControlId = new ParameterGraph().Id.strId;
-			pc.idUnit = "value";
-			pc.ControlSize = 400;
-			pc.Save();
+			var pc = GraphComponent(pm, "value");
 
 			try
 			{
@@ -166,12 +175,7 @@ namespace Programmer.Tests
 			pm.idUnit = "value";
 			pm.Range = 50;
 			pm.Save();
-			var pc = db.Data.NewBlockTable();
-			pc.ParameterId = pm.Id.strId;
-			pc.ControlId = new ParameterGraph().Id.strId;
-			pc.idUnit = "enum";
-			pc.ControlSize = 400;
-			pc.Save();
+			var pc = GraphComponent(pm, "enum");
 			try
 			{
 				var graph = new ParameterGraph(pm);
@@ -248,11 +252,7 @@ namespace Programmer.Tests
 			var fields = AddFields(pm, lf => { lf.GraphXaxis = lf.PropName == "DutyCycle"; lf.ShowGraph = lf.PropName == "Angle"; }, "DutyCycle", "Angle");
 			// A graph made while no component is stored for it.
 			var bare = new ParameterGraph(pm);
-			var pc = db.Data.NewBlockTable();
-			pc.ParameterId = pm.Id.strId;
-			pc.ControlId = new ParameterGraph().Id.strId;
-			pc.ControlSize = 400;
-			pc.Save();
+			var pc = GraphComponent(pm, null);
 			try
 			{
 				var graph = new ParameterGraph(pm);
