@@ -1093,7 +1093,8 @@ namespace CarDiagnose
         /// <summary>
         /// Sends one KW1281 request block and reads the unit's complemented acknowledgement after
         /// each byte. The request code is translated for the block: 0x14 becomes 5, 0x18 becomes 7,
-        /// and 0x21 becomes 41 with the extra Kengetal byte. Other codes are sent as they are.
+        /// and 0x21 becomes 41 with the extra Kengetal byte. Other codes are sent as they are, in a
+        /// block of length 3 like the keep-alive 0x09.
         /// </summary>
         private void SendKw1281(int cmd, byte Kengetal = 0)
         {
@@ -1118,7 +1119,9 @@ namespace CarDiagnose
                     cmd1281 = 41;
                     BlockHeader = 4;
                     break;
-                default: break;
+                default:
+                    BlockHeader = 3;
+                    break;
             }
 
             WriteByte(BlockHeader);

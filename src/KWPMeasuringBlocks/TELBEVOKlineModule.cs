@@ -548,7 +548,8 @@ namespace KWPMeasuringBlocks
             byte totBlockLen = (byte)((blockLen & 0x3F) + 4);
             byte[] telbevoBuffer = new byte[totBlockLen];
             byte blockIndex = 0;
-            for (int i = 0; i < buffer.Length; i++)
+            // Bytes past the frame length are not part of this frame and are not stored.
+            for (int i = 0; i < buffer.Length && i < totBlockLen; i++)
             {
                 telbevoBuffer[i] = buffer[i];
                 // Every byte before the last counts toward the checksum; the last byte is the
@@ -569,7 +570,7 @@ namespace KWPMeasuringBlocks
                 if (buffer != null && buffer.Length > 0)
                 {
                     availLen = (byte)buffer.Length;
-                    for (int i = 0; i < buffer.Length; i++)
+                    for (int i = 0; i < buffer.Length && (blockIndex + i) < totBlockLen; i++)
                     {
                         telbevoBuffer[blockIndex + i] = buffer[i];
                         if ((blockIndex + i) < (totBlockLen - 1)) chk += buffer[i];
@@ -772,6 +773,10 @@ namespace KWPMeasuringBlocks
                     break;
                 case KlineCommands.EndCommunication:
                     break;
+                default:
+                    // Other requests, such as a routine start, are blocks without data.
+                    Ml = (byte)0x03;
+                    break;
             }
 
             WriteByte(Ml);
@@ -841,11 +846,18 @@ namespace KWPMeasuringBlocks
                             DataBuffer = new global::Buffer.ReadWriteBuffer(buffer.Length);
                             DataBuffer.WriteOffset(buffer, 5);
                         }
+                        else
+                        {
+                            // A failed read leaves no data to report.
+                            DataBuffer = null;
+                        }
                         break;
                     case KlineCommands.StartRoutineByLocalId:
                         // Keepalives stay off while the routine runs so the unit does not get
                         // tester-present frames in the middle of the exchange.
                         itsAlive = false;
+                        // An error left by an earlier command must not skip the complete step.
+                        LastError = ErrorResponse.NoError;
                         // send start routine
                         start = new byte[8];
                         chk = 0;
