@@ -102,6 +102,18 @@ namespace Programmer.Tests
 			Find<Button>(play, "btnOpen").PerformClick();
 			Assert.Equal(loaded, Frames(data.GetCanMsglijst()));
 
+			// The filter keeps the frames of its ids; an empty entry is not taken.
+			play.ShowCanFilter = true;
+			HexTextbox filter = Find<HexTextbox>(play, "hxTxtbxFilterCanmsg");
+			filter.Text = "18FEF100";
+			Find<Button>(play, "btnCanMessageAdd").PerformClick();
+			filter.Text = "";
+			Find<Button>(play, "btnCanMessageAdd").PerformClick();
+			Find<Button>(play, "btnCopyto").PerformClick();
+			Assert.Equal(loaded.Take(1), Frames(data.GetCanMsglijst()));
+			Find<Button>(play, "btnClrFilter").PerformClick();
+			Find<Button>(play, "btnOpen").PerformClick();
+
 			play.UseDelay = true;
 			Find<CheckBox>(play, "chckBxPlayCan").Checked = true;
 			System.Threading.SynchronizationContext.SetSynchronizationContext(null);

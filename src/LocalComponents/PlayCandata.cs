@@ -496,7 +496,7 @@ namespace LocalComponents
         List<string> list = new List<string>();
         foreach (object ob in lstBxFilterCanmessage.Items)
         {
-          // Filter entries are added as typed, so an empty or non-hex entry makes Parse throw.
+          // Filter entries are added only when they read as hex, so Parse does not throw.
           // Each id becomes eight zero-padded hex digits plus a space, in quotes, so "18FEF1"
           // becomes "0018FEF1 " with its quotes.
           id = int.Parse(((string)ob).Trim(), NumberStyles.HexNumber);
@@ -652,7 +652,10 @@ namespace LocalComponents
 
     private void btnCanMessageAdd_Click(object sender, EventArgs e)
     {
-      lstBxFilterCanmessage.Items.Add(hxTxtbxFilterCanmsg.Text);
+      // Only an id that reads as hex is added, so the filters can parse every entry.
+      int id;
+      if (int.TryParse(hxTxtbxFilterCanmsg.Text.Trim(), NumberStyles.HexNumber, null, out id))
+        lstBxFilterCanmessage.Items.Add(hxTxtbxFilterCanmsg.Text);
     }
 
     private void lstBxFilterCanmessage_DoubleClick(object sender, EventArgs e)
