@@ -263,12 +263,28 @@ namespace Programmer.Tests
 				Assert.Equal("Angle", line.Title);
 				Assert.Equal(new[] { "10:1", "50:49", "90:95" }, line.Points.Select(p => p.X + ":" + p.Y).OrderBy(p => p));
 				Assert.Equal(3, Find<Panel>(bare, "panel1").Controls.OfType<OxyPlot.WindowsForms.Plot>().Single().Model.Series.OfType<OxyPlot.Series.TwoColorLineSeries>().Single().Points.Count);
+
+				// A print also saves the image, named after the title without its path characters.
+				Find<Label>(graph, "lblTittle").Text = "Angles 1/2";
+				PrintPage(graph).Dispose();
+				Assert.True(File.Exists("C:\\Angles 1_2 Act.bmp"));
+
+				// Without an x field every field of a record has the record's number as its x. Each
+				// field's position is its series.
+				fields.ForEach(f => { f.GraphXaxis = false; f.ShowGraph = true; f.Index = fields.IndexOf(f); f.Save(); });
+				pm.GetFieldTableList(true);
+				var numbered = new ParameterGraph(pm);
+				pm.ParameterList.SelectedItem = pm.ParameterList.SelectedItem;
+				var series = Find<Panel>(numbered, "panel1").Controls.OfType<OxyPlot.WindowsForms.Plot>().Single().Model.Series.OfType<OxyPlot.Series.TwoColorLineSeries>();
+				Assert.All(series, l => Assert.Equal(new[] { 1.0, 2.0, 3.0 }, l.Points.Select(p => p.X).OrderBy(x => x)));
+				Assert.Equal(2, series.Count());
 			}
 			finally
 			{
 				fields.ForEach(f => f.Delete());
 				pm.GetFieldTableList(true);
 				pc.Delete();
+				File.Delete("C:\\Angles 1_2 Act.bmp");
 			}
 		}
 

@@ -655,14 +655,15 @@ namespace ParameterControls
                     }
 
 
-                    // teller numbers points when there is no x field. It counts every field of
-                    // every record, so two fields over 3 records give x = 1..6.
+                    // teller numbers the records when there is no x field, so every field of
+                    // the 3rd record has x = 3, within the labels 0..pdSource.Count.
                     int teller = 0;
                     // Record position, used as the bar or column category in measure-only mode.
                     int lastDataserieIndex = 0;
 
                     foreach (Base.PDBase bl in pdSource)
                     {
+                        teller += 1;
                         foreach (ListField PDField in graphFieldList)
                         {
                             double ValueGraph = 0;
@@ -679,7 +680,6 @@ namespace ParameterControls
 
                             if (xLabelAxis == null)
                             {
-                                teller += 1;
                                 ValuePDB = teller;
                             }
                             else if(string.IsNullOrEmpty(PDField.Idxaxis))
@@ -919,7 +919,8 @@ namespace ParameterControls
 
         /// <summary>
         /// Prints the title at (50,50) and the plot image at (50,150) on the page. The image is
-        /// also written to a file named after the title.
+        /// also written to a file named after the title, without the characters that a file name
+        /// cannot hold; a file that cannot be written does not stop the print.
         /// </summary>
         private void CreatePages(System.Drawing.Printing.PrintPageEventArgs e, string Tittle = "")
         {
@@ -933,7 +934,13 @@ namespace ParameterControls
 
             Bitmap bmp = GraphImage();
             plot.DrawToBitmap(bmp, new Rectangle(0, 0, width, height));
-            bmp.Save("C:\\" + lblTittle.Text + " Act.bmp");
+            try
+            {
+                bmp.Save("C:\\" + string.Join("_", lblTittle.Text.Split(System.IO.Path.GetInvalidFileNameChars())) + " Act.bmp");
+            }
+            catch (Exception)
+            {
+            }
             g.DrawImage(bmp, new Point(50,150));
 
         }
