@@ -246,6 +246,29 @@ namespace Programmer.Tests
         }
 
         [Fact]
+        public void ScriptsGetTheDeviceScriptFolderAndALogFolderToAddANameTo()
+        {
+            Reset(true);
+            Form1 form = Start();
+            DefaultSettings.InitialDeviceSettings settings = Get<InitDatabase.DataBaseControl>(form, "MaindataBase").InitialSettings;
+            LuaParameter.LuaScript lua = Get<LuaParameter.LuaScript>(form, "luaScript1");
+            // Without a log folder for the device, logs go into the exe's folder.
+            settings.luaLocationTurbo = "";
+            File.WriteAllText(Path.Combine(folder, "log.lua"), "replyMessage = \"true\"\n");
+            lua.ScriptFile = Path.Combine(folder, "log.lua");
+            Assert.Equal(Path.GetDirectoryName(typeof(Form1).Assembly.Location) + Path.DirectorySeparatorChar, Get<NLua.Lua>(lua, "glua")["LogPath"]);
+
+            // The needle bench logs into the valve folder and keeps its scripts in the turbo folder.
+            settings.TestDevice = DefaultSettings.ActiveDatabase.dbacu;
+            settings.ExternalConfig = "Needle";
+            settings.luaLocationTurbo = folder + Path.DirectorySeparatorChar;
+            settings.luaLocationValve = "";
+            File.WriteAllText(Path.Combine(folder, "init.lua"), "c_File1 = OpenDatabase()\n");
+            lua.InitScript = Path.Combine(folder, "init.lua");
+            Assert.Equal(folder, Get<string>(lua, "c_File1"));
+        }
+
+        [Fact]
         public void InitScriptWithASyntaxErrorIsReportedNotFatal()
         {
             string bad = Path.Combine(folder, "bad.lua");

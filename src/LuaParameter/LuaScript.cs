@@ -538,11 +538,11 @@ namespace LuaParameter
         {
             if (DataBaseControl != null)
                 DataBaseControl.ActivateDatabase();
-            // This is the assembly directory as a local path. It is replaced when
-            // LogLocation is non-empty, but the replacement comes from LuaLocation.
+            // This is the assembly directory as a local path. It is replaced by the folder of
+            // LuaLocation when that is non-empty.
             string afilename = Path.GetDirectoryName(
                 new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
-            if (DataBaseControl != null && DataBaseControl.InitialSettings.LogLocation != "")
+            if (DataBaseControl != null && DataBaseControl.InitialSettings.LuaLocation != "")
                 afilename = Path.GetDirectoryName(DataBaseControl.InitialSettings.LuaLocation);
 
             return afilename;
@@ -766,11 +766,11 @@ namespace LuaParameter
                                 glua["DiagnoseOn"] = true;
                                 glua["CanbusOn"] = true;
                                 string logFileName = Path.GetDirectoryName(
-                                 new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
+                                 new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath) + Path.DirectorySeparatorChar;
 
-                                // LogPath gets a trailing backslash only when a LogLocation is
-                                // configured. The fallback assembly directory, a local path, has
-                                // none.
+                                // LogPath ends in a separator, so a script can add a file name:
+                                // a backslash after a configured LogLocation, and the system's
+                                // separator after the fallback assembly directory.
                                 if (dataBaseControl.InitialSettings.LogLocation != "")
                                     logFileName = Path.GetDirectoryName(dataBaseControl.InitialSettings.LogLocation) + "\\";
 
