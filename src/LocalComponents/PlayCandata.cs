@@ -653,8 +653,7 @@ namespace LocalComponents
     private void btnCanMessageAdd_Click(object sender, EventArgs e)
     {
       // Only an id that reads as hex is added, so the filters can parse every entry.
-      int id;
-      if (int.TryParse(hxTxtbxFilterCanmsg.Text.Trim(), NumberStyles.HexNumber, null, out id))
+      if (hxTxtbxFilterCanmsg.OnlyHexInString(hxTxtbxFilterCanmsg.Text.Trim()))
         lstBxFilterCanmessage.Items.Add(hxTxtbxFilterCanmsg.Text);
     }
 
